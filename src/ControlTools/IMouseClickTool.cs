@@ -1,0 +1,12 @@
+namespace Mars.ControlTools
+{
+    /// <summary>
+    /// Only Enable and Disable; no state query is exposed.
+    /// </summary>
+    public interface IMouseClickTool
+    {
+        void Enable();
+
+        void Disable();
+    }
+}

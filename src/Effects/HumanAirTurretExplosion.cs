@@ -1,0 +1,23 @@
+namespace Mars.Effects
+{
+    using UnityEngine;
+
+    public class HumanAirTurretExplosion : TurretExplosion
+    {
+        public Transform GunTubesPivot;
+
+        public HumanAirTurretExplosion()
+        {
+            // Runs after the base field initializers, so this 500 replaces the default of 400.
+            this.Power = 500;
+        }
+
+        protected override Sounds ExplosionSound 
+        {
+            get
+            {
+                return Sounds.BigExplosion01;
+            }
+        }
+    }
+}

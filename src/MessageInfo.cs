@@ -1,0 +1,11 @@
+namespace Mars
+{
+    /// <summary>
+    /// Struct with two string fields, both null by default.
+    /// </summary>
+    public struct MessageInfo
+    {
+        public string Character;
+        public string Text;
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.Assertions;
+using Mars.Animations;
+using Evtebex.Collections;
+
+namespace Mars
+{
+    public class MortarPlaceholderCollected: MonoBehaviour
+    {
+        /// <summary>
+        /// Registers with the nearest MortarAnimator on this object or a parent, which must exist.
+        /// </summary>
+        private void Awake()
+        {
+            var animator = this.GetComponentInParent<MortarAnimator>();
+            animator.SetMortarPlaceholderCollected(this);
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Mars
+{
+public static class SwitchMission
+{
+	public static void LoadMission(Missions mission)
+    {
+	}
+
+}
+}

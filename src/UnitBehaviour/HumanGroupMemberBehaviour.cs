@@ -1,0 +1,32 @@
+namespace Mars.UnitBehaviour
+{
+    using System;
+    using Mars.Damage;
+    using Mars.Mission;
+    using Mars.Weapons;
+    using Missions.Events;
+    using Evtebex.Utils;
+    using UnityEngine;
+
+    [Obsolete]
+    public class HumanGroupMemberBehaviour : HumanUnitBehaviour
+    {
+        private IUnitGroup UnitGroup;
+
+        #region MonoBehaviour
+
+        protected override void Awake()
+        {
+            base.Awake();
+            // The group is looked up once, on this same game object.
+            UnitGroup = gameObject.GetComponentAs<IUnitGroup>();
+        }
+
+        #endregion
+
+        public override void AggressiveMove(Vector3 position)
+        {
+            base.AggressiveMove(position);
+        }
+    }
+}
