@@ -1,8 +1,6 @@
 using Evtebex.Utils;
-using UnityEngine.Assertions;
 using UnityEngine;
 using Mars;
-using Mars.Service;
 using Mars.UnitBehaviour;
 
 namespace Mars

@@ -4,7 +4,6 @@ using Evtebex.Utils;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Utils;
 
 namespace Mars
 {

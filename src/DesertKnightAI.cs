@@ -1,4 +1,3 @@
-using Evtebex.Coordinates;
 using Evtebex.Utils;
 using UnityEngine;
 

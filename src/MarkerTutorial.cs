@@ -1,5 +1,6 @@
 namespace Mars
 {
+    using DaikonForge.Tween;
     using Evtebex.Utils;
     using UnityEngine;
 

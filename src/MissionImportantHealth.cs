@@ -1,4 +1,3 @@
-using Evtebex.Extensions.Time;
 using Evtebex.Utils;
 using UnityEngine;
 

@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.Assertions;
 using Mars.Animations;
 using Evtebex.Collections;
 

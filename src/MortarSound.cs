@@ -2,7 +2,6 @@ using System;
 using Evtebex.Collections;
 using Evtebex.Utils;
 using UnityEngine;
-using UnityEngine.Assertions;
 
 namespace Mars
 {

@@ -1,9 +1,6 @@
 using System;
 using UnityEngine;
-using UnityEngine.Assertions;
 using Mars.GameProperties;
-using PowerProperties;
-using Photon;
 using Evtebex.Collections;
 using Evtebex.Utils;
 using Mars.UnitBehaviour;

@@ -1,7 +1,6 @@
 using System;
 using Mars.GameProperties;
 using Mars.UnitBehaviour;
-using Evtebex.Repositories;
 using Evtebex.Utils;
 using UnityEngine;
 using UnityEngine.UI;

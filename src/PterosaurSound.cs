@@ -1,5 +1,4 @@
 using Mars.GameProperties;
-using Mars.Systems;
 using Evtebex.Utils;
 using UnityEngine;
 

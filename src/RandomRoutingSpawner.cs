@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Mars.GameProperties;
-using Mars.Systems;
 using Evtebex.Collections;
 using Evtebex.Utils;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Evtebex.Async;
 using Evtebex.Utils;
-using Mars.Extensions;
 using Mars.UI;
 
 using Mars.ContextMenu;

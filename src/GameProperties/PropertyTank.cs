@@ -1,4 +1,3 @@
-using Mars.GameProperties.Abstract;
 
 namespace Mars.GameProperties
 {

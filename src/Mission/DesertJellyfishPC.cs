@@ -1,8 +1,4 @@
-using Mars.Common.Core;
-using Mars.Common.Events;
 using Mars.GameProperties;
-using Mars.GameStates;
-using Mars.Infrastructure;
 using Mars.UI;
 using Evtebex.Async;
 using Evtebex.Collections;

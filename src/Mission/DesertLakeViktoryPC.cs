@@ -4,8 +4,6 @@ using Mars;
 using Mars.Mission;
 using Evtebex.Async;
 using Evtebex.Collections;
-using Evtebex.Input;
-using Evtebex.Unity;
 using Evtebex.Utils;
 using Mars.ContextMenu;
 using Mars.UI;

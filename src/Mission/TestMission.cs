@@ -1,8 +1,6 @@
 using UnityEngine;
 using Mars.Effects;
 using Evtebex.Utils;
-using Mars.Units.Humans;
-using Mars.Units.Factory;
 
 namespace Mars.Mission
 {

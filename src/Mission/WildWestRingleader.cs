@@ -1,6 +1,4 @@
 using System;
-using Mars.Mission.ObjectiveEvents;
-using Mars.Mission.ObjectiveStates;
 using Evtebex.Async;
 using UnityEngine;
 using Evtebex.Collections;

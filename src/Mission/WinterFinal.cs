@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Mars.Mission.ObjectiveEvents;
-using Mars.Mission.ObjectiveStates;
 using Evtebex.Async;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using Mars.Items.Env;
 using Evtebex.Async;
 using Evtebex.Collections;
 using UnityEngine;

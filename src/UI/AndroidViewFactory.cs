@@ -1,4 +1,3 @@
-using Mars.Units.Models;
 using Mars.UI;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,8 +1,5 @@
-using DG.Tweening;
 using Mars.ContextMenu;
 using Mars.Mission;
-using Mars.MissionObject.Requests;
-using Mars.Units.Models;
 using Mars.UI;
 using Evtebex.Async;
 

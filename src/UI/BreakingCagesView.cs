@@ -1,8 +1,3 @@
-using Daikon.Core;
-using DBC;
-using Mars.MissionObject.Models;
-using Mars.MissionObject.UI;
-using Mars.Units.Models;
 using Mars.UI;
 using Evtebex.Async;
 using UnityEngine;

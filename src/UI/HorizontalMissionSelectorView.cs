@@ -8,7 +8,6 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
 using System.Collections;
-using UnityEngine.Assertions;
 using Action = System.Action;
 
 namespace Mars.UI

@@ -1,5 +1,4 @@
 using Mars.GameProperties;
-using Mars.Pooling;
 using Mars.UnitBehaviour.AlienUnit;
 using Mars.Weapons;
 using Evtebex.Utils;

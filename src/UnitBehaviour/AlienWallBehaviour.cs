@@ -1,8 +1,4 @@
-using AirPlanes;
-
-using Game;
 using Mars.Effects;
-using Mars.Pooling;
 using Evtebex.Utils;
 using UnityEngine;
 

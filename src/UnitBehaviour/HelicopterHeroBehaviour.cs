@@ -1,7 +1,6 @@
 namespace Mars.UnitBehaviour
 {
     using System;
-    using Mars.Damage;
     using Mars.Effects;
     using Mars.Mission;
     using Evtebex.Utils;

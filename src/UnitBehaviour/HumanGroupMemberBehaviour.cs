@@ -1,10 +1,8 @@
 namespace Mars.UnitBehaviour
 {
     using System;
-    using Mars.Damage;
     using Mars.Mission;
     using Mars.Weapons;
-    using Missions.Events;
     using Evtebex.Utils;
     using UnityEngine;
 

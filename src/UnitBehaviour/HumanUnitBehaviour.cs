@@ -1,7 +1,6 @@
 namespace Mars.UnitBehaviour
 {
     using Mars.UnitBehaviour.HumanUnit;
-    using Evtebex.AI.Extensions;
     using UnityEngine;
 
     /// <summary>

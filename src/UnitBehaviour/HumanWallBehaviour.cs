@@ -1,6 +1,5 @@
 namespace Mars.UnitBehaviour
 {
-    using Mars.Damage;
     using Mars.Effects;
     using Evtebex.Utils;
     using UnityEngine;

@@ -1,7 +1,6 @@
 namespace Mars.UnitBehaviour
 {
     using Mars.Weapons;
-    using Evtebex.AI.Extensions;
     using Evtebex.Utils;
     using UnityEngine;
 

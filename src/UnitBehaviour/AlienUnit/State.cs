@@ -1,4 +1,3 @@
-using Evtebex.Algorithm.Search;
 using System;
 using UnityEngine;
 

@@ -109,7 +109,7 @@ namespace Mars.UnitBehaviour.AlienUnit
 
         }
 
-        public override void MoveAggressive(Evtebex.Algorithm.Search.IRoute route)
+        public override void MoveAggressive(IRoute route)
         {
             AI.Attacker.StopAttack();
             AI.Sound.StopAttack();

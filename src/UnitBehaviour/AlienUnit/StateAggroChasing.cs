@@ -92,7 +92,7 @@ namespace Mars.UnitBehaviour.AlienUnit
             AI.State = AI.StateAggroMoving;
         }
 
-        public override void MoveAggressive(Evtebex.Algorithm.Search.IRoute route)
+        public override void MoveAggressive(IRoute route)
         {
             
         }

@@ -87,7 +87,7 @@ namespace Mars.UnitBehaviour.AlienUnit
             AI.State = AI.StateAggroStuckWaiting;
         }
 
-        public override void MoveAggressive(Evtebex.Algorithm.Search.IRoute route)
+        public override void MoveAggressive(IRoute route)
         {
             
         }

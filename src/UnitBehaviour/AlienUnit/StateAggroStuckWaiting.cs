@@ -91,7 +91,7 @@ namespace Mars.UnitBehaviour.AlienUnit
             
         }
 
-        public override void MoveAggressive(Evtebex.Algorithm.Search.IRoute route)
+        public override void MoveAggressive(IRoute route)
         {
             UnityEngine.Vector3 point;
             // With no next route point, the unit keeps waiting and the timer keeps running.

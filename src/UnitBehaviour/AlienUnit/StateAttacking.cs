@@ -1,9 +1,6 @@
 using Mars.GameProperties;
-using Mars.Pooling;
-using Mars.Projectiles;
 using Mars.Weapons;
 using Mars.UnitBehaviour;
-using Evtebex.Exceptions;
 using UnityEngine;
 
 namespace Mars.UnitBehaviour.AlienUnit

@@ -1,9 +1,6 @@
 using Mars.GameProperties;
-using Mars.Pooling;
-using Mars.Projectiles;
 using Mars.UnitBehaviour;
 using Mars.Weapons;
-using Evtebex.Exceptions;
 using UnityEngine;
 
 namespace Mars.UnitBehaviour.AlienUnit

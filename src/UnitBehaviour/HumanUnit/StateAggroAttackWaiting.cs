@@ -2,7 +2,6 @@ namespace Mars.UnitBehaviour.HumanUnit
 {
     using UnityEngine;
     using Mars.Weapons;
-    using Evtebex.AI.Extensions;
 
     /// <summary>
     /// After an aggressive attack loses its target, looks for another in attack range; after 0.7

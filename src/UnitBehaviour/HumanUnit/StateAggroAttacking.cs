@@ -1,7 +1,6 @@
 namespace Mars.UnitBehaviour.HumanUnit
 {
     using Mars.Weapons;
-    using Evtebex.AI.Extensions;
     using UnityEngine;
 
     /// <summary>

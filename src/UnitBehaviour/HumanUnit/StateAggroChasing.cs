@@ -1,6 +1,5 @@
 namespace Mars.UnitBehaviour.HumanUnit
 {
-    using Evtebex.AI.Extensions;
     using UnityEngine;
 
     /// <summary>

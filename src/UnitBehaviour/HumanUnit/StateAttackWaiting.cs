@@ -2,7 +2,6 @@ namespace Mars.UnitBehaviour.HumanUnit
 {
     using UnityEngine;
     using Mars.Weapons;
-    using Evtebex.AI.Extensions;
 
     /// <summary>
     /// After a plain attack loses its target, keeps looking in attack range for 0.7 seconds before
