@@ -1,5 +1,4 @@
 using Apex;
-using Apex.Serialization;
 using Apex.Steering;
 using UnityEngine;
 

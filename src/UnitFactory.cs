@@ -6,6 +6,7 @@ using Mars.ContextMenu;
 using Mars.UI;
 using Evtebex.Async;
 using Evtebex.Collections;
+using Evtebex.Utils;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

@@ -1,14 +1,37 @@
 using System;
+using Mars;
+using UnityEngine;
 
 namespace Host
 {
-	/// <summary>The start: does the engine's part for the first scene (see README.md).</summary>
+	/// <summary>
+	/// The start: does the engine's part for the first scene. It declares the project's layers, puts the
+	/// scene's start object (Starter, or StartScene when named) in the scene, runs frames until a level is
+	/// loaded, and prints what the start did. The engine stand-in's Debug.Log writes to stdout.
+	/// </summary>
 	public static class Program
 	{
 		public static int Main(string[] args)
 		{
-			Console.WriteLine("The engine stand-in is not joined yet.");
-			return 0;
+			var start = args.Length > 0 ? args[0] : "Starter";
+			var type = start == "StartScene" ? typeof(StartScene) : start == "Starter" ? typeof(Starter) : null;
+			if (type == null) {
+				Console.WriteLine("Unknown start script: " + start + " (Starter or StartScene)");
+				return 1;
+			}
+			foreach (Layers layer in Enum.GetValues(typeof(Layers))) {
+				LayerMask.SetLayerName((int)layer, layer.ToString());
+			}
+
+			Console.WriteLine("Scene start: " + start);
+			new GameObject(start).AddComponent(type);
+			while (Application.loadedLevelName == "" && Time.time < 10f) {
+				Frames.Run(1, 1f / 30f);
+			}
+			Console.WriteLine("Quality level: " + QualitySettings.names[QualitySettings.GetQualityLevel()]);
+			Console.WriteLine("Resolution: " + Screen.width + "x" + Screen.height + (Screen.fullScreen ? ", full screen" : ", windowed"));
+			Console.WriteLine("Level " + Application.loadedLevelName + " loaded after " + Time.time.ToString("0.00") + " s");
+			return Application.loadedLevelName == "" ? 1 : 0;
 		}
 	}
 }

@@ -1,5 +1,6 @@
 namespace Mars.Effects
 {
+    using Evtebex.Utils;
     using UnityEngine;
 
     public class ParticleSystemTimeEmit : MonoBehaviour, IEffect

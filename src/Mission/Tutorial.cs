@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Evtebex.Async;
+using Evtebex.Utils;
 using UnityEngine;
 
 namespace Mars.Mission

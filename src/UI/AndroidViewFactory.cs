@@ -150,5 +150,62 @@ namespace Mars.UI
             var messageView = go.GetComponent<MessageView>();
             return messageView;
         }
+
+        private T Create<TEnum, T>(TEnum prefab, Transform parent) where TEnum : struct, System.IComparable, System.IConvertible, System.IFormattable where T : class
+        {
+            var go = this.ResourceManager.CreatePrefabInstance<TEnum>(prefab);
+            go.transform.SetParent(parent, false);
+            return go.GetComponentAs<T>();
+        }
+
+        public IGameSettingsView CreateGameSettingsView(Transform parent)
+        {
+            return Create<Views, IGameSettingsView>(Views.GameSettingsView, parent);
+        }
+
+        public IGameSettingsView CreatePauseGameSettingsView(Transform parent)
+        {
+            return Create<Views, IGameSettingsView>(Views.PauseGameSettingsView, parent);
+        }
+
+        public IHeroesMonitorView CreateHeroesMonitorView(Transform parent)
+        {
+            return Create<Views, IHeroesMonitorView>(Views.HeroesMonitorView, parent);
+        }
+
+        public ICharacterDialogBox CreateCharacterDialogWidget(Transform parent)
+        {
+            return Create<Widgets, ICharacterDialogBox>(Widgets.CharacterDialogBox, parent);
+        }
+
+        public ITutorialSingleAction CreateLeftClickHint(Transform parent)
+        {
+            return Create<Widgets, ITutorialSingleAction>(Widgets.MouseLeftClick, parent);
+        }
+
+        public ITutorialSingleAction CreateRightClickHint(Transform parent)
+        {
+            return Create<Widgets, ITutorialSingleAction>(Widgets.MouseRightClick, parent);
+        }
+
+        public ITutorialSingleAction CreateAttackClickHint(Transform parent)
+        {
+            return Create<Widgets, ITutorialSingleAction>(Widgets.MouseAttackClick, parent);
+        }
+
+        public IObjectivesWidget CreateObjectivesWidget(Transform parent)
+        {
+            return Create<Widgets, IObjectivesWidget>(Widgets.Objectives, parent);
+        }
+
+        public Button CreateSkipBriefingButton(Transform parent)
+        {
+            return Create<Widgets, Button>(Widgets.SkipBriefingButton, parent);
+        }
+
+        public IWidget CreateLetterboxWidget(Transform parent)
+        {
+            return Create<Widgets, IWidget>(Widgets.LetterboxWidget, parent);
+        }
     }
 }

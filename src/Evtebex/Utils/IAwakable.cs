@@ -1,0 +1,7 @@
+namespace Evtebex.Utils
+{
+    public interface IAwakable
+    {
+        void Awake();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Evtebex.Utils
+{
+    public interface ILoadBalanced
+    {
+        void Execute();
+    }
+}

@@ -1,0 +1,9 @@
+namespace Evtebex.Utils
+{
+    public enum TimerType
+    {
+        NOOP,
+        Once,
+        Regular
+    }
+}
