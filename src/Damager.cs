@@ -222,7 +222,7 @@ namespace Mars
         /// </summary>
         private void PlaySound(IAudioSource audioSource)
         {
-            if (AudioManager.Status == AudioStatus.Unmuted)
+            if (AudioManager.Status == Status.Enabled)
             {
                 AudioManager.RegisterSound(audioSource);
                 audioSource.Volume = audioSource.DefaultVolume * AudioManager.SFXVolume;

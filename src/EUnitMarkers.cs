@@ -1,7 +1,7 @@
 namespace Mars
 {
     /// <summary>
-    /// Values run 0 to 5 by position; the blank lines group members but do not affect numbering.
+    /// Values run 0 to 6 by position; the blank lines group members but do not affect numbering.
     /// </summary>
     public enum EUnitMarkers
     {
@@ -12,6 +12,8 @@ namespace Mars
         PrimaryTarget,
 
         Selected,
-        Selecting
+        Selecting,
+
+        Aggression
     }
 }

@@ -90,7 +90,7 @@ namespace Mars
 				var angleB = Vector3.Angle(TargetVelocity, -RootRigidbody.transform.right);
 
 				var euler = RootRigidbody.rotation.eulerAngles;
-				euler = new Vector3(euler.x.CorrectAngleValue(), euler.y.CorrectAngleValue(), euler.z.CorrectAngleValue());
+				euler = new Vector3(Rotator.CorrectAngleValue(euler.x), Rotator.CorrectAngleValue(euler.y), Rotator.CorrectAngleValue(euler.z));
 
 				// Ratio of current to max speed, 0 when stopped, which scales the pitch; at full
 				// speed the pitch is AngleX, 10 degrees.

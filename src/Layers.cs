@@ -16,6 +16,8 @@ namespace Mars
 		BodyEnemy = 17,
 		Barrier = 22,
 		Clickable = 23,
-		NoCollision = 25
+		NoCollision = 25,
+		Player_Fraction = BodyPlayer,
+		Enemy_Fraction = BodyEnemy
 	}
 }

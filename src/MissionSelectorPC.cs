@@ -62,7 +62,7 @@ namespace Mars
             var missions = Enum.GetValues(typeof(Missions));
             foreach (Missions mission in missions) {
                 UnlockedMissions.Add(mission);
-                if (mission == Game.HeadMission.Mission) break;
+                if (mission == Game.HeadMission.Mission && !Configuration.AllMissionsUnlocked) break;
             } 
 
             var viewObj = ResourceManager.CreatePrefabInstance<UI.Views>(UI.Views.VerticalMissionSelector);

@@ -177,7 +177,7 @@ namespace Mars
 			{
 				var index = Random.Range(0, list.Count);
 				var target = list[index];
-				if (target.IsNullOrNotAlive() || !IsTargetReachable(target, sqrDistance) || (Unit.WeaponArea & target.MovementArea) == MovementAreas.None)
+				if (target.IsNullOrNotAlive() || !IsTargetReachable(target, sqrDistance) || (Unit.WeaponArea & target.MovementArea) == LocationArea.None)
 				{
 					list.RemoveAt(index);
 				}
@@ -201,7 +201,7 @@ namespace Mars
 			{
 				var index = Random.Range(0, list.Count);
 				var target = list[index];
-				if (target.IsNullOrNotAlive() || !IsTargetReachable(target, sqrDistance) || (Unit.WeaponArea & target.MovementArea) == MovementAreas.None)
+				if (target.IsNullOrNotAlive() || !IsTargetReachable(target, sqrDistance) || (Unit.WeaponArea & target.MovementArea) == LocationArea.None)
 				{
 					list.RemoveAt(index);
 				}

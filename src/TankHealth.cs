@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Mars
 {
-    public class TankHealth : ItemHealthUnit
+    public class TankHealth : Health
     {
         private ExplosionPoint ExplosionPoint;
         

@@ -1,6 +1,8 @@
 using System;
 using Mars.UnitBehaviour;
 using Evtebex.Utils;
+using Mars.Weapons;
+using Mars.Animations;
 using UnityEngine;
 
 namespace Mars

@@ -181,7 +181,7 @@ namespace Mars
 
             // The menu is anchored at the factory's ground position projected into the dialog
             // panel.
-            var panelPos = ViewHelper.WorldToPanelPosition(CameraGame.MainCamera, GroundPosition, MissionUIRoot.DialogPanel);
+            var panelPos = ViewHelper.WorldToPanelPosition(CameraGame.MainCamera, GroundPosition, MissionUIRoot.DialogPanel.rect.size);
 
             MenuShowing(PriceProvider, panelPos);
 

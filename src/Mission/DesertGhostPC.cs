@@ -139,9 +139,9 @@ namespace Mars.Mission
 			this.DynoGroup03 = this.MDynoGroup03;
 			this.AlienWallGroup = this.MAlienWallGroup;
 
-			this.Timers = this.CompositionRoot.GetTimers();
+			this.Timers = CompositionRoot.GetTimers();
 
-			var resManager = this.CompositionRoot.GetResourceManager();
+			var resManager = CompositionRoot.GetResourceManager();
 			var obj = resManager.CreatePrefabInstance(Views.DesertGhostView);
 			this.View = obj.GetComponentAs<IDesertGhostViewPC>();
 			
@@ -155,7 +155,7 @@ namespace Mars.Mission
 			// last-Awake callbacks run. Ghost 1 and the alien wall are left out of this list
 			// because Run enables them.
 			this.ExecuteManager.RunOnLastAwake(this.HideAlienReinforcement);
-			this.CompositionRoot.SetCurrentMission(this);
+			CompositionRoot.SetCurrentMission(this);
 		}
 
 		public override void Run()

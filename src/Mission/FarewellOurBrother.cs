@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Mars.Effects;
 using Mars.UI;
 using Evtebex.Async;

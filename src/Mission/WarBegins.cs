@@ -157,7 +157,7 @@ namespace Mars.Mission
                                  .Done(() => HUDView.ShowLetterbox())
                                  .Done(() => Pause())
                                  .Done(() => GameCamera.AnimatedZoomTo(25f, 1f))
-                                 .Then(() => GameCamera.AnimatedMoveTo(AlienCommandCenterGroup.GroupPivot + new UnityEngine.Vector3(0, 0, 5f)))
+                                 .Then(() => GameCamera.AnimatedMoveTo(AlienCommandCenterGroup.GroupPivot + new UnityEngine.Vector3(0, 0, 5f), 1f))
                                  .Done(() => Resume())
                                  .Then(() => Timers.Wait(3f))
                                  .Done(() => AudioManager.Shutdown())
@@ -181,7 +181,7 @@ namespace Mars.Mission
                         .Done(() => HUDView.ShowLetterbox())
 
                         .Done(() => GameCamera.AnimatedZoomTo(25f, 1f))
-                        .Then(() => GameCamera.AnimatedMoveTo(PlayerBase.GroupPivot + new UnityEngine.Vector3(0, 0, 5f)))
+                        .Then(() => GameCamera.AnimatedMoveTo(PlayerBase.GroupPivot + new UnityEngine.Vector3(0, 0, 5f), 1f))
                         .Done(() => Resume())
                         .Then(() => View.ShowPlayerBaseDestroyedDialog())
                         .Done(() => Pause())

@@ -18,10 +18,10 @@ namespace Mars.UI
 
         protected IResourceManager Resources;
         protected MissionUIRoot MissionUIRoot;
-        protected IHUDView HUDView;
+        public IHUDView HUDView { get; private set; }
 
         private IViewFactory ViewFactory;
-        private IPauseMenuView PauseMenuView;
+        public IPauseMenuView PauseMenuView { get; private set; }
 
         private IContextMenuMediator ContextMenuMediator;
         private IGameCamera GameCamera;
@@ -46,6 +46,14 @@ namespace Mars.UI
             this.PauseMenuView.Hide();
             this.PauseMenuView.ResumeClicked += HidePauseMenu;
             this.PauseMenuView.ExitClicked += QuitMissionFromPause;
+
+            // The pause menu's settings tab holds its own settings panel; the sounds playing take
+            // the new volumes at once.
+            var gameSettings = new GameSettings(CompositionRoot.GetTimers());
+            gameSettings.AttachView(this.ViewFactory.CreatePauseGameSettingsView(this.PauseMenuView.GameSettingsPanel));
+            gameSettings.Initialize();
+            gameSettings.MusicVolumeChanged += () => CompositionRoot.GetAudioManager().MusicVolume = gameSettings.MusicVolume;
+            gameSettings.SFXVolumeChanged += () => CompositionRoot.GetAudioManager().SFXVolume = gameSettings.SFXVolume;
 
             this.HUDView = ViewFactory.CreateHUDView(this.MissionUIRoot.HUDPanel);
             this.HUDView.PauseClicked += ShowPauseMenu;

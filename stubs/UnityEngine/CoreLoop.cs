@@ -58,7 +58,7 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<Type, ScriptInfo> Cache = new Dictionary<Type, ScriptInfo>();
 
-		internal MethodInfo Awake, OnEnable, OnDisable, Start, Update, LateUpdate, OnDestroy;
+		internal MethodInfo Awake, OnEnable, OnDisable, Start, Update, LateUpdate, OnDestroy, OnLevelWasLoaded;
 
 		internal static ScriptInfo Get(Type type)
 		{
@@ -74,23 +74,34 @@ namespace UnityEngine
 					Update = Find(type, "Update"),
 					LateUpdate = Find(type, "LateUpdate"),
 					OnDestroy = Find(type, "OnDestroy"),
+					OnLevelWasLoaded = Find(type, "OnLevelWasLoaded", typeof(int)),
 				};
 				Cache[type] = info;
 			}
 			return info;
 		}
 
-		/// <summary>The most derived parameterless instance method of that name, whatever its access.</summary>
-		static MethodInfo Find(Type type, string name)
+		/// <summary>The most derived instance method of that name and those parameters, whatever its access.</summary>
+		static MethodInfo Find(Type type, string name, params Type[] parameters)
 		{
 			const BindingFlags flags = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 			for (var t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 			{
 				foreach (var m in t.GetMethods(flags))
-					if (m.Name == name && !m.IsGenericMethodDefinition && m.GetParameters().Length == 0)
+					if (m.Name == name && !m.IsGenericMethodDefinition && Same(m.GetParameters(), parameters))
 						return m;
 			}
 			return null;
+		}
+
+		static bool Same(ParameterInfo[] declared, Type[] wanted)
+		{
+			if (declared.Length != wanted.Length)
+				return false;
+			for (var i = 0; i < wanted.Length; i++)
+				if (declared[i].ParameterType != wanted[i])
+					return false;
+			return true;
 		}
 	}
 
@@ -122,9 +133,17 @@ namespace UnityEngine
 			return -1;
 		}
 
-		static object Call(MonoBehaviour behaviour, MethodInfo method)
+		static object Call(MonoBehaviour behaviour, MethodInfo method, params object[] arguments)
 		{
-			return method.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, null, null);
+			return method.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, arguments.Length == 0 ? null : arguments, null);
+		}
+
+		/// <summary>After a level load: OnLevelWasLoaded(level) to the scripts of the objects that stayed.</summary>
+		internal static void LevelWasLoaded(int level)
+		{
+			foreach (var behaviour in Behaviours.ToArray())
+				if (behaviour._info.OnLevelWasLoaded != null && behaviour._awoken && !behaviour._destroyed && behaviour.isActiveAndEnabled)
+					Call(behaviour, behaviour._info.OnLevelWasLoaded, level);
 		}
 
 		// ---- lifecycle ----

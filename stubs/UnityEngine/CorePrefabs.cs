@@ -10,7 +10,8 @@
 // GameObject (the prefab, its instances and their placeholders) answers GetComponent/GetComponentInChildren/
 // GetComponentInParent for a concrete component class it lacks with a new component of that class, and
 // every component added to it gets its null public fields of engine component types (Component subclasses
-// in namespace UnityEngine*) or GameObject filled with placeholders before its Awake: a new child GameObject
+// in namespace UnityEngine*) or GameObject filled with placeholders before its Awake (and those of the engine's asset
+// types, such as Material or Sprite, with blank assets): a new child GameObject
 // named after the field, carrying such a component (with a RectTransform for RectTransform and UnityEngine.UI
 // types); arrays of those types become empty arrays. Interfaces and abstract types are never created.
 using System;
@@ -249,7 +250,7 @@ namespace UnityEngine
 				if (f.IsInitOnly)
 					continue;
 				var ft = f.FieldType;
-				if (ft.IsArray ? IsEngineObjectType(ft.GetElementType()) : CanPlaceholder(ft))
+				if (ft.IsArray ? IsEngineObjectType(ft.GetElementType()) : CanPlaceholder(ft) || IsBlankAssetType(ft))
 					list.Add(f);
 			}
 			fields = list.ToArray();
@@ -260,6 +261,13 @@ namespace UnityEngine
 		static bool IsEngineObjectType(Type type)
 		{
 			return type == typeof(GameObject) || (typeof(Component).IsAssignableFrom(type) && IsEngineType(type));
+		}
+
+		/// <summary>The engine's assets (materials, textures, sprites, clips): a prefab holds them filled in.</summary>
+		static bool IsBlankAssetType(Type type)
+		{
+			return typeof(Object).IsAssignableFrom(type) && !typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject)
+				&& type != typeof(Object) && IsEngineType(type) && !type.IsAbstract;
 		}
 
 		static bool CanPlaceholder(Type type)
@@ -280,6 +288,12 @@ namespace UnityEngine
 				var ft = f.FieldType;
 				if (ft.IsArray)
 					f.SetValue(component, Array.CreateInstance(ft.GetElementType(), 0));
+				else if (IsBlankAssetType(ft))
+				{
+					var asset = (Object)Activator.CreateInstance(ft, true);
+					asset.name = f.Name;
+					f.SetValue(component, asset);
+				}
 				else
 					f.SetValue(component, MakePlaceholder(owner, f.Name, ft));
 			}
@@ -322,7 +336,7 @@ namespace UnityEngine
 			}
 		}
 
-		static readonly Dictionary<string, Type[]> Manifests = new Dictionary<string, Type[]>();
+		static readonly Dictionary<string, string[]> Manifests = new Dictionary<string, string[]>();
 
 		/// <summary>
 		/// What the game's prefab under this path holds: the game ships each Resources folder's prefabs as the
@@ -347,17 +361,14 @@ namespace UnityEngine
 							var colon = line.IndexOf(':');
 							if (line.StartsWith("#") || colon < 0)
 								continue;
-							var types = new List<Type>();
-							foreach (var typeName in line.Substring(colon + 1).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries))
-								types.Add(assembly.GetType(typeName, true));
-							Manifests[folder + "/" + line.Substring(0, colon).Trim()] = types.ToArray();
+							Manifests[folder + "/" + line.Substring(0, colon).Trim()] = line.Substring(colon + 1).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 						}
 					}
 				}
-				Manifests[""] = Type.EmptyTypes;
+				Manifests[""] = new string[0];
 			}
-			Type[] components;
-			return Manifests.TryGetValue(path, out components) ? components : null;
+			string[] components;
+			return Manifests.TryGetValue(path, out components) ? Array.ConvertAll(components, name => typeof(Resources).Assembly.GetType(name, true)) : null;
 		}
 
 		public static Object Load(string path)

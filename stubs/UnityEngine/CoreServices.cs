@@ -143,6 +143,7 @@ namespace UnityEngine
 			}
 			_loadedLevelName = name;
 			Debug.Log("Level loaded: " + name);
+			Engine.LevelWasLoaded(0);
 		}
 
 		internal static void Reset()

@@ -1,0 +1,7 @@
+namespace Mars
+{
+    public class BlueBonusContainer : AbstractBonusContainer
+    {
+        public override Units UnitType => Units.BlueBonusContainer;
+    }
+}

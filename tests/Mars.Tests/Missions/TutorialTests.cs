@@ -1,0 +1,83 @@
+using Mars.Mission;
+using UnityEngine;
+using Xunit;
+
+namespace Mars.Tests
+{
+	public class TutorialTests
+	{
+		public TutorialTests()
+		{
+			Frames.Reset();
+		}
+
+		[Fact]
+		public void TheLessonsLeadToVictory()
+		{
+			MissionScene.AddRectSelectHint();
+			var commandCenter = MissionScene.Unit<CommandCenter, Mars.UnitBehaviour.CommandCenterBehaviour>(0, -10, 800);
+			var marine = MissionScene.Marine(0, 0);
+			var reinforcement = new[] { MissionScene.Marine(20, 0), MissionScene.Marine(22, 0) };
+			var enemy = MissionScene.Warrior(40, 0);
+			var meetingPoint = MissionScene.Marker<DestinationMarker>(10, 0);
+			var destination = MissionScene.Marker<DestinationMarker>(5, 0);
+			var attackPoint = MissionScene.Marker<AttackMarker>(30, 0);
+			var tutorial = MissionScene.Mission<Tutorial>(m => {
+				m.MarinePoint = MissionScene.Marker<DestinationMarker>(0, 0);
+				m.MeetingPoint = meetingPoint;
+				m.MarineDestinationPoint = destination;
+				m.MoveAggressivePoint = attackPoint;
+				m.CommandCenterGroup = MissionScene.Group(commandCenter);
+				m.MarineGroup = MissionScene.Group(marine);
+				m.ReinforcementGroup = MissionScene.Group(reinforcement);
+				m.EnemyForcesGroup = MissionScene.Group(enemy);
+			});
+			var army = CompositionRoot.GetHumanArmy();
+			var hud = MissionScene.Hud(tutorial);
+
+			// The command center starts half broken and cannot be lost.
+			Frames.Run(1);
+			Assert.Equal(400, commandCenter.Health);
+			Assert.True(commandCenter.Immortal);
+
+			// Selecting the marine, then pausing and resuming the game.
+			Frames.RunSeconds(1.5f);
+			army.SelectSingle(marine);
+			Frames.RunSeconds(1);
+			hud.PauseButton.onClick.Invoke();
+			Frames.RunSeconds(1);
+			MissionScene.PauseMenu(tutorial).ResumeButton.onClick.Invoke();
+			Frames.RunSeconds(1);
+
+			// Orders other than the awaited one are ignored: the marine goes to the marked point.
+			army.MoveSelectedTo(new Vector3(-5, 0, 0));
+			army.MoveSelectedTo(destination.Position);
+			Frames.RunSeconds(5);
+			Assert.False(reinforcement[0].IsMarkedAsSelected);
+
+			// The reinforcement arrives and joins the marine; the player selects them all.
+			foreach (var unit in reinforcement)
+			{
+				unit.transform.position = meetingPoint.Position;
+			}
+			Frames.Run(2);
+			Assert.Equal(Fractions.Player, reinforcement[0].Fraction);
+			army.AddToSelection(marine);
+			army.AddToSelection(reinforcement[0]);
+			army.AddToSelection(reinforcement[1]);
+			Frames.RunSeconds(3);
+
+			// The attack order, then the enemy falls.
+			army.AggressiveMoveSelectedTo(attackPoint.Position);
+			Frames.RunSeconds(1);
+			Assert.Equal(Fractions.Enemy, enemy.Fraction);
+			enemy.TakeHit(1000);
+			Frames.RunSeconds(5);
+
+			MissionScene.ClickVictory();
+			Frames.RunSeconds(2);
+			Assert.Equal(Missions.AlmostReady, CompositionRoot.GetGame().HeadMission.Mission);
+			Assert.Equal("CampaignPC", Application.loadedLevelName);
+		}
+	}
+}
