@@ -4,8 +4,9 @@ using UnityEngine;
 namespace Mars
 {
 	/// <summary>
-	/// A point of the scene that the player captures by bringing a living unit of his within
-	/// Radius of it. It is captured once and stays captured.
+	/// A point of the scene that the player captures by bringing a living unit he commands (a
+	/// selectable one, not a building) within Radius of it. It is captured once and stays
+	/// captured.
 	/// </summary>
 	public class CaptureRadar : MonoBehaviour
 	{
@@ -30,7 +31,7 @@ namespace Mars
 			// Neutral units (captives) do not capture, only the player's own ones.
 			foreach (var unit in UnitRepository.AllUnits)
 			{
-				if ((unit.Fraction & Fractions.Player) != 0 && !unit.IsNullOrNotAlive() &&
+				if ((unit.Fraction & Fractions.Player) != 0 && unit.IsSelectable && !unit.IsNullOrNotAlive() &&
 					Measure.IsReachable(unit.GroundPosition, transform.position, Radius * Radius))
 				{
 					IsCaptured = true;

@@ -1,9 +1,7 @@
-using Evtebex.Utils;
 using Mars.ContextMenu;
 using Mars.UI;
 using Mars.UserInput;
 using Mars.UserInput.Standalone;
-using UnityEngine;
 
 namespace Mars
 {
@@ -29,7 +27,7 @@ namespace Mars
 
 		public static ICursor GetCursor()
 		{
-			return ForLevel<ICursor>(() => new UI.Cursor(GetSpriteManager()));
+			return ForLevel<ICursor>(() => new Cursor(GetSpriteManager()));
 		}
 
 		public static SelectionTrail GetSelectionTrail()

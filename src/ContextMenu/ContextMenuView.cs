@@ -83,7 +83,6 @@ namespace Mars.ContextMenu
         public virtual void Show(IPriceProvider provider, Vector2 screenPosition)
         {
             RectTransform.anchoredPosition = screenPosition;
-            gameObject.SetActive(true);
             ContextMenuMediator.RaiseMenuShowing(screenPosition);
         }
 

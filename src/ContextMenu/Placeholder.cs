@@ -4,6 +4,7 @@ using Evtebex.Async;
 using Evtebex.Utils;
 using Mars.Mission;
 using Mars.UI;
+using Mars.UnitBehaviour;
 using UnityEngine;
 
 namespace Mars.ContextMenu
@@ -12,9 +13,10 @@ namespace Mars.ContextMenu
     /// A free spot where a turret (TurretPlaceholder) or a building (BuildingPlaceholder) can be
     /// built. Its context menu offers the three types of its kind; a menu item the mission's
     /// Karmium pays for is built at once on the spot, and the placeholder leaves after BuildTime.
-    /// It belongs to no side, so no one targets it.
+    /// It is a unit of the repository while enabled, but of no side: no one targets it, and hits
+    /// and orders change nothing. Markers go to the PlaceholderBehaviour on the same object.
     /// </summary>
-    public class Placeholder : BaseUnit, IContextMenu
+    public class Placeholder : MonoBehaviour, IUnit, IContextMenu
     {
         /// <summary>
         /// Seconds from the build order until the placeholder leaves the built unit's spot.
@@ -42,17 +44,21 @@ namespace Mars.ContextMenu
 
         public GameObject LastBuilded { get; private set; }
 
-        public override Units UnitType
+        public Units UnitType
         {
             get { return Type; }
         }
 
-        public override LocationArea WeaponArea
+        public Fractions Fraction { get; set; }
+
+        public UnitProperties Properties { get; private set; }
+
+        public LocationArea WeaponArea
         {
             get { return LocationArea.None; }
         }
 
-        public override LocationArea MovementArea
+        public LocationArea MovementArea
         {
             get { return LocationArea.None; }
         }
@@ -62,10 +68,41 @@ namespace Mars.ContextMenu
             get { return transform; }
         }
 
+        public Vector3 GroundPosition
+        {
+            get { return new Vector3(transform.position.x, 0, transform.position.z); }
+        }
+
+        public float Health
+        {
+            get { return 0; }
+        }
+
+        public float DeferredDamage { get; set; }
+
+        public bool Immortal
+        {
+            get { return true; }
+            set { }
+        }
+
+        public bool IsMarkedAsSelected
+        {
+            get { return false; }
+        }
+
+        public bool IsSelectable
+        {
+            get { return false; }
+            set { }
+        }
+
         private Deferred DeferredMenuClick = new Deferred();
         private Deferred DeferredMenuItemClick = new Deferred();
         private Units FingerUnitType;
 
+        private IUnitBehaviour UnitBehaviour;
+        private IUnitRepository UnitRepository;
         private IMission Mission;
         private IPriceProvider PriceProvider;
         private IResourceManager ResourceManager;
@@ -74,9 +111,15 @@ namespace Mars.ContextMenu
         private AudioManager AudioManager;
         private MissionUIRoot MissionUIRoot;
 
-        protected override void Awake()
+        public Placeholder()
         {
-            base.Awake();
+            Properties = new UnitProperties(this);
+        }
+
+        private void Awake()
+        {
+            UnitBehaviour = gameObject.GetComponentAs<IUnitBehaviour>();
+            UnitRepository = CompositionRoot.GetUnitRepository();
             PriceProvider = CompositionRoot.GetConfiguration();
             ResourceManager = CompositionRoot.GetResourceManager();
             Timers = CompositionRoot.GetTimers();
@@ -84,17 +127,31 @@ namespace Mars.ContextMenu
             AudioManager = CompositionRoot.GetAudioManager();
             MissionUIRoot = CompositionRoot.GetMissionUIRoot();
 
-            IsSelectable = false;
             Fraction = Fractions.Neutral;
             CompositionRoot.GetCurrentMission(mission => {
                                                   Mission = mission;
                                               });
         }
 
-        protected override void OnEnable()
+        private void OnEnable()
         {
-            base.OnEnable();
             BuildInProgress = false;
+            UnitRepository.Add(this);
+        }
+
+        private void OnDisable()
+        {
+            UnitRepository.Remove(this);
+        }
+
+        public void Enable()
+        {
+            gameObject.SetActive(true);
+        }
+
+        public void Disable()
+        {
+            gameObject.SetActive(false);
         }
 
         /// <summary>
@@ -189,6 +246,81 @@ namespace Mars.ContextMenu
         public void ShowItemCount(Units unitType, int count)
         {
             ItemCountShowing(unitType, count);
+        }
+
+        public Vector3 GetDefaultAimPoint()
+        {
+            return transform.position;
+        }
+
+        public Vector3 GetClosestAimPoint(Vector3 position)
+        {
+            return transform.position;
+        }
+
+        public void ShowMarker(EUnitMarkers marker)
+        {
+            UnitBehaviour.Marker.Show(marker);
+        }
+
+        public void HideMarker(EUnitMarkers marker)
+        {
+            UnitBehaviour.Marker.Hide(marker);
+        }
+
+        public void HideMarkers()
+        {
+            UnitBehaviour.Marker.HideMarkers();
+        }
+
+        public bool IsDead()
+        {
+            return false;
+        }
+
+        public bool IsDying()
+        {
+            return false;
+        }
+
+        public void Follow(IUnit target)
+        {
+        }
+
+        public void Move(Vector3 position)
+        {
+        }
+
+        public void AggressiveMove(IRoute route)
+        {
+        }
+
+        public void AggressiveMove(Vector3 position)
+        {
+        }
+
+        public void Attack(IUnit unit)
+        {
+        }
+
+        public void TakeHit(float damage)
+        {
+        }
+
+        public void TakeHit(HitInfo info)
+        {
+        }
+
+        public void Die()
+        {
+        }
+
+        public void ShowHealthBar()
+        {
+        }
+
+        public void ToggleMode()
+        {
         }
 
         /// <summary>

@@ -607,15 +607,13 @@ namespace UnityEngine
 			return (object)c == null ? default(T) : (T)(object)c;
 		}
 
-		/// <summary>This object and its parents, active ones only.</summary>
+		/// <summary>This object and its parents, each looked at only while it is active in the hierarchy.</summary>
 		public Component GetComponentInParent(Type type)
 		{
 			Component found = null;
-			if (ActiveInTree)
-			{
-				for (var t = _transform; (object)t != null && (object)found == null; t = t._parent)
+			for (var t = _transform; (object)t != null && (object)found == null; t = t._parent)
+				if (t._gameObject.ActiveInTree)
 					found = t._gameObject.FindComponent(type);
-			}
 			if ((object)found == null && _blank && !_destroyed && CanAutoAdd(type))
 				found = AddComponent(type);
 			return found;

@@ -21,6 +21,14 @@ namespace Mars.UserInput.Standalone
         }
 
         /// <summary>
+        /// A press soon after the one before still aims the attack.
+        /// </summary>
+        public override void OnLeftMouseDoubleClick()
+        {
+            OnLeftMouseDown();
+        }
+
+        /// <summary>
         /// A drag gives no order but still disarms the attack.
         /// </summary>
         public override void OnLeftMouseUp(bool isTap)

@@ -3,6 +3,7 @@ using Mars.Mission;
 using Mars.UI;
 using Mars.UnitBehaviour;
 using UnityEngine;
+using Xunit;
 
 namespace Mars.Tests
 {
@@ -13,20 +14,42 @@ namespace Mars.Tests
 	static class MissionScene
 	{
 		/// <summary>
-		/// A unit as its prefab holds it: the unit, its behaviour and its health, placed at x, z.
+		/// A unit as its prefab holds it: the unit, its behaviour, its health and its body, placed
+		/// at x, z.
 		/// </summary>
 		public static TUnit Unit<TUnit, TBehaviour>(float x, float z, float maxHealth = 100)
-			where TUnit : BaseUnit where TBehaviour : Component
+			where TUnit : Component, IUnit where TBehaviour : Component
 		{
 			var go = new GameObject(typeof(TUnit).Name);
 			go.SetActive(false);
 			go.transform.position = new Vector3(x, 0, z);
 			var unit = go.AddComponent<TUnit>();
-			unit.Properties.Get<GameProperties.MaxHealth>().Value = maxHealth;
 			go.AddComponent<TBehaviour>();
-			go.AddComponent<Health>();
+			// Units without health (placeholders) have none on their prefab either.
+			var health = unit.Properties == null ? null : unit.Properties.Get<GameProperties.MaxHealth>();
+			if (health != null)
+			{
+				health.Value = maxHealth;
+				go.AddComponent<Health>();
+			}
+			go.AddComponent<Rigidbody>();
 			go.SetActive(true);
 			return unit;
+		}
+
+		/// <summary>
+		/// A bonus container lying at x, z with its Karmium.
+		/// </summary>
+		public static T Container<T>(float x, float z, int karmium = 100) where T : AbstractBonusContainer
+		{
+			var go = new GameObject(typeof(T).Name);
+			go.SetActive(false);
+			go.transform.position = new Vector3(x, 0, z);
+			var container = go.AddComponent<T>();
+			container.Karmium = karmium;
+			go.AddComponent<BuildingBehaviour>();
+			go.SetActive(true);
+			return container;
 		}
 
 		public static Marine Marine(float x, float z)
@@ -42,7 +65,7 @@ namespace Mars.Tests
 		/// <summary>
 		/// A group object with its units as children, awake after them, as the scene holds it.
 		/// </summary>
-		public static UnitGroup2 Group(params BaseUnit[] units)
+		public static UnitGroup2 Group(params Component[] units)
 		{
 			var go = new GameObject("Group");
 			go.SetActive(false);
@@ -63,16 +86,38 @@ namespace Mars.Tests
 		}
 
 		/// <summary>
-		/// The mission object: its fields are set before it wakes, then the first frame runs it.
+		/// The mission object, played as the player's head mission: its fields are set before it
+		/// wakes, then the first frame runs it.
 		/// </summary>
 		public static T Mission<T>(Action<T> setup) where T : Mission.Mission
 		{
 			var go = new GameObject(typeof(T).Name);
 			go.SetActive(false);
 			var mission = go.AddComponent<T>();
+			CompositionRoot.GetGame().HeadMission = new HeadMission(mission.MissionType, false);
 			setup(mission);
 			go.SetActive(true);
 			return mission;
+		}
+
+		/// <summary>
+		/// Won: the next mission is unlocked and the campaign is loaded.
+		/// </summary>
+		public static void AssertWon(Missions mission)
+		{
+			Assert.Equal(mission + 1, CompositionRoot.GetGame().HeadMission.Mission);
+			Assert.Equal("CampaignPC", Application.loadedLevelName);
+		}
+
+		/// <summary>
+		/// Lost, and the player chose to restart: the mission's scene loads again, without the
+		/// briefing, and nothing is unlocked.
+		/// </summary>
+		public static void AssertRestarted(Missions mission)
+		{
+			Assert.Equal(mission, CompositionRoot.GetGame().HeadMission.Mission);
+			Assert.True(CompositionRoot.GetGame().SkipBriefing);
+			Assert.Equal(mission.ToString(), Application.loadedLevelName);
 		}
 
 		public static HUDView Hud(IMission mission)

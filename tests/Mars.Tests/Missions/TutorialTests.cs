@@ -76,8 +76,7 @@ namespace Mars.Tests
 
 			MissionScene.ClickVictory();
 			Frames.RunSeconds(2);
-			Assert.Equal(Missions.AlmostReady, CompositionRoot.GetGame().HeadMission.Mission);
-			Assert.Equal("CampaignPC", Application.loadedLevelName);
+			MissionScene.AssertWon(Missions.Tutorial);
 		}
 	}
 }
