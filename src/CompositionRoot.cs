@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
 using Evtebex.Utils;
+using Mars.ContextMenu;
 using Mars.Mission;
 using Mars.UI;
+using Mars.UserInput;
+using Mars.UserInput.Standalone;
 using UnityEngine;
 
 namespace Mars
@@ -12,7 +15,7 @@ namespace Mars
 	/// the game live as long as the engine keeps its objects; services of a level, and the objects
 	/// that a level registers, are dropped with the level.
 	/// </summary>
-	public static partial class CompositionRoot
+	public static class CompositionRoot
 	{
 		private static GameObject GameScope;
 		private static GameObject LevelScope;
@@ -232,6 +235,105 @@ namespace Mars
 		public static void GetOrbitMovement(Action<IOrbitMovement> callback)
 		{
 			Get(callback);
+		}
+
+		/// <summary>
+		/// The level's queue of actions that wait for every Awake of the frame.
+		/// </summary>
+		public static IExecuteManager GetExecuteManager()
+		{
+			return ForLevel<IExecuteManager>(() => GetLevelScope().AddComponent<ExecuteManager>());
+		}
+
+		public static AudioManager GetAudioManager()
+		{
+			return ForGame(() => FromPool<Tools, AudioManager>(Tools.AudioManager));
+		}
+
+		public static IUnitRepository GetUnitRepository()
+		{
+			return ForLevel<IUnitRepository>(() => new UnitRepository());
+		}
+
+		public static IArmy GetHumanArmy()
+		{
+			return GetHumanArmyCommands();
+		}
+
+		public static IPlayerCommands GetPlayerCommands()
+		{
+			return GetHumanArmyCommands();
+		}
+
+		public static IArmy GetAlienArmy()
+		{
+			return ForLevel<IArmy>(() => new AlienArmy(GetUnitRepository(), GetUnitInfoView(Views.AlienInfoViewPC)));
+		}
+
+		public static ISpawnerMediator GetSpawnerMediator()
+		{
+			return ForLevel<ISpawnerMediator>(() => new SpawnerMediator());
+		}
+
+		public static ILoadBalancer GetDetectorBalancer()
+		{
+			return ForLevel<ILoadBalancer>(() => GetLevelScope().AddComponent<FrameLoadBalancer>());
+		}
+
+		/// <summary>
+		/// One HumanArmy serves as the player's army and as the commands a mission waits for.
+		/// </summary>
+		private static HumanArmy GetHumanArmyCommands()
+		{
+			return ForLevel(() => new HumanArmy(GetUnitRepository(), GetUnitInfoView(Views.HumanInfoViewPC), GetResourceManager()));
+		}
+
+		/// <summary>
+		/// Each army shows the info of its selected unit on the HUD panel.
+		/// </summary>
+		private static IUnitInfoViewPC GetUnitInfoView(Views prefab)
+		{
+			var unitInfoView = GetResourceManager().CreatePrefabInstance<Views, IUnitInfoViewPC>(prefab);
+			unitInfoView.SetParent(GetMissionUIRoot().HUDPanel);
+			unitInfoView.Hide();
+			return unitInfoView;
+		}
+
+		/// <summary>
+		/// The level's input: the dispatcher and the PC input that feeds it, on the level's scope
+		/// object. The scene's GameCamera must exist first.
+		/// </summary>
+		public static IUserInput GetUserInput()
+		{
+			return ForLevel<IUserInput>(() => {
+				var scope = GetLevelScope();
+				scope.AddComponent<UserInputDispatcher>();
+				return scope.AddComponent<StandaloneUserInput>();
+			});
+		}
+
+		public static IContextMenuMediator GetContextMenuMediator()
+		{
+			return ForLevel<IContextMenuMediator>(() => new ContextMenuMediator());
+		}
+
+		public static ICursor GetCursor()
+		{
+			return ForLevel<ICursor>(() => new Mars.UI.Cursor(GetSpriteManager()));
+		}
+
+		public static SelectionTrail GetSelectionTrail()
+		{
+			return ForLevel(() => GetResourceManager().GetFromPool<SystemTools, SelectionTrail>(SystemTools.SelectionTrail));
+		}
+
+		/// <summary>
+		/// The prefab is a canvas whose scaler matches the screen height, with the rectangle as a
+		/// child.
+		/// </summary>
+		public static SelectionRect GetSelectionRect()
+		{
+			return ForLevel(() => GetResourceManager().GetFromPool<SystemTools>(SystemTools.SelectionRect).GetComponentInChildren<SelectionRect>());
 		}
 	}
 }

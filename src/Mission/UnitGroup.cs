@@ -51,9 +51,9 @@ namespace Mars.Mission
                 if (unit != null)
                 {
                     Units.Add(unit);
-                    // Every child unit is killed at once, so the group stays inactive until Spawn
-                    // enables it.
-                    unit.Die();
+                    // Every child unit is switched off at once, so the group stays inactive until
+                    // Spawn enables it.
+                    unit.Disable();
                 }
             }
         }

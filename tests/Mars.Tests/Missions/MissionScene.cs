@@ -14,10 +14,10 @@ namespace Mars.Tests
 	static class MissionScene
 	{
 		/// <summary>
-		/// A unit as its prefab holds it: the unit, its behaviour, its health and its body, placed
-		/// at x, z.
+		/// A unit as its prefab holds it: the unit, its behaviour, its health of 100, its body and
+		/// the other parts it needs (a turret's watcher...), placed at x, z.
 		/// </summary>
-		public static TUnit Unit<TUnit, TBehaviour>(float x, float z, float maxHealth = 100)
+		public static TUnit Unit<TUnit, TBehaviour>(float x, float z, params Type[] parts)
 			where TUnit : Component, IUnit where TBehaviour : Component
 		{
 			var go = new GameObject(typeof(TUnit).Name);
@@ -29,12 +29,34 @@ namespace Mars.Tests
 			var health = unit.Properties == null ? null : unit.Properties.Get<GameProperties.MaxHealth>();
 			if (health != null)
 			{
-				health.Value = maxHealth;
+				health.Value = 100;
 				go.AddComponent<Health>();
 			}
 			go.AddComponent<Rigidbody>();
+			foreach (var part in parts)
+			{
+				go.AddComponent(part);
+			}
+			AddPivots(go.GetComponent<TBehaviour>());
 			go.SetActive(true);
 			return unit;
+		}
+
+		/// <summary>
+		/// The pivots a prefab gives its behaviour (the turrets' Left, Right, Center...): a child
+		/// object for each of its Transform fields.
+		/// </summary>
+		static void AddPivots(Component behaviour)
+		{
+			foreach (var field in behaviour.GetType().GetFields())
+			{
+				if (field.FieldType == typeof(Transform) && field.GetValue(behaviour) == null)
+				{
+					var pivot = new GameObject(field.Name);
+					pivot.transform.SetParent(behaviour.transform, false);
+					field.SetValue(behaviour, pivot.transform);
+				}
+			}
 		}
 
 		/// <summary>
@@ -52,9 +74,16 @@ namespace Mars.Tests
 			return container;
 		}
 
+		/// <summary>
+		/// A marine with its animations, each a second long as the game's clips are about.
+		/// </summary>
 		public static Marine Marine(float x, float z)
 		{
-			return Unit<Marine, HumanUnitBehaviour>(x, z);
+			foreach (Animations.Marine clip in Enum.GetValues(typeof(Animations.Marine)))
+			{
+				Resources.Load<AnimationClip>("Marine/" + clip).length = 1;
+			}
+			return Unit<Marine, HumanUnitBehaviour>(x, z, typeof(Animation), typeof(Animations.MarineAnimator));
 		}
 
 		public static Warrior Warrior(float x, float z)

@@ -15,7 +15,7 @@ namespace Mars.Tests
 		public void TheLessonsLeadToVictory()
 		{
 			MissionScene.AddRectSelectHint();
-			var commandCenter = MissionScene.Unit<CommandCenter, Mars.UnitBehaviour.CommandCenterBehaviour>(0, -10, 800);
+			var commandCenter = MissionScene.Unit<CommandCenter, Mars.UnitBehaviour.CommandCenterBehaviour>(0, -10);
 			var marine = MissionScene.Marine(0, 0);
 			var reinforcement = new[] { MissionScene.Marine(20, 0), MissionScene.Marine(22, 0) };
 			var enemy = MissionScene.Warrior(40, 0);
@@ -37,7 +37,7 @@ namespace Mars.Tests
 
 			// The command center starts half broken and cannot be lost.
 			Frames.Run(1);
-			Assert.Equal(400, commandCenter.Health);
+			Assert.Equal(50, commandCenter.Health);
 			Assert.True(commandCenter.Immortal);
 
 			// Selecting the marine, then pausing and resuming the game.
