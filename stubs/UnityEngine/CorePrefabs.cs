@@ -10,7 +10,7 @@
 // GameObject (the prefab, its instances and their placeholders) answers GetComponent/GetComponentInChildren/
 // GetComponentInParent for a concrete component class it lacks with a new component of that class, and
 // every component added to it gets its null public fields of engine component types (Component subclasses
-// in namespace UnityEngine*) or GameObject filled with placeholders before its Awake (and those of the engine's asset
+// in namespace UnityEngine*), of the game's concrete scripts, or GameObject filled with placeholders before its Awake (and those of the engine's asset
 // types, such as Material or Sprite, with blank assets): a new child GameObject
 // named after the field, carrying such a component (with a RectTransform for RectTransform and UnityEngine.UI
 // types); arrays of those types become empty arrays. Interfaces and abstract types are never created.
@@ -272,7 +272,7 @@ namespace UnityEngine
 
 		static bool CanPlaceholder(Type type)
 		{
-			return IsEngineObjectType(type) && !type.IsAbstract && !type.IsInterface && !IsCoreBase(type);
+			return (IsEngineObjectType(type) || typeof(MonoBehaviour).IsAssignableFrom(type)) && !type.IsAbstract && !type.IsInterface && !IsCoreBase(type);
 		}
 
 		/// <summary>Fills the component's null public fields of engine component or GameObject types with placeholders.</summary>

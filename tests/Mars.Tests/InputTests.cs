@@ -239,11 +239,6 @@ namespace Mars.Tests
 			spawnPoint.localPosition = new Vector3(0f, 0f, 4f);
 			kazarma.GetComponent<SpawnPlace>().SpawnPointList.Add(spawnPoint);
 
-			var menu = Resources.Load<GameObject>("Views/KazarmaMenuViewPC").GetComponent<KazarmaMenuViewPC>();
-			menu.MarineHover = menu.MarineButton.gameObject.AddComponent<HoverEvent>();
-			menu.BazookaHover = menu.BazookaButton.gameObject.AddComponent<HoverEvent>();
-			menu.MortarHover = menu.MortarButton.gameObject.AddComponent<HoverEvent>();
-
 			var input = CompositionRoot.GetUserInput();
 			Frames.Run(100);
 			return input;

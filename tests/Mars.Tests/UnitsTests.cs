@@ -90,11 +90,6 @@ namespace Mars.Tests
 			spawnPoint.SetParent(kazarma.transform, false);
 			spawnPoint.localPosition = new Vector3(0, 0, 4);
 			kazarma.SpawnPointList.Add(spawnPoint);
-
-			var menu = Resources.Load<GameObject>("Views/KazarmaMenuViewPC").GetComponent<ContextMenu.KazarmaMenuViewPC>();
-			menu.MarineHover = menu.MarineButton.gameObject.AddComponent<Mars.UI.HoverEvent>();
-			menu.BazookaHover = menu.BazookaButton.gameObject.AddComponent<Mars.UI.HoverEvent>();
-			menu.MortarHover = menu.MortarButton.gameObject.AddComponent<Mars.UI.HoverEvent>();
 		}
 
 		[Fact]
