@@ -423,6 +423,7 @@ namespace Mars.Mission
             DeferredReinforcement = new Evtebex.Async.Deferred();
 
             StartTimer();
+            WaitForTimeEnd().Done(() => DeferredReinforcement.Resolve());
 
             return DeferredReinforcement.Promise();
         }

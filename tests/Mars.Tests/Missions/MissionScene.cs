@@ -1,4 +1,5 @@
 using System;
+using Apex.Steering.Props;
 using Mars.Mission;
 using Mars.UI;
 using Mars.UnitBehaviour;
@@ -26,7 +27,7 @@ namespace Mars.Tests
 			var unit = go.AddComponent<TUnit>();
 			go.AddComponent<TBehaviour>();
 			// Units without health (placeholders) have none on their prefab either.
-			var health = unit.Properties == null ? null : unit.Properties.Get<GameProperties.MaxHealth>();
+			var health = unit.Properties.Get<GameProperties.MaxHealth>();
 			if (health != null)
 			{
 				health.Value = 100;
@@ -75,20 +76,47 @@ namespace Mars.Tests
 		}
 
 		/// <summary>
-		/// A marine with its animations, each a second long as the game's clips are about.
+		/// A unit with its animations, each clip a second long as the game's clips are about.
 		/// </summary>
-		public static Marine Marine(float x, float z)
+		public static TUnit Animated<TUnit, TBehaviour, TAnimator, TClips>(float x, float z)
+			where TUnit : Component, IUnit where TBehaviour : Component where TAnimator : Component
 		{
-			foreach (Animations.Marine clip in Enum.GetValues(typeof(Animations.Marine)))
+			foreach (var clip in Enum.GetValues(typeof(TClips)))
 			{
-				Resources.Load<AnimationClip>("Marine/" + clip).length = 1;
+				Resources.Load<AnimationClip>(typeof(TClips).Name + "/" + clip).length = 1;
 			}
-			return Unit<Marine, HumanUnitBehaviour>(x, z, typeof(Animation), typeof(Animations.MarineAnimator));
+			return Unit<TUnit, TBehaviour>(x, z, typeof(Animation), typeof(TAnimator));
 		}
 
-		public static Warrior Warrior(float x, float z)
+		/// <summary>
+		/// Barracks with the point beside them where their units come out.
+		/// </summary>
+		public static Kazarma Kazarma()
 		{
-			return Unit<Warrior, AlienUnitBehaviour>(x, z);
+			var kazarma = Unit<Kazarma, KazarmaBehaviour>(0, 0, typeof(SpawnPlace));
+			var point = new GameObject("SpawnPoint").transform;
+			point.SetParent(kazarma.transform, false);
+			point.localPosition = new Vector3(0, 0, -5);
+			kazarma.GetComponent<SpawnPlace>().SpawnPointList.Add(point);
+			return kazarma;
+		}
+
+		public static Marine Marine(float x, float z)
+		{
+			return Animated<Marine, HumanUnitBehaviour, Animations.MarineAnimator, Animations.Marine>(x, z);
+		}
+
+		public static Hunter Hunter(float x, float z)
+		{
+			return Animated<Hunter, AlienUnitBehaviour, Animations.HunterAnimator, Animations.Hunter>(x, z);
+		}
+
+		/// <summary>
+		/// Puts a unit built here in the Resources folder as the prefab its type spawns from.
+		/// </summary>
+		public static void Prefab(Units type, Component unit)
+		{
+			Resources.Add("Units/" + type, unit.gameObject);
 		}
 
 		/// <summary>
@@ -107,6 +135,35 @@ namespace Mars.Tests
 			return group;
 		}
 
+		/// <summary>
+		/// A group of the older kind, which keeps its units switched off until the mission spawns
+		/// them.
+		/// </summary>
+		public static UnitGroup OldGroup(params Component[] units)
+		{
+			var go = new GameObject("Group");
+			foreach (var unit in units)
+			{
+				unit.transform.SetParent(go.transform, true);
+			}
+			return go.AddComponent<UnitGroup>();
+		}
+
+		/// <summary>
+		/// A patrol route through points at (x, z) pairs.
+		/// </summary>
+		public static PatrolRoute Route(params float[] xz)
+		{
+			var route = new GameObject("PatrolRoute").AddComponent<PatrolRoute>();
+			route.patrolPoints = new Transform[xz.Length / 2];
+			for (var i = 0; i < route.patrolPoints.Length; i++)
+			{
+				route.patrolPoints[i] = new GameObject("Point").transform;
+				route.patrolPoints[i].position = new Vector3(xz[2 * i], 0, xz[2 * i + 1]);
+			}
+			return route;
+		}
+
 		public static T Marker<T>(float x, float z) where T : Component
 		{
 			var go = new GameObject(typeof(T).Name);
@@ -115,13 +172,17 @@ namespace Mars.Tests
 		}
 
 		/// <summary>
-		/// The mission object, played as the player's head mission: its fields are set before it
-		/// wakes, then the first frame runs it.
+		/// The mission object, played as the player's head mission, with the presenter its scene
+		/// puts beside it: its fields are set before it wakes, then the first frame runs it.
 		/// </summary>
-		public static T Mission<T>(Action<T> setup) where T : Mission.Mission
+		public static T Mission<T>(Action<T> setup, Type presenter = null) where T : Mission.Mission
 		{
 			var go = new GameObject(typeof(T).Name);
 			go.SetActive(false);
+			if (presenter != null)
+			{
+				go.AddComponent(presenter);
+			}
 			var mission = go.AddComponent<T>();
 			CompositionRoot.GetGame().HeadMission = new HeadMission(mission.MissionType, false);
 			setup(mission);
@@ -130,11 +191,21 @@ namespace Mars.Tests
 		}
 
 		/// <summary>
-		/// Won: the next mission is unlocked and the campaign is loaded.
+		/// Won: the next mission, if there is one, is unlocked and the campaign is loaded.
 		/// </summary>
 		public static void AssertWon(Missions mission)
 		{
-			Assert.Equal(mission + 1, CompositionRoot.GetGame().HeadMission.Mission);
+			var next = Enum.IsDefined(typeof(Missions), mission + 1) ? mission + 1 : mission;
+			Assert.Equal(next, CompositionRoot.GetGame().HeadMission.Mission);
+			Assert.Equal("CampaignPC", Application.loadedLevelName);
+		}
+
+		/// <summary>
+		/// Lost, and back to the campaign with nothing unlocked.
+		/// </summary>
+		public static void AssertLost(Missions mission)
+		{
+			Assert.Equal(mission, CompositionRoot.GetGame().HeadMission.Mission);
 			Assert.Equal("CampaignPC", Application.loadedLevelName);
 		}
 
@@ -159,6 +230,21 @@ namespace Mars.Tests
 			return (PauseMenuViewPC)((Component)mission).GetComponent<BaseMissionPresenter>().PauseMenuView;
 		}
 
+		/// <summary>
+		/// The player reads the character dialogs for a while, clicking on through each one.
+		/// </summary>
+		public static void ReadDialogs(float seconds)
+		{
+			for (var time = 0f; time < seconds; time += 0.5f)
+			{
+				Frames.RunSeconds(0.5f);
+				foreach (var box in CompositionRoot.GetMissionUIRoot().DialogPanel.GetComponentsInChildren<CharacterDialogBox>())
+				{
+					box.Button.onClick.Invoke();
+				}
+			}
+		}
+
 		public static void ClickVictory()
 		{
 			CompositionRoot.GetMissionUIRoot().DialogPanel.GetComponentInChildren<VictoryDialogBox>().ButtonContinue.onClick.Invoke();
@@ -168,28 +254,6 @@ namespace Mars.Tests
 		{
 			var box = CompositionRoot.GetMissionUIRoot().DialogPanel.GetComponentInChildren<DefeatDialogBox>();
 			(result == DefeatResult.Restart ? box.ButtonRestart : box.ButtonMenu).onClick.Invoke();
-		}
-
-		/// <summary>
-		/// The rectangle selection hint as its prefab holds it: two sliding fingers and the
-		/// rectangle between them.
-		/// </summary>
-		public static void AddRectSelectHint()
-		{
-			var go = new GameObject("MouseRectSelect");
-			go.SetActive(false);
-			var hint = go.AddComponent<TutorialFingerRectSelect>();
-			hint.FingerSlide1 = Child<TutorialFingerSlide2D>(go, "Finger1");
-			hint.FingerSlide2 = Child<TutorialFingerSlide2D>(go, "Finger2");
-			hint.SelectionRect = Child<SelectionRect>(go, "SelectionRect");
-			Resources.Add("Widgets/MouseRectSelect", go);
-		}
-
-		static T Child<T>(GameObject parent, string name) where T : Component
-		{
-			var go = new GameObject(name, typeof(RectTransform));
-			go.transform.SetParent(parent.transform, false);
-			return go.AddComponent<T>();
 		}
 	}
 }

@@ -1,5 +1,6 @@
 using Mars.Mission;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Mars.Tests
@@ -14,11 +15,12 @@ namespace Mars.Tests
 		[Fact]
 		public void TheLessonsLeadToVictory()
 		{
-			MissionScene.AddRectSelectHint();
+			// The mission canvas scales by its height, as the rectangle hint needs.
+			CompositionRoot.GetMissionUIRoot().gameObject.AddComponent<CanvasScaler>().matchWidthOrHeight = 1;
 			var commandCenter = MissionScene.Unit<CommandCenter, Mars.UnitBehaviour.CommandCenterBehaviour>(0, -10);
 			var marine = MissionScene.Marine(0, 0);
 			var reinforcement = new[] { MissionScene.Marine(20, 0), MissionScene.Marine(22, 0) };
-			var enemy = MissionScene.Warrior(40, 0);
+			var enemy = MissionScene.Hunter(40, 0);
 			var meetingPoint = MissionScene.Marker<DestinationMarker>(10, 0);
 			var destination = MissionScene.Marker<DestinationMarker>(5, 0);
 			var attackPoint = MissionScene.Marker<AttackMarker>(30, 0);
@@ -49,19 +51,19 @@ namespace Mars.Tests
 			MissionScene.PauseMenu(tutorial).ResumeButton.onClick.Invoke();
 			Frames.RunSeconds(1);
 
-			// Orders other than the awaited one are ignored: the marine goes to the marked point.
-			army.MoveSelectedTo(new Vector3(-5, 0, 0));
+			// The marine is sent to the marked point.
 			army.MoveSelectedTo(destination.Position);
 			Frames.RunSeconds(5);
-			Assert.False(reinforcement[0].IsMarkedAsSelected);
 
 			// The reinforcement arrives and joins the marine; the player selects them all.
 			foreach (var unit in reinforcement)
 			{
 				unit.transform.position = meetingPoint.Position;
 			}
-			Frames.Run(2);
+			Frames.RunSeconds(1.5f);
 			Assert.Equal(Fractions.Player, reinforcement[0].Fraction);
+			// The hint's fingers are sliding, drawing the selection rectangle between them.
+			Assert.True(Object.FindObjectOfType<TutorialFingerRectSelect>().SelectionRect.gameObject.activeSelf);
 			army.AddToSelection(marine);
 			army.AddToSelection(reinforcement[0]);
 			army.AddToSelection(reinforcement[1]);

@@ -1,0 +1,100 @@
+using Mars.ContextMenu;
+using Mars.Mission;
+using Mars.UI;
+using Mars.UnitBehaviour;
+using UnityEngine;
+using Xunit;
+
+namespace Mars.Tests
+{
+	public class AlmostReadyTests
+	{
+		Marine Marine;
+		AlienAntenna EnemyBase;
+		Placeholder TurretPlace;
+		Placeholder BuildingPlace;
+		BlueBonusContainer Container;
+		Hunter Attacker;
+		AlmostReady Mission;
+
+		public AlmostReadyTests()
+		{
+			Frames.Reset();
+			MissionScene.Prefab(Units.Kazarma, MissionScene.Kazarma());
+			Marine = MissionScene.Marine(0, 0);
+			EnemyBase = MissionScene.Unit<AlienAntenna, AlienAntennaBehaviour>(90, 90);
+			TurretPlace = MissionScene.Unit<Placeholder, PlaceholderBehaviour>(10, 0);
+			BuildingPlace = MissionScene.Unit<Placeholder, PlaceholderBehaviour>(-10, 0);
+			BuildingPlace.Type = Units.BuildingPlaceholder;
+			Container = MissionScene.Container<BlueBonusContainer>(20, 20, 1000);
+			Attacker = MissionScene.Hunter(50, 50);
+			Mission = MissionScene.Mission<AlmostReady>(m => {
+				m.EnemyBase = EnemyBase;
+				m.TurretPlaceholder = TurretPlace;
+				m.BuildingPlaceholder = BuildingPlace;
+				m.BonusContainer = Container;
+				m.MeetingPoint = MissionScene.Marker<DestinationMarker>(30, 30);
+				m.TurretPlaceholderMarker = MissionScene.Marker<DestinationMarker>(10, 0);
+				m.BuilderPlaceholderMarker = MissionScene.Marker<DestinationMarker>(-10, 0);
+				m.PlayerBaseGroup = MissionScene.Group(MissionScene.Unit<CommandCenter, CommandCenterBehaviour>(0, -10));
+				m.EnemyBaseGroup = MissionScene.Group(EnemyBase);
+				m.BaseAttackGroup = MissionScene.Group(Attacker);
+				m.BonusContainerGroup = MissionScene.Group(Container);
+				m.ReinforcementGroup = MissionScene.Group(Marine);
+			});
+		}
+
+		[Fact]
+		public void BuildingTheBaseAndDestroyingTheEnemysWins()
+		{
+			// The container pays for the turret and the barracks.
+			Frames.RunSeconds(2);
+			Marine.transform.position = Container.transform.position;
+			Frames.RunSeconds(5);
+			Assert.Contains(Units.HumanTurret, Mission.AvailableToProduce);
+			TurretPlace.OnClick();
+			Frames.RunSeconds(1);
+			TurretPlace.OnMenuItemClick(Units.HumanTurret);
+			Frames.RunSeconds(5);
+			BuildingPlace.OnClick();
+			Frames.RunSeconds(1);
+			BuildingPlace.OnMenuItemClick(Units.Kazarma);
+			Frames.RunSeconds(5);
+
+			// Six marines from the new barracks.
+			var kazarma = BuildingPlace.LastBuilded.GetComponent<Kazarma>();
+			kazarma.OnClick();
+			Frames.RunSeconds(1);
+			for (var i = 0; i < 6; i++)
+			{
+				kazarma.OnMenuItemClick(Units.Marine);
+			}
+			Frames.RunSeconds(10);
+			Assert.True(Attacker.gameObject.activeSelf);
+
+			// The attack is beaten; the player finds the enemy's base and destroys it.
+			Attacker.TakeHit(1000);
+			Frames.RunSeconds(5);
+			CompositionRoot.GetGameCamera().MoveTo(EnemyBase.GroundPosition);
+			Frames.RunSeconds(10);
+			EnemyBase.TakeHit(1000);
+			Frames.RunSeconds(10);
+			MissionScene.ClickVictory();
+			Frames.RunSeconds(2);
+
+			MissionScene.AssertWon(Missions.AlmostReady);
+		}
+
+		[Fact]
+		public void RunningOutOfTimeIsADefeat()
+		{
+			Frames.RunSeconds(2);
+			Marine.transform.position = Container.transform.position;
+			Frames.RunSeconds(1810, 0.5f);
+			MissionScene.ClickDefeat(DefeatResult.Restart);
+			Frames.RunSeconds(2);
+
+			MissionScene.AssertRestarted(Missions.AlmostReady);
+		}
+	}
+}
