@@ -108,15 +108,13 @@ namespace Mars.Mission
                                          .Then(() => Timers.Wait(1f))
                                          .Then(() => View.ShowHeroDiedDialog())
                                          .Done(() => AudioManager.Shutdown())
-                                         .Then(View.ShowDefeat)
-                                         .Done(Defeat);
+                                         .Then(() => View.ShowDefeat().Done(result => Defeat(result)));
 
             PlayerBaseGroup.WaitForMemberDied().Then(() => GameCamera.AnimatedMoveTo(PlayerBaseGroup.GroupPivot, 1f))
                                                .Then(() => Timers.Wait(1f))
                                                .Then(() => View.ShowPlayerBaseDestroyedDialog())
                                                .Done(() => AudioManager.Shutdown())
-                                               .Then(View.ShowDefeat)
-                                               .Done(Defeat);
+                                               .Then(() => View.ShowDefeat().Done(result => Defeat(result)));
 
             // Factory loss is also a defeat, without a camera move. The factory is handed to the
             // player only at the reinforcement step.

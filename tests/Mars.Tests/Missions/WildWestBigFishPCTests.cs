@@ -98,15 +98,15 @@ namespace Mars.Tests
 		}
 
 		[Fact]
-		public void TheHerosDeathIsADefeat()
+		public void TheHerosDeathIsADefeatThatCanBeRestarted()
 		{
 			Frames.RunSeconds(10);
 			Hero.TakeHit(1000);
 			Frames.RunSeconds(10);
-			MissionScene.ClickDefeat(DefeatResult.Menu);
+			MissionScene.ClickDefeat(DefeatResult.Restart);
 			Frames.RunSeconds(2);
 
-			MissionScene.AssertLost(Missions.WildWestBigFish);
+			MissionScene.AssertRestarted(Missions.WildWestBigFish);
 		}
 	}
 }
