@@ -28,7 +28,7 @@ namespace Host
 			while (Application.loadedLevelName == "" && Time.time < 10f) {
 				Frames.Run(1, 1f / 30f);
 			}
-			Console.WriteLine("Quality level: " + QualitySettings.names[QualitySettings.GetQualityLevel()]);
+			Console.WriteLine("Quality level: " + QualitySettings.GetQualityLevel());
 			Console.WriteLine("Resolution: " + Screen.width + "x" + Screen.height + (Screen.fullScreen ? ", full screen" : ", windowed"));
 			Console.WriteLine("Level " + Application.loadedLevelName + " loaded after " + Time.time.ToString("0.00") + " s");
 			return Application.loadedLevelName == "" ? 1 : 0;
