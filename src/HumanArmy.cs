@@ -249,6 +249,7 @@ namespace Mars
 		public bool SelectUnitsInRect(Vector2 point1, Vector2 point2)
 		{
 			var units = FindInRect(point1, point2);
+			HideSelecting();
 			if (units.Count == 0)
 			{
 				return false;
@@ -265,6 +266,7 @@ namespace Mars
 		public bool SelectUnitsInRectAdditive(Vector2 point1, Vector2 point2)
 		{
 			var units = FindInRect(point1, point2);
+			HideSelecting();
 			foreach (var unit in units)
 			{
 				AddToSelection(unit);
@@ -325,6 +327,17 @@ namespace Mars
 		private static bool IsAwaited(IPointMarker marker, Vector3 point)
 		{
 			return marker != null && Measure.IsReachable(point, marker.Position, marker.DetectRadius * marker.DetectRadius);
+		}
+
+		/// <summary>
+		/// The drag that marked the units has ended.
+		/// </summary>
+		private void HideSelecting()
+		{
+			foreach (var unit in UnitRepository.AllHumans)
+			{
+				unit.HideMarker(EUnitMarkers.Selecting);
+			}
 		}
 
 		private static bool IsSelectable(IUnit unit)

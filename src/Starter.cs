@@ -13,6 +13,7 @@ namespace Mars
 			if (game.IsFirstPlay)
 			{
 				SetMaximumQualityLevel();
+				game.IsFirstPlay = false;
 			}
 
 			loadingScreen.LoadLevel(Scenes.MainMenu);

@@ -119,8 +119,12 @@ namespace Mars.Animations
 			CrossFade(Mortar.AttackStartComplete);
 		}
 
+		/// <summary>
+		/// Packing up: the crew carries the mortar again.
+		/// </summary>
 		public void StopAttack()
 		{
+			ShowMode(UnitModes.Mobile);
 			CrossFade(Mortar.AttackFinishComplete);
 		}
 

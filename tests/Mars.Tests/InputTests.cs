@@ -37,6 +37,9 @@ namespace Mars.Tests
 			Assert.True(first.IsMarkedAsSelected);
 			Assert.True(second.IsMarkedAsSelected);
 			Assert.False(outside.IsMarkedAsSelected);
+			// The dashed marks of the drag are gone once it has ended.
+			Assert.False(IsDashedMarkShown(first));
+			Assert.False(IsDashedMarkShown(second));
 
 			var firstDistance = Vector3.Distance(first.GroundPosition, target);
 			var secondDistance = Vector3.Distance(second.GroundPosition, target);
@@ -256,6 +259,16 @@ namespace Mars.Tests
 			body.AddComponent<SphereCollider>();
 			body.AddComponent<InputCollider>();
 			return unit.GetComponentAs<IUnit>();
+		}
+
+		private static bool IsDashedMarkShown(IUnit unit)
+		{
+			foreach (Transform child in unit.Transform)
+			{
+				if (child.name.StartsWith("Dashed") && child.gameObject.activeSelf)
+					return true;
+			}
+			return false;
 		}
 
 		private static IPointMarker Marker(Vector3 position)

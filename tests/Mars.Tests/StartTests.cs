@@ -26,7 +26,7 @@ namespace Mars.Tests
 		[Fact]
 		public void StarterLeavesTheQualityAloneAfterTheFirstPlay()
 		{
-			CompositionRoot.GetGame().IsFirstPlay = false;
+			new GameObject("Start").AddComponent<Starter>();
 			QualitySettings.SetQualityLevel(3);
 			new GameObject("Start").AddComponent<Starter>();
 

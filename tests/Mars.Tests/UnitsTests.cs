@@ -369,5 +369,29 @@ namespace Mars.Tests
 			Assert.Null(repository.FirstOrDefault(Units.BuildingPlaceholder));
 			Assert.True(kazarma.gameObject.activeSelf);
 		}
+
+		[Fact]
+		public void AMortarPackedUpAfterFiringIsCarriedAgain()
+		{
+			var prefab = Prefab<Mortar>(Units.Mortar);
+			prefab.MaxHealth.Value = 100;
+			var mortar = Spawn<Mortar>(Units.Mortar, Vector3.zero);
+			var standing = new GameObject("MortarObject");
+			standing.transform.SetParent(mortar.transform, false);
+			standing.AddComponent<MortarObject>();
+			var carried = new GameObject("MortarCarried");
+			carried.transform.SetParent(mortar.transform, false);
+			carried.AddComponent<MortarPlaceholderCollected>();
+			var animator = mortar.GetComponent<Animations.MortarAnimator>();
+
+			animator.SwitchMode(UnitModes.Stationary);
+			Assert.True(standing.activeSelf);
+			Assert.False(carried.activeSelf);
+
+			// Packing up after an engagement is StopAttack alone, as the mortar's states do it.
+			animator.StopAttack();
+			Assert.False(standing.activeSelf);
+			Assert.True(carried.activeSelf);
+		}
 	}
 }
