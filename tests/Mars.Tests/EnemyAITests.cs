@@ -1,0 +1,226 @@
+using Mars;
+using Mars.ContextMenu;
+using Mars.Mission;
+using Mars.UnitBehaviour;
+using Evtebex.Utils;
+using UnityEngine;
+using Xunit;
+
+namespace Mars.Tests
+{
+	public class EnemyAITests
+	{
+		public EnemyAITests()
+		{
+			Frames.Reset();
+		}
+
+		private static T Prefab<T>(Units unitType) where T : Component
+		{
+			return Resources.Load<GameObject>("Units/" + unitType).GetComponent<T>();
+		}
+
+		// A marine that does no harm, so the fight is the alien's alone.
+		private static void GiveMarineStats()
+		{
+			var marine = Prefab<Marine>(Units.Marine);
+			marine.MaxHealth.Value = 30;
+			marine.MaxSpeed.Value = 3;
+			marine.AggroRadius.Value = 12;
+			marine.AttackRadius.Value = 10;
+			marine.Damage.Value = 0;
+			marine.AttackFrequency.Value = 2;
+		}
+
+		private static void GiveHunterStats()
+		{
+			var hunter = Prefab<Hunter>(Units.Hunter);
+			hunter.MaxHealth.Value = 30;
+			hunter.MaxSpeed.Value = 3;
+			hunter.AggroRadius.Value = 12;
+			hunter.AttackRadius.Value = 8;
+			hunter.Damage.Value = 10;
+			hunter.AttackFrequency.Value = 1;
+			hunter.BulletSpeed.Value = 20;
+		}
+
+		private static T Spawn<T>(Units unitType, Vector3 position) where T : Component
+		{
+			var unit = CompositionRoot.GetResourceManager().GetFromPool<Units, T>(unitType);
+			unit.transform.position = position;
+			return unit;
+		}
+
+		[Fact]
+		public void AnIdleHunterDetectsAMarineInItsAggroRangeChasesAndShootsItDeadThenIdlesAgain()
+		{
+			GiveMarineStats();
+			GiveHunterStats();
+			var hunter = Spawn<Hunter>(Units.Hunter, Vector3.zero);
+			var ai = hunter.GetComponent<AlienUnitBehaviour>();
+			Frames.RunSeconds(1f);
+			Assert.Same(ai.StateIdle, ai.State);
+
+			// In aggro range (12) but out of attack range (8): the hunter has to close in first.
+			var marine = Spawn<Marine>(Units.Marine, new Vector3(11, 0, 0));
+			Frames.RunSeconds(0.5f);
+			Assert.Same(ai.StateChasing, ai.State);
+			Assert.Same(marine, ai.Target);
+			Frames.RunSeconds(2f);
+			Assert.Same(ai.StateAttacking, ai.State);
+			Assert.True(Vector3.Distance(hunter.GroundPosition, marine.GroundPosition) <= 7.01f);
+			Assert.True(Vector3.Dot(hunter.transform.forward, (marine.GroundPosition - hunter.GroundPosition).normalized) > 0.9f);
+			Assert.Equal(30f, marine.Health);
+
+			// One plasma shot a second after the attack starts and every second on, 10 damage each.
+			Frames.RunSeconds(1f);
+			Assert.Equal(20f, marine.Health);
+			Frames.RunSeconds(1f);
+			Assert.Equal(10f, marine.Health);
+			Frames.RunSeconds(1.5f);
+			Assert.True(marine.IsDead());
+			Assert.Same(ai.StateIdle, ai.State);
+		}
+
+		[Fact]
+		public void AnIdleHunterLeavesAloneUnitsOutOfItsAggroRangeOrNotOfThePlayersSide()
+		{
+			GiveMarineStats();
+			GiveHunterStats();
+			var hunter = Spawn<Hunter>(Units.Hunter, Vector3.zero);
+			var ai = hunter.GetComponent<AlienUnitBehaviour>();
+			var far = Spawn<Marine>(Units.Marine, new Vector3(0, 0, 13));
+			var captive = Spawn<Marine>(Units.Marine, new Vector3(5, 0, 0));
+			var ally = Spawn<Marine>(Units.Marine, new Vector3(-5, 0, 0));
+			captive.Fraction = Fractions.Neutral;
+			ally.Fraction = Fractions.Enemy;
+
+			Frames.RunSeconds(3f);
+			Assert.Same(ai.StateIdle, ai.State);
+			Assert.Equal(0f, hunter.GroundPosition.z, 1);
+			Assert.Equal(30f, captive.Health);
+			Assert.Equal(30f, ally.Health);
+
+			// The far marine steps into range and is taken on.
+			far.Move(new Vector3(0, 0, 10));
+			Frames.RunSeconds(2f);
+			Assert.Same(far, ai.Target);
+			Frames.RunSeconds(3f);
+			Assert.True(far.Health < 30f);
+			Assert.Equal(30f, captive.Health);
+			Assert.Equal(30f, ally.Health);
+		}
+
+		[Fact]
+		public void AHunterOnAnAggressiveMoveFightsAMarineOnItsWayThenGoesOnToItsPointAndIdles()
+		{
+			GiveMarineStats();
+			GiveHunterStats();
+			var hunter = Spawn<Hunter>(Units.Hunter, Vector3.zero);
+			var ai = hunter.GetComponent<AlienUnitBehaviour>();
+			var marine = Spawn<Marine>(Units.Marine, new Vector3(20, 0, 6));
+			Frames.Run(2);
+
+			// The marine comes into the hunter's aggro range (12) about ten metres on.
+			hunter.AggressiveMove(new Vector3(30, 0, 0));
+			Frames.RunSeconds(2f);
+			Assert.Same(ai.StateAggroMoving, ai.State);
+			Frames.RunSeconds(5f);
+			Assert.Same(ai.StateAggroAttacking, ai.State);
+			Assert.Same(marine, ai.Target);
+			Assert.True(hunter.GroundPosition.x < 20f);
+
+			Frames.RunSeconds(4f);
+			Assert.True(marine.IsDead());
+			Frames.RunSeconds(6f);
+			Assert.Same(ai.StateIdle, ai.State);
+			Assert.True(Vector3.Distance(hunter.GroundPosition, new Vector3(30, 0, 0)) < 0.5f);
+		}
+
+		private static Placeholder TurretPlaceholder(Vector3 position)
+		{
+			var spot = new GameObject("TurretPlaceholder");
+			spot.SetActive(false);
+			var placeholder = spot.AddComponent<Placeholder>();
+			placeholder.Type = Units.TurretPlaceholder;
+			spot.AddComponent<PlaceholderBehaviour>();
+			spot.transform.position = position;
+			spot.SetActive(true);
+			return placeholder;
+		}
+
+		[Fact]
+		public void TheDesertKnightBuildsAnAlienTurretEveryTwentySecondsOnAFreePlaceholderOnly()
+		{
+			Prefab<Kazarma>(Units.Kazarma).MaxHealth.Value = 500;
+			var mission = new GameObject("Mission").AddComponent<TestMission>();
+			var free = TurretPlaceholder(new Vector3(0, 0, 0));
+			var busy = TurretPlaceholder(new Vector3(20, 0, 0));
+			new GameObject("DesertKnight").AddComponent<DesertKnightAI>();
+			Frames.RunSeconds(19.5f);
+			Assert.Null(free.LastBuilded);
+			Assert.Null(busy.LastBuilded);
+
+			// The player starts building on one spot just before the knight's turn.
+			mission.Karmium = 100000;
+			busy.OnMenuItemClick(Units.Kazarma);
+			Frames.RunSeconds(1f);
+			Assert.NotNull(busy.LastBuilded.GetComponent<Kazarma>());
+			var turret = free.LastBuilded.GetComponentAs<IUnit>();
+			Assert.Contains(turret.UnitType, new[] { Units.AlienTurret, Units.AlienAirTurret, Units.AlienGunAntiunit });
+			Assert.Equal(Fractions.Enemy, turret.Fraction);
+			Assert.Equal(new Vector3(0, 0, 0), turret.GroundPosition);
+			Assert.Contains(turret, CompositionRoot.GetUnitRepository().AllEnemies);
+
+			// Once built, the turret leaves a placeholder behind for either side when it falls.
+			Frames.RunSeconds(1f);
+			Assert.Equal(Fractions.Player | Fractions.Enemy, free.LastBuilded.GetComponent<TurretBehaviour>().RestorePlaceholdersFor);
+		}
+
+		[Fact]
+		public void ALeaderSeeingAMarineCallsAWaveAtOnceAndTheNextOnlyAfterItsCooldown()
+		{
+			GiveMarineStats();
+			GiveHunterStats();
+			Prefab<Marine>(Units.Marine).MaxHealth.Value = 10000;
+			var marine = Spawn<Marine>(Units.Marine, new Vector3(8, 0, 0));
+			var spawner = new GameObject("Spawner").AddComponent<EndlessSpawner>();
+			spawner.transform.position = new Vector3(-10, 0, 0);
+			spawner.SpawnPointList.Add(spawner.transform);
+			spawner.SpawnInterval = 0.1f;
+			spawner.Waves.Add(new Wave { Packs = new System.Collections.Generic.List<Pack> { new Pack { Unit = Units.Hunter, Count = 1 } } });
+			// The scene's leader, with its stats and spawner in place before it wakes.
+			var leaderObject = new GameObject("Leader");
+			leaderObject.SetActive(false);
+			var leader = leaderObject.AddComponent<Leader>();
+			leader.MaxHealth.Value = 100;
+			leader.AggroRadius.Value = 12;
+			leader.AttackRadius.Value = 8;
+			leaderObject.AddComponent<Health>();
+			leaderObject.AddComponent<Scanner>();
+			leaderObject.AddComponent<Animation>();
+			leaderObject.AddComponent<Animations.LeaderAnimator>();
+			var behaviour = leaderObject.AddComponent<LeaderBehaviour>();
+			behaviour.Spawner = spawner;
+			leaderObject.SetActive(true);
+			var patrol = new PingPongRoute();
+			patrol.AddPoint(new Vector3(0, 0, 0));
+			patrol.AddPoint(new Vector3(0, 0, 3));
+			behaviour.AggressiveMove(patrol);
+			var repository = CompositionRoot.GetUnitRepository();
+
+			// The wave comes 1.5 s after the leader starts calling it.
+			Frames.RunSeconds(1.3f);
+			Assert.Equal(0, repository.CountOf(Units.Hunter));
+			Frames.RunSeconds(0.7f);
+			Assert.Equal(1, repository.CountOf(Units.Hunter));
+
+			// The marine stays in sight, but the next call waits 8 s from the first.
+			Frames.RunSeconds(7f);
+			Assert.Equal(1, repository.CountOf(Units.Hunter));
+			Frames.RunSeconds(1.5f);
+			Assert.Equal(2, repository.CountOf(Units.Hunter));
+			Assert.False(marine.IsDead());
+		}
+	}
+}
