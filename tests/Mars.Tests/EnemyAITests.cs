@@ -5,6 +5,7 @@ using Mars.UnitBehaviour;
 using Evtebex.Utils;
 using UnityEngine;
 using Xunit;
+using static Mars.Tests.UnitPrefabs;
 
 namespace Mars.Tests
 {
@@ -15,47 +16,12 @@ namespace Mars.Tests
 			Frames.Reset();
 		}
 
-		private static T Prefab<T>(Units unitType) where T : Component
-		{
-			return Resources.Load<GameObject>("Units/" + unitType).GetComponent<T>();
-		}
-
-		// A marine that does no harm, so the fight is the alien's alone.
-		private static void GiveMarineStats()
-		{
-			var marine = Prefab<Marine>(Units.Marine);
-			marine.MaxHealth.Value = 30;
-			marine.MaxSpeed.Value = 3;
-			marine.AggroRadius.Value = 12;
-			marine.AttackRadius.Value = 10;
-			marine.Damage.Value = 0;
-			marine.AttackFrequency.Value = 2;
-		}
-
-		private static void GiveHunterStats()
-		{
-			var hunter = Prefab<Hunter>(Units.Hunter);
-			hunter.MaxHealth.Value = 30;
-			hunter.MaxSpeed.Value = 3;
-			hunter.AggroRadius.Value = 12;
-			hunter.AttackRadius.Value = 8;
-			hunter.Damage.Value = 10;
-			hunter.AttackFrequency.Value = 1;
-			hunter.BulletSpeed.Value = 20;
-		}
-
-		private static T Spawn<T>(Units unitType, Vector3 position) where T : Component
-		{
-			var unit = CompositionRoot.GetResourceManager().GetFromPool<Units, T>(unitType);
-			unit.transform.position = position;
-			return unit;
-		}
-
 		[Fact]
 		public void AnIdleHunterDetectsAMarineInItsAggroRangeChasesAndShootsItDeadThenIdlesAgain()
 		{
-			GiveMarineStats();
-			GiveHunterStats();
+			// A marine that does no harm, so the fight is the alien's alone.
+			GiveMarineStats(30, 0);
+			GiveHunterStats(10);
 			var hunter = Spawn<Hunter>(Units.Hunter, Vector3.zero);
 			var ai = hunter.GetComponent<AlienUnitBehaviour>();
 			Frames.RunSeconds(1f);
@@ -85,8 +51,8 @@ namespace Mars.Tests
 		[Fact]
 		public void AnIdleHunterLeavesAloneUnitsOutOfItsAggroRangeOrNotOfThePlayersSide()
 		{
-			GiveMarineStats();
-			GiveHunterStats();
+			GiveMarineStats(30, 0);
+			GiveHunterStats(10);
 			var hunter = Spawn<Hunter>(Units.Hunter, Vector3.zero);
 			var ai = hunter.GetComponent<AlienUnitBehaviour>();
 			var far = Spawn<Marine>(Units.Marine, new Vector3(0, 0, 13));
@@ -114,8 +80,8 @@ namespace Mars.Tests
 		[Fact]
 		public void AHunterOnAnAggressiveMoveFightsAMarineOnItsWayThenGoesOnToItsPointAndIdles()
 		{
-			GiveMarineStats();
-			GiveHunterStats();
+			GiveMarineStats(30, 0);
+			GiveHunterStats(10);
 			var hunter = Spawn<Hunter>(Units.Hunter, Vector3.zero);
 			var ai = hunter.GetComponent<AlienUnitBehaviour>();
 			var marine = Spawn<Marine>(Units.Marine, new Vector3(20, 0, 6));
@@ -180,8 +146,8 @@ namespace Mars.Tests
 		[Fact]
 		public void ALeaderSeeingAMarineCallsAWaveAtOnceAndTheNextOnlyAfterItsCooldown()
 		{
-			GiveMarineStats();
-			GiveHunterStats();
+			GiveMarineStats(30, 0);
+			GiveHunterStats(10);
 			Prefab<Marine>(Units.Marine).MaxHealth.Value = 10000;
 			var marine = Spawn<Marine>(Units.Marine, new Vector3(8, 0, 0));
 			var spawner = new GameObject("Spawner").AddComponent<EndlessSpawner>();

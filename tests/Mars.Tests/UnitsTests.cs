@@ -3,6 +3,7 @@ using Mars;
 using Mars.Mission;
 using UnityEngine;
 using Xunit;
+using static Mars.Tests.UnitPrefabs;
 
 namespace Mars.Tests
 {
@@ -13,48 +14,11 @@ namespace Mars.Tests
 			Frames.Reset();
 		}
 
-		// The game's prefabs carry their stats as inspector values; the blank prefab of a unit gets
-		// them here, before the pool makes instances of it.
-		private static T Prefab<T>(Units unitType) where T : Component
-		{
-			return Resources.Load<GameObject>("Units/" + unitType).GetComponent<T>();
-		}
-
-		private static void GiveMarineStats()
-		{
-			var marine = Prefab<Marine>(Units.Marine);
-			marine.MaxHealth.Value = 100;
-			marine.MaxSpeed.Value = 3;
-			marine.AggroRadius.Value = 12;
-			marine.AttackRadius.Value = 10;
-			marine.Damage.Value = 10;
-			marine.AttackFrequency.Value = 2;
-		}
-
-		private static void GiveHunterStats()
-		{
-			var hunter = Prefab<Hunter>(Units.Hunter);
-			hunter.MaxHealth.Value = 30;
-			hunter.MaxSpeed.Value = 3;
-			hunter.AggroRadius.Value = 12;
-			hunter.AttackRadius.Value = 8;
-			hunter.Damage.Value = 1;
-			hunter.AttackFrequency.Value = 1;
-			hunter.BulletSpeed.Value = 20;
-		}
-
-		private static T Spawn<T>(Units unitType, Vector3 position) where T : Component
-		{
-			var unit = CompositionRoot.GetResourceManager().GetFromPool<Units, T>(unitType);
-			unit.transform.position = position;
-			return unit;
-		}
-
 		[Fact]
 		public void AMarineOrderedToAttackAHunterShootsItDeadAndItLeavesTheRepositoryAndItsArmy()
 		{
-			GiveMarineStats();
-			GiveHunterStats();
+			GiveMarineStats(100, 10);
+			GiveHunterStats(1);
 			var repository = CompositionRoot.GetUnitRepository();
 			var alienArmy = CompositionRoot.GetAlienArmy();
 			var marine = Spawn<Marine>(Units.Marine, Vector3.zero);
@@ -95,7 +59,7 @@ namespace Mars.Tests
 		[Fact]
 		public void AKazarmaChargesEachMarineWhenOrderedBuildsThemInTurnAndRefusesOneTheMissionCannotPay()
 		{
-			GiveMarineStats();
+			GiveMarineStats(100, 10);
 			GiveKazarmaItsParts();
 			var mission = new GameObject("Mission").AddComponent<TestMission>();
 			var kazarma = Spawn<Kazarma>(Units.Kazarma, new Vector3(20, 0, 0));
@@ -126,7 +90,7 @@ namespace Mars.Tests
 		[Fact]
 		public void ASpawnerSpawnsItsWaveOneUnitAtATimeAtItsPointsAndSendsThemForward()
 		{
-			GiveHunterStats();
+			GiveHunterStats(1);
 			var spawner = new GameObject("Spawner").AddComponent<SimpleSpawner>();
 			spawner.transform.position = new Vector3(0, 0, 50);
 			for (int i = 0; i < 2; i++)
@@ -160,7 +124,7 @@ namespace Mars.Tests
 		[Fact]
 		public void ABonusContainerIsPickedUpByTheFirstPlayerUnitThatReachesIt()
 		{
-			GiveMarineStats();
+			GiveMarineStats(100, 10);
 			var mission = new GameObject("Mission").AddComponent<TestMission>();
 			// The scene's container, with its parts in place before it wakes.
 			var container = new GameObject("Container");
@@ -192,8 +156,8 @@ namespace Mars.Tests
 		[Fact]
 		public void WhileCommandsAreOffThePlayersArmyObeysOnlyTheMoveAMissionWaitsFor()
 		{
-			GiveMarineStats();
-			GiveHunterStats();
+			GiveMarineStats(100, 10);
+			GiveHunterStats(1);
 			var army = CompositionRoot.GetHumanArmy();
 			var commands = CompositionRoot.GetPlayerCommands();
 			var marine = Spawn<Marine>(Units.Marine, Vector3.zero);
@@ -233,7 +197,7 @@ namespace Mars.Tests
 		[Fact]
 		public void TheRepositorySortsUnitsByTheirSideNowAndReportsEachRemovalOnce()
 		{
-			GiveMarineStats();
+			GiveMarineStats(100, 10);
 			var repository = CompositionRoot.GetUnitRepository();
 			var marine = Spawn<Marine>(Units.Marine, Vector3.zero);
 			var removed = new List<IUnit>();
@@ -259,7 +223,7 @@ namespace Mars.Tests
 		[Fact]
 		public void AnEndlessSpawnerStartsItsSequenceOverAtEveryWaveInterval()
 		{
-			GiveHunterStats();
+			GiveHunterStats(1);
 			var spawner = new GameObject("Spawner").AddComponent<EndlessSpawner>();
 			spawner.SpawnPointList.Add(spawner.transform);
 			spawner.SpawnInterval = 0.1f;
@@ -288,7 +252,7 @@ namespace Mars.Tests
 		[Fact]
 		public void AnAlienReachingARouterIsSentAlongItsRouteAndBackAgain()
 		{
-			GiveHunterStats();
+			GiveHunterStats(1);
 			var routerObject = new GameObject("Router");
 			routerObject.SetActive(false);
 			var patrol = routerObject.AddComponent<Apex.Steering.Props.PatrolRoute>();
