@@ -500,12 +500,6 @@ namespace UnityEngine
 			old._destroyed = true;
 		}
 
-		static bool CanAutoAdd(Type type)
-		{
-			return type.IsClass && !type.IsAbstract && typeof(Component).IsAssignableFrom(type)
-				&& !Prefabs.IsCoreBase(type);
-		}
-
 		internal Component FindComponent(Type type)
 		{
 			foreach (var c in _components)
@@ -520,13 +514,10 @@ namespace UnityEngine
 			return (object)c == null ? default(T) : (T)(object)c;
 		}
 
-		/// <summary>The first component of the type. A blank prefab or instance answers a concrete class it lacks with a new one.</summary>
+		/// <summary>The first component of the type, or null.</summary>
 		public Component GetComponent(Type type)
 		{
-			var found = FindComponent(type);
-			if ((object)found == null && _blank && !_destroyed && CanAutoAdd(type))
-				found = AddComponent(type);
-			return found;
+			return FindComponent(type);
 		}
 
 		public T[] GetComponents<T>()
@@ -556,10 +547,7 @@ namespace UnityEngine
 		/// <summary>Depth first over this object and its active children.</summary>
 		public Component GetComponentInChildren(Type type)
 		{
-			var found = ActiveInTree ? FindInChildren(_transform, type) : null;
-			if ((object)found == null && _blank && !_destroyed && CanAutoAdd(type))
-				found = AddComponent(type);
-			return found;
+			return ActiveInTree ? FindInChildren(_transform, type) : null;
 		}
 
 		static Component FindInChildren(Transform t, Type type)
@@ -614,8 +602,6 @@ namespace UnityEngine
 			for (var t = _transform; (object)t != null && (object)found == null; t = t._parent)
 				if (t._gameObject.ActiveInTree)
 					found = t._gameObject.FindComponent(type);
-			if ((object)found == null && _blank && !_destroyed && CanAutoAdd(type))
-				found = AddComponent(type);
 			return found;
 		}
 	}

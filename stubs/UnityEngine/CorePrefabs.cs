@@ -6,14 +6,15 @@
 // inside the copied hierarchy are remapped to the copy, arrays and lists are copied, [Serializable] plain
 // objects are copied shallowly, delegates and other objects are left as the new component's constructor made them.
 //
-// Blank prefabs: Resources.Load of a path nothing was registered under gives a blank asset. A blank
-// GameObject (the prefab, its instances and their placeholders) answers GetComponent/GetComponentInChildren/
-// GetComponentInParent for a concrete component class it lacks with a new component of that class, and
-// every component added to it gets its null public fields of engine component types (Component subclasses
-// in namespace UnityEngine*), of the game's concrete scripts, or GameObject filled with placeholders before its Awake (and those of the engine's asset
-// types, such as Material or Sprite, with blank assets): a new child GameObject
-// named after the field, carrying such a component (with a RectTransform for RectTransform and UnityEngine.UI
-// types); arrays of those types become empty arrays. Interfaces and abstract types are never created.
+// Prefabs: Resources.Load builds the game's prefab from its line in the manifests src/Resources/*.txt (see
+// PrefabLine): its objects, components, layers and inspector values. A path nothing was registered under and no
+// line names gives a blank asset. GetComponent* answers as Unity does: a component an object lacks is null. The
+// null public fields of a prefab's components (and of components added to its instances later) of engine component
+// types (Component subclasses in namespace UnityEngine*), of the game's concrete scripts, or GameObject are filled
+// with placeholders before their Awake, as deserialising a prefab would (and those of the engine's asset types,
+// such as Material or Sprite, with blank assets): a new child GameObject named after the field, carrying such a
+// component (with a RectTransform for RectTransform and UnityEngine.UI types); arrays of those types become empty
+// arrays. Interfaces and abstract types are never created.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -229,14 +230,136 @@ namespace UnityEngine
 
 		// ---- blank prefabs ----
 
-		/// <summary>A blank prefab; its root has a RectTransform (a Transform too), so that asking it for one replaces nothing.</summary>
-		internal static GameObject NewBlankPrefab(string name, Type[] components = null)
+		/// <summary>
+		/// A prefab built from its manifest line (a blank one without): its root has a RectTransform (a Transform
+		/// too), so that asking it for one replaces nothing. Its objects get their components, then their
+		/// inspector values, then the null public fields of their components are filled with placeholders.
+		/// </summary>
+		internal static GameObject NewPrefab(string name, PrefabLine line)
 		{
 			var go = new GameObject(name, true) { _blank = true };
 			go.ReplaceTransform(new RectTransform());
-			foreach (var type in components ?? Type.EmptyTypes)
-				go.AddComponent(type);
+			if (line == null)
+				return go;
+			var components = new List<Component>();
+			Build(go, line, components);
+			SetValues(go, go, line);
+			foreach (var component in components)
+				FillBlankFields(component);
 			return go;
+		}
+
+		static void Build(GameObject go, PrefabLine line, List<Component> components)
+		{
+			if (line.Layer >= 0)
+				go.layer = line.Layer;
+			go._activeSelf = line.Active;
+			foreach (var type in line.Components)
+			{
+				if (type.Namespace == "UnityEngine.UI" && !(go._transform is RectTransform))
+					go.ReplaceTransform(new RectTransform());
+				if (typeof(Transform).IsAssignableFrom(type))
+				{
+					go.AddComponent(type);
+					continue;
+				}
+				var component = (Component)Activator.CreateInstance(type, true);
+				go.Attach(component);
+				components.Add(component);
+			}
+			foreach (var childLine in line.Children)
+			{
+				var child = new GameObject(childLine.Name, true) { _blank = true, _blankDepth = go._blankDepth + 1 };
+				child._transform.SetParent(go._transform, false);
+				child._transform._localPosition = childLine.Position;
+				Build(child, childLine, components);
+			}
+		}
+
+		static void SetValues(GameObject root, GameObject go, PrefabLine line)
+		{
+			foreach (var value in line.Values)
+			{
+				var dot = value.Key.IndexOf('.');
+				var typeName = value.Key.Substring(0, dot);
+				Component target = null;
+				foreach (var c in go._components)
+					if ((object)target == null && (c.GetType().Name == typeName || c.GetType().FullName == typeName))
+						target = c;
+				if ((object)target == null)
+					throw new InvalidOperationException(line.Name + ": no component " + typeName + " for " + value.Key);
+				SetPath(target, value.Key.Substring(dot + 1).Split('.'), 0, value.Value, root);
+			}
+			foreach (var childLine in line.Children)
+				SetValues(root, go._transform.Find(childLine.Name)._gameObject, childLine);
+		}
+
+		const BindingFlags AnyInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+		static object SetPath(object target, string[] path, int index, string text, GameObject root)
+		{
+			FieldInfo field = null;
+			PropertyInfo property = null;
+			for (var t = target.GetType(); t != null && field == null && property == null; t = t.BaseType)
+			{
+				field = t.GetField(path[index], AnyInstance | BindingFlags.DeclaredOnly);
+				property = field == null ? t.GetProperty(path[index], AnyInstance | BindingFlags.DeclaredOnly) : null;
+			}
+			if (field == null && property == null)
+				throw new InvalidOperationException(target.GetType().Name + " has no field " + path[index]);
+			var type = field != null ? field.FieldType : property.PropertyType;
+			object value;
+			if (index == path.Length - 1)
+				value = ParseValue(text, type, root);
+			else
+				value = SetPath(field != null ? field.GetValue(target) : property.GetValue(target), path, index + 1, text, root);
+			if (field != null)
+				field.SetValue(target, value);
+			else
+				property.SetValue(target, value);
+			return target;
+		}
+
+		/// <summary>
+		/// A value as the manifest writes it: a number, true or false, an enum's member (flags joined with |),
+		/// a text, a vector or colour as numbers apart, a list as items apart with commas, and an object of the
+		/// prefab (or its component of the field's type) as its path from the root ("." for the root).
+		/// </summary>
+		static object ParseValue(string text, Type type, GameObject root)
+		{
+			text = text.Trim();
+			if (type == typeof(string))
+				return text;
+			if (type.IsEnum)
+				return Enum.Parse(type, text.Replace('|', ','));
+			if (type.IsPrimitive)
+				return Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
+			if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Color))
+			{
+				var parts = text.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+				var numbers = Array.ConvertAll(parts, p => (object)float.Parse(p, System.Globalization.CultureInfo.InvariantCulture));
+				return Activator.CreateInstance(type, numbers);
+			}
+			var element = type.IsArray ? type.GetElementType()
+				: type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
+			if (element != null)
+			{
+				var items = text.Length == 0 ? new string[0] : text.Split(',');
+				var list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
+				foreach (var item in items)
+					list.Add(ParseValue(item, element, root));
+				if (!type.IsArray)
+					return list;
+				var array = Array.CreateInstance(element, list.Count);
+				list.CopyTo(array, 0);
+				return array;
+			}
+			var found = text == "." ? root._transform : root._transform.Find(text);
+			if ((object)found == null)
+				throw new InvalidOperationException(root.name + " has no object " + text);
+			if (type == typeof(GameObject))
+				return found._gameObject;
+			return found._gameObject.FindComponent(type) ?? throw new InvalidOperationException(text + " has no " + type.Name);
 		}
 
 		static FieldInfo[] FieldsToFill(Type type)
@@ -314,6 +437,73 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>
+	/// A prefab of a manifest and its objects. The manifest's lines: "# ..." a comment; "&lt;name&gt;: &lt;component
+	/// type&gt; ..." a prefab (full type names). Lines indented by one more tab than an object's line add to it:
+	/// "layer &lt;number&gt;" its layer; "inactive" it is switched off; "&lt;Component&gt;.&lt;field&gt;[.&lt;field&gt;] = &lt;value&gt;" an
+	/// inspector value of its component of that class (short name); "&lt;name&gt; [x y z]: &lt;component type&gt; ..." a
+	/// child at that local position.
+	/// </summary>
+	internal sealed class PrefabLine
+	{
+		internal string Name;
+		internal Type[] Components;
+		internal int Layer = -1;
+		internal bool Active = true;
+		internal Vector3 Position;
+		internal readonly List<KeyValuePair<string, string>> Values = new List<KeyValuePair<string, string>>();
+		internal readonly List<PrefabLine> Children = new List<PrefabLine>();
+
+		internal static List<PrefabLine> Read(System.IO.TextReader reader)
+		{
+			var prefabs = new List<PrefabLine>();
+			var open = new List<PrefabLine>();
+			string text;
+			while ((text = reader.ReadLine()) != null)
+			{
+				var depth = 0;
+				while (depth < text.Length && text[depth] == '\t')
+					depth++;
+				var line = text.Trim();
+				if (line.Length == 0 || line.StartsWith("#"))
+					continue;
+				var owner = depth > 0 ? open[depth - 1] : null;
+				var equals = line.IndexOf('=');
+				var colon = line.IndexOf(':');
+				if (depth > 0 && line.StartsWith("layer "))
+					owner.Layer = int.Parse(line.Substring(6));
+				else if (depth > 0 && line == "inactive")
+					owner.Active = false;
+				else if (depth > 0 && equals > 0)
+					owner.Values.Add(new KeyValuePair<string, string>(line.Substring(0, equals).Trim(), line.Substring(equals + 1).Trim()));
+				else if (colon > 0)
+				{
+					var head = line.Substring(0, colon).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+					var names = line.Substring(colon + 1).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+					var prefab = new PrefabLine
+					{
+						Name = head[0],
+						Components = Array.ConvertAll(names, name => typeof(Resources).Assembly.GetType(name, true))
+					};
+					if (head.Length == 4)
+						prefab.Position = new Vector3(Number(head[1]), Number(head[2]), Number(head[3]));
+					(owner == null ? prefabs : owner.Children).Add(prefab);
+					if (open.Count > depth)
+						open.RemoveRange(depth, open.Count - depth);
+					open.Add(prefab);
+				}
+				else
+					throw new FormatException("Manifest line not understood: " + text);
+			}
+			return prefabs;
+		}
+
+		static float Number(string text)
+		{
+			return float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
+		}
+	}
+
 	/// <summary>Assets by path: those a test or the host registered with Add, else blank ones.</summary>
 	public static class Resources
 	{
@@ -336,13 +526,13 @@ namespace UnityEngine
 			}
 		}
 
-		static readonly Dictionary<string, string[]> Manifests = new Dictionary<string, string[]>();
+		static readonly Dictionary<string, PrefabLine> Manifests = new Dictionary<string, PrefabLine>();
 
 		/// <summary>
 		/// What the game's prefab under this path holds: the game ships each Resources folder's prefabs as the
-		/// embedded manifest Resources/&lt;folder&gt;.txt, one line a prefab: "&lt;name&gt;: &lt;component type&gt; ...".
+		/// embedded manifest Resources/&lt;folder&gt;.txt (its format is PrefabLine's).
 		/// </summary>
-		static Type[] Manifest(string path)
+		static PrefabLine Manifest(string path)
 		{
 			if (Manifests.Count == 0)
 			{
@@ -354,21 +544,13 @@ namespace UnityEngine
 					var folder = resource.Substring(0, resource.Length - 4);
 					folder = folder.Substring(folder.LastIndexOf('.') + 1);
 					using (var reader = new System.IO.StreamReader(assembly.GetManifestResourceStream(resource)))
-					{
-						string line;
-						while ((line = reader.ReadLine()) != null)
-						{
-							var colon = line.IndexOf(':');
-							if (line.StartsWith("#") || colon < 0)
-								continue;
-							Manifests[folder + "/" + line.Substring(0, colon).Trim()] = line.Substring(colon + 1).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-						}
-					}
+						foreach (var prefab in PrefabLine.Read(reader))
+							Manifests[folder + "/" + prefab.Name] = prefab;
 				}
-				Manifests[""] = new string[0];
+				Manifests[""] = null;
 			}
-			string[] components;
-			return Manifests.TryGetValue(path, out components) ? Array.ConvertAll(components, name => typeof(Resources).Assembly.GetType(name, true)) : null;
+			PrefabLine line;
+			return Manifests.TryGetValue(path, out line) ? line : null;
 		}
 
 		public static Object Load(string path)
@@ -401,9 +583,9 @@ namespace UnityEngine
 			var slash = path.LastIndexOf('/');
 			var name = slash >= 0 ? path.Substring(slash + 1) : path;
 			if (type == typeof(Object) || type == typeof(GameObject))
-				asset = Prefabs.NewBlankPrefab(name, Manifest(path));
+				asset = Prefabs.NewPrefab(name, Manifest(path));
 			else if (typeof(Component).IsAssignableFrom(type))
-				asset = Prefabs.NewBlankPrefab(name, Manifest(path)).GetComponent(type);
+				asset = Prefabs.NewPrefab(name, Manifest(path)).GetComponent(type);
 			else
 			{
 				try
