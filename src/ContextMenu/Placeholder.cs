@@ -11,7 +11,7 @@ namespace Mars.ContextMenu
 {
     /// <summary>
     /// A free spot where a turret (TurretPlaceholder) or a building (BuildingPlaceholder) can be
-    /// built. Its context menu offers the three types of its kind; a menu item the mission's
+    /// built. Its context menu offers the types of its kind that the missions build; a menu item the mission's
     /// Karmium pays for is built at once on the spot, and the placeholder leaves after BuildTime.
     /// It is a unit of the repository while enabled, but of no side: no one targets it, and hits
     /// and orders change nothing. Markers go to the PlaceholderBehaviour on the same object.
@@ -331,9 +331,9 @@ namespace Mars.ContextMenu
             get
             {
                 if (Type == Units.BuildingPlaceholder) {
-                    return new[] { Units.Kazarma, Units.Factory, Units.HumanLaboratory };
+                    return new[] { Units.Kazarma, Units.Factory };
                 }
-                return new[] { Units.HumanTurret, Units.AntiAircraftGun, Units.HumanWall };
+                return new[] { Units.HumanTurret, Units.AntiAircraftGun };
             }
         }
 
