@@ -11,8 +11,9 @@ namespace Mars.ContextMenu
 {
     /// <summary>
     /// A free spot where a turret (TurretPlaceholder) or a building (BuildingPlaceholder) can be
-    /// built. Its context menu offers the types of its kind that the missions build; a menu item the mission's
-    /// Karmium pays for is built at once on the spot, and the placeholder leaves after BuildTime.
+    /// built. Its context menu offers the types of its kind that the missions build; a menu item
+    /// the mission's Karmium pays for is built at once on the spot, and the placeholder leaves
+    /// after BuildTime.
     /// It is a unit of the repository while enabled, but of no side: no one targets it, and hits
     /// and orders change nothing. Markers go to the PlaceholderBehaviour on the same object.
     /// </summary>
