@@ -145,11 +145,13 @@ namespace Mars
 		}
 
 		/// <summary>
-		/// The PC platform: its scene names and its view factory.
+		/// The platform the engine reports, Android or the PC: its scene names and its view factory.
 		/// </summary>
 		public static IPlatform GetPlatform()
 		{
-			return ForGame<IPlatform>(() => new StandalonePlatform(GetResourceManager()));
+			return ForGame<IPlatform>(() => Application.platform == RuntimePlatform.Android
+				? (IPlatform)new AndroidPlatform(GetResourceManager())
+				: new StandalonePlatform(GetResourceManager()));
 		}
 
 		public static IViewFactory GetViewFactory()

@@ -65,6 +65,7 @@ namespace Mars
             Configuration = CompositionRoot.GetConfiguration();
             LoadingScreen = CompositionRoot.GetLoadingScreen();
 
+            CompositionRoot.SetMissionSelector(this);
             CompositionRoot.GetOrbitMovement(orbitMovement => OrbitMovement = orbitMovement);
 
             MissionMarkers = FindObjectOfType<MissionMarkers>();

@@ -43,7 +43,7 @@ namespace Mars.ContextMenu
         {
             switch (unitType) {
                 case Units.Kazarma:
-                    return Views.KazarmaMenuViewPC;
+                    return CompositionRoot.GetPlatform() is AndroidPlatform ? Views.KazarmaMenuView : Views.KazarmaMenuViewPC;
 
                 case Units.Factory:
                     return Views.FactoryMenuViewPC;

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): a plain replacement so the game's scripts run here.
 // Engine services: Debug (writes to stdout), Gizmos (keeps state, draws nothing), Application, Screen,
-// Display, QualitySettings, Cursor, Input (a state that tests or the host set), PlayerPrefs (in memory),
+// RuntimePlatform, Display, QualitySettings, Cursor, Input (a state that tests or the host set), PlayerPrefs (in memory),
 // LayerMask, SystemLanguage, WWW, UnityException and the attributes the game uses.
 using System;
 using System.Collections.Generic;
@@ -108,6 +108,9 @@ namespace UnityEngine
 		/// <summary>Stand-in only: set once Quit has been called.</summary>
 		public static bool HasQuit { get; private set; }
 
+		/// <summary>The PC player, unless the host or a test sets another (the setter is the stand-in's).</summary>
+		public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsPlayer;
+
 		public static void Quit()
 		{
 			HasQuit = true;
@@ -150,7 +153,14 @@ namespace UnityEngine
 		{
 			_loadedLevelName = "";
 			HasQuit = false;
+			platform = RuntimePlatform.WindowsPlayer;
 		}
+	}
+
+	public enum RuntimePlatform
+	{
+		WindowsPlayer = 2,
+		Android = 11
 	}
 
 	public struct Resolution
