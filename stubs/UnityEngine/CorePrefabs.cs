@@ -13,8 +13,8 @@
 // types (Component subclasses in namespace UnityEngine*), of the game's concrete scripts, or GameObject are filled
 // with placeholders before their Awake, as deserialising a prefab would (and those of the engine's asset types,
 // such as Material or Sprite, with blank assets): a new child GameObject named after the field, carrying such a
-// component (with a RectTransform for RectTransform and UnityEngine.UI types); arrays of those types become empty
-// arrays. Interfaces and abstract types are never created.
+// component (with a RectTransform for RectTransform and UnityEngine.UI types); null public arrays of those types, and of
+// serialisable values, become empty arrays. Interfaces and abstract types are never created.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -373,12 +373,19 @@ namespace UnityEngine
 				if (f.IsInitOnly)
 					continue;
 				var ft = f.FieldType;
-				if (ft.IsArray ? IsEngineObjectType(ft.GetElementType()) : CanPlaceholder(ft) || IsBlankAssetType(ft))
+				if (ft.IsArray ? IsSerialisedElement(ft.GetElementType()) : CanPlaceholder(ft) || IsBlankAssetType(ft))
 					list.Add(f);
 			}
 			fields = list.ToArray();
 			FillableFields[type] = fields;
 			return fields;
+		}
+
+		/// <summary>Unity serialises a public array of these, so a prefab's is never null.</summary>
+		static bool IsSerialisedElement(Type type)
+		{
+			return IsEngineObjectType(type) || type.IsPrimitive || type.IsEnum || type == typeof(string)
+				|| type.IsDefined(typeof(SerializableAttribute), false);
 		}
 
 		static bool IsEngineObjectType(Type type)
