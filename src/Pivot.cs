@@ -9,7 +9,7 @@ namespace Mars
 	public class Pivot : MonoBehaviour
 	{
 		/// <summary>
-		/// Registers this transform with the IPivotHolder found on this object.
+		/// Registers this transform with the IPivotHolder found on this object or its nearest parent.
 		/// </summary>
 		private void Awake()
 		{

@@ -29,7 +29,7 @@ namespace Mars
 		
 		void Start()
 		{ 
-			// Only a provider on this same GameObject is ever added, so the list holds at most
+			// Only one provider (on this GameObject or a parent) is ever added, so the list holds at most
 			// one.
 			var provider = gameObject.GetComponentAs<IProvideFacingOrientation>();
 

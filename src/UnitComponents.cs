@@ -10,7 +10,7 @@ namespace Mars
     public static class UnitComponents
     {
         /// <summary>
-        /// Binds a component to the behaviour on the same GameObject. A component implementing
+        /// Binds a component to the behaviour on its GameObject or a parent. A component implementing
         /// several interfaces fills every matching slot. Throws if it implements none.
         /// </summary>
         public static void Set(Component caller)

@@ -18,8 +18,8 @@ namespace Mars.Effects
 
         private void Awake()
         {
-            // Joins an IEffectCollection on the same object, which plays it along with its own
-            // effect.
+            // Joins an IEffectCollection on this object or a parent, which plays it along with
+            // its own effect.
             IEffectCollection collection = gameObject.GetComponentAs<IEffectCollection>();
             if(collection != null)
                 collection.Add(this);

@@ -4,8 +4,8 @@ using UnityEngine;
 namespace Mars.Effects
 {
     /// <summary>
-    /// Hands its MeshRenderer's material slot to an IBurnMaterialCollection on the same object,
-    /// which then swaps in the burn material and toggles this object.
+    /// Hands its MeshRenderer's material slot to an IBurnMaterialCollection on this object or a
+    /// parent, which then swaps in the burn material and toggles this object.
     /// </summary>
     public class BurnMaterialController : MonoBehaviour, IMaterialController
     {

@@ -16,7 +16,7 @@ namespace Mars.UnitBehaviour
         protected override void Awake()
         {
             base.Awake();
-            // The group is looked up once, on this same game object.
+            // The group is looked up once, on this game object or a parent.
             UnitGroup = gameObject.GetComponentAs<IUnitGroup>();
         }
 

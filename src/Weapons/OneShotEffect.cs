@@ -16,7 +16,7 @@ namespace Mars.Weapons
         {
             ParticleSystem = GetComponent<ParticleSystem>();
             var collection = gameObject.GetComponentAs<IEffectCollection>();
-            // Without a collection on this object, the effect stays unregistered.
+            // Without a collection on this object or a parent, the effect stays unregistered.
             if (collection != null)
             {
                 collection.Add(this);

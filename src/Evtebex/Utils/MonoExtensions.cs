@@ -4,17 +4,16 @@ using UnityEngine;
 namespace Evtebex.Utils {
 	public static class MonoExtensions {
 		/// <summary>
-		/// The first component of the object that is a T; T may be an interface. Null when there
-		/// is none.
+		/// The first component of the object that is a T, else of its nearest parent that has one
+		/// (a prefab's parts find their collection, a collider's object its unit); T may be an
+		/// interface. Null when there is none.
 		/// </summary>
 		public static T GetComponentAs<T>(this GameObject gameObject) {
-			if (!typeof(T).IsInterface) {
-				return gameObject.GetComponent<T>();
-			}
-
-			foreach (var component in gameObject.GetComponents<Component>()) {
-				if (component is T) {
-					return (T)(object)component;
+			for (var t = gameObject.transform; t != null; t = t.parent) {
+				foreach (var component in t.GetComponents<Component>()) {
+					if (component is T) {
+						return (T)(object)component;
+					}
 				}
 			}
 			return default(T);
