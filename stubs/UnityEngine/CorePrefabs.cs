@@ -312,7 +312,17 @@ namespace UnityEngine
 			if (index == path.Length - 1)
 				value = ParseValue(text, type, root);
 			else
-				value = SetPath(field != null ? field.GetValue(target) : property.GetValue(target), path, index + 1, text, root);
+			{
+				value = field != null ? field.GetValue(target) : property.GetValue(target);
+				// An asset the prefab refers to (a sound's clip) is a blank one until its values are set.
+				if (value == null && IsBlankAssetType(type))
+				{
+					var asset = (Object)Activator.CreateInstance(type, true);
+					asset.name = path[index];
+					value = asset;
+				}
+				value = SetPath(value, path, index + 1, text, root);
+			}
 			if (field != null)
 				field.SetValue(target, value);
 			else
@@ -448,8 +458,9 @@ namespace UnityEngine
 	/// A prefab of a manifest and its objects. The manifest's lines: "# ..." a comment; "&lt;name&gt;: &lt;component
 	/// type&gt; ..." a prefab (full type names). Lines indented by one more tab than an object's line add to it:
 	/// "layer &lt;number&gt;" its layer; "inactive" it is switched off; "&lt;Component&gt;.&lt;field&gt;[.&lt;field&gt;] = &lt;value&gt;" an
-	/// inspector value of its component of that class (short name); "&lt;name&gt; [x y z]: &lt;component type&gt; ..." a
-	/// child at that local position.
+	/// inspector value of its component of that class (short name; the first of that name, or a full name), through
+	/// its fields and properties (an asset on the way, such as a sound's clip, is a blank one); "&lt;name&gt; [x y z]:
+	/// &lt;component type&gt; ..." a child at that local position.
 	/// </summary>
 	internal sealed class PrefabLine
 	{
