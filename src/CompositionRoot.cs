@@ -45,6 +45,9 @@ namespace Mars
 				LevelServices.Clear();
 				Waiting.Clear();
 				LevelScope = new GameObject("CompositionRoot.Level");
+				// Made with the level, so that its last-awake actions come before the Starts of the
+				// level's scripts, which the callers of RunOnLastAwake rely on.
+				GetExecuteManager();
 			}
 			return LevelScope;
 		}
