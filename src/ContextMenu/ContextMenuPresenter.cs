@@ -33,7 +33,9 @@ namespace Mars.ContextMenu
             Menu.FingerTapShowing += View.ShowFingerTap;
             Menu.FingerTapHiding += View.HideFingerTap;
             Menu.ItemCountShowing += View.ShowItemCount;
-            Menu.ItemProgressUpdated += View.SetItemProgress;
+            // The touch Kazarma menu shows no build progress: its SetItemProgress is not implemented.
+            if (!(View is KazarmaMenuView))
+                Menu.ItemProgressUpdated += View.SetItemProgress;
 
             View.MenuItemClicked += Menu.OnMenuItemClick;
             View.SpaceAreaClicked += Menu.OnSpaceAreaClick;
