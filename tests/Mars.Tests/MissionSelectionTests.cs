@@ -1,6 +1,8 @@
+using System;
 using System.Linq;
 using Mars;
 using Mars.Mission;
+using Mars.Planets;
 using Mars.UI;
 using UnityEngine;
 using Xunit;
@@ -106,6 +108,66 @@ namespace Mars.Tests
 			Frames.RunSeconds(1f);
 			Assert.Equal(new[] { Missions.Tutorial, Missions.AlmostReady, Missions.WarBegins }, scene.Listed);
 			Assert.Equal(Missions.WarBegins, scene.ActiveMarker);
+		}
+
+		/// <summary>
+		/// The mobile build's campaign scene: the planet rig that the orbit movement turns, a marker per
+		/// mission on its pivot, the camera, and the globe selector with its presenter.
+		/// </summary>
+		[Fact]
+		public void OnAndroidTheGlobeSelectorListsTheUnlockedMissionsATouchSelectsOneAndStartLoadsIt()
+		{
+			Application.platform = RuntimePlatform.Android;
+			Game.HeadMission = new HeadMission(Missions.AlmostReady, false);
+			var orbit = new GameObject("Orbit").AddComponent<PlanetHorizontalMover>();
+			new GameObject("Tilt").AddComponent<PlanetVerticalMover>().transform.SetParent(orbit.transform, false);
+			var markers = new GameObject("Markers").AddComponent<MissionMarkers>();
+			foreach (Missions mission in Enum.GetValues(typeof(Missions)))
+			{
+				var pivot = new GameObject(mission + "Pivot").transform;
+				pivot.SetParent(markers.transform, false);
+				pivot.rotation = Quaternion.Euler(10f, 20f * (int)mission, 0f);
+				var marker = new GameObject(mission + "Marker");
+				marker.transform.SetParent(pivot, false);
+				marker.AddComponent<MissionMarker>().Mission = mission;
+			}
+			new GameObject("OrbitMovement").AddComponent<OrbitMovement>();
+			new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+			var selector = new GameObject("Canvas", typeof(RectTransform));
+			selector.AddComponent<MissionSelector>();
+			selector.AddComponent<MissionSelectorPresenter>();
+			Frames.Run(1);
+
+			// The locked WarBegins has no entry to touch.
+			var view = selector.GetComponentInChildren<HorizontalMissionSelectorView>();
+			var items = view.GetComponentsInChildren<MissionScrollItem>(true);
+			Assert.Equal(new[] { Missions.Tutorial, Missions.AlmostReady }, items.Select(item => item.Mission));
+
+			items[1].Click();
+			Assert.Equal(Missions.AlmostReady, UnityEngine.Object.FindObjectsOfType<MissionMarker>().Single().Mission);
+			Assert.Equal(CompositionRoot.GetMissionNames().GetLong(Missions.AlmostReady), view.MissionInfoView.MissionNameText.text);
+
+			view.StartButton.onClick.Invoke();
+			Frames.RunSeconds(1.1f);
+			Assert.Equal("AlmostReady", Application.loadedLevelName);
+			Assert.Equal(Missions.AlmostReady, Game.LastPlayedMission);
+		}
+
+		[Fact]
+		public void OnAndroidAMissionsHudAndPauseMenuAreTheAndroidViews()
+		{
+			Application.platform = RuntimePlatform.Android;
+			var presenter = new GameObject("Mission").AddComponent<TestMission>().GetComponent<BaseMissionPresenter>();
+			Frames.Run(1);
+
+			var hud = (HUDView)presenter.HUDView;
+			var pauseMenu = (PauseMenuView)presenter.PauseMenuView;
+			Assert.Equal("HUDView(Clone)", hud.name);
+			hud.PauseButton.onClick.Invoke();
+			Assert.True(pauseMenu.gameObject.activeSelf);
+			pauseMenu.ResumeButton.onClick.Invoke();
+			Assert.Equal(1, Time.timeScale);
+			Assert.True(hud.gameObject.activeSelf);
 		}
 	}
 }
