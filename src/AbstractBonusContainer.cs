@@ -53,12 +53,14 @@ namespace Mars
         }
 
         /// <summary>
-        /// Waits made before the pick-up share one promise; after it a new wait is for the next
-        /// pick-up.
+        /// Each wait gets its own promise, so cancelling one cancels no other. Waits made before the
+        /// pick-up resolve with it; after it a new wait is for the next pick-up.
         /// </summary>
         public IPromise WaitForCollide()
         {
-            return Collided.Promise();
+            var deferred = new Deferred();
+            Collided.Done(() => deferred.Resolve());
+            return deferred.Promise();
         }
 
         private void PickUp()

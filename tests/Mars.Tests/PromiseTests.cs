@@ -34,21 +34,43 @@ namespace Mars.Tests
 		}
 
 		[Fact]
-		public void RaceSettlesWithTheFirstAndAllWaitsForEveryOne()
+		public void RaceSettlesWithTheFirstAndCancelsTheOthers()
+		{
+			var first = new Deferred();
+			var second = new Deferred<int>();
+			var race = 0;
+			var lost = 0;
+			second.Done(() => lost++);
+			Deferred.Race(first, second).Done(() => race++);
+
+			// The loser drops its callbacks, those added later too, and ignores a later Resolve.
+			first.Resolve();
+			second.Done(value => lost++);
+			second.Resolve(1);
+			first.Resolve();
+			Assert.Equal(1, race);
+			Assert.Equal(0, lost);
+
+			// A rejection wins too, and a timer's wait that lost never resolves.
+			var wait = CompositionRoot.GetTimers().Wait(1).Done(() => lost++);
+			var rejected = false;
+			Deferred.Race(wait, new Deferred().Reject()).Fail(() => rejected = true);
+			Frames.RunSeconds(2);
+			Assert.True(rejected);
+			Assert.Equal(0, lost);
+		}
+
+		[Fact]
+		public void AllWaitsForEveryOne()
 		{
 			var first = new Deferred();
 			var second = new Deferred();
-			var race = 0;
 			var all = 0;
-			Deferred.Race(first, second).Done(() => race++);
 			Deferred.All(first, second).Done(() => all++);
 
 			first.Resolve();
-			Assert.Equal(1, race);
 			Assert.Equal(0, all);
 			second.Resolve();
-			first.Resolve();
-			Assert.Equal(1, race);
 			Assert.Equal(1, all);
 
 			var rejected = false;

@@ -6,11 +6,12 @@ namespace Evtebex.Async {
 	/// <summary>
 	/// A promise that its owner settles with Resolve or Reject. It settles once; later calls of
 	/// Resolve or Reject are ignored. Callbacks run in the order they were added, and a callback
-	/// added after the promise settled runs at once.
+	/// added after the promise settled runs at once. A cancelled promise never settles.
 	/// </summary>
 	public class Deferred : IPromise {
 		private List<Action> Callbacks = new List<Action>();
 		private bool IsResolved;
+		private bool IsCancelled;
 
 		protected bool IsSettled { get; private set; }
 
@@ -78,13 +79,14 @@ namespace Evtebex.Async {
 
 		/// <summary>
 		/// Settles with the first of the promises to settle: resolved if it resolved, rejected if
-		/// it was rejected.
+		/// it was rejected. The others are cancelled before it settles.
 		/// </summary>
 		public static IPromise Race(params IPromise[] promises) {
 			var deferred = new Deferred();
 
 			foreach (var promise in promises) {
 				promise
+					.Always(() => CancelAll(promises))
 					.Done(() => deferred.Resolve())
 					.Fail(() => deferred.Reject());
 			}
@@ -118,8 +120,22 @@ namespace Evtebex.Async {
 			return deferred.Promise();
 		}
 
+		/// <summary>
+		/// Each promise not yet settled drops its callbacks and ignores later callbacks, Resolve and
+		/// Reject.
+		/// </summary>
+		private static void CancelAll(IPromise[] promises) {
+			foreach (var promise in promises) {
+				var deferred = promise as Deferred;
+				if (deferred != null && !deferred.IsSettled) {
+					deferred.IsCancelled = true;
+					deferred.Callbacks.Clear();
+				}
+			}
+		}
+
 		protected void Settle(bool resolved) {
-			if (IsSettled) {
+			if (IsSettled || IsCancelled) {
 				return;
 			}
 
@@ -135,6 +151,9 @@ namespace Evtebex.Async {
 		}
 
 		private void AddCallback(Action callback) {
+			if (IsCancelled) {
+				return;
+			}
 			if (IsSettled) {
 				callback();
 			}
