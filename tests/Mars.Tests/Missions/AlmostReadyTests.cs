@@ -86,6 +86,16 @@ namespace Mars.Tests
 		}
 
 		[Fact]
+		public void TheContainerPickedUpAfterTheDialogsTimeOutIsCreditedOnce()
+		{
+			Frames.RunSeconds(8);
+			var karmium = Mission.Karmium;
+			Marine.transform.position = Container.transform.position;
+			Frames.Run(1);
+			Assert.Equal(karmium + 1000, Mission.Karmium);
+		}
+
+		[Fact]
 		public void RunningOutOfTimeIsADefeat()
 		{
 			Frames.RunSeconds(2);

@@ -1,4 +1,5 @@
 using Mars.Mission;
+using Mars.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -49,7 +50,10 @@ namespace Mars.Tests
 			hud.PauseButton.onClick.Invoke();
 			Frames.RunSeconds(1);
 			MissionScene.PauseMenu(tutorial).ResumeButton.onClick.Invoke();
-			Frames.RunSeconds(1);
+			// Past the time-outs of these steps: the next dialog stays and no objective is listed.
+			Frames.RunSeconds(3.5f);
+			Assert.NotNull(Object.FindObjectOfType<CharacterDialogWidgetPC>());
+			Assert.Null(Object.FindObjectOfType<ObjectiveItem>());
 
 			// The marine is sent to the marked point.
 			army.MoveSelectedTo(destination.Position);
