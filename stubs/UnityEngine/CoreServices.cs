@@ -167,9 +167,13 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>One screen of 1280x720; SetResolution records what it is given.</summary>
+	/// <summary>
+	/// A monitor that lists a few common resolutions, smallest first, with the desktop at the largest;
+	/// the game starts in a 1280x720 window. SetResolution records what it is given.
+	/// </summary>
 	public static class Screen
 	{
+		static readonly int[,] _sizes = { { 800, 600 }, { 1024, 768 }, { 1280, 720 }, { 1366, 768 }, { 1600, 900 }, { 1920, 1080 } };
 		static int _width;
 		static int _height;
 
@@ -192,12 +196,18 @@ namespace UnityEngine
 
 		public static Resolution[] resolutions
 		{
-			get { return new[] { new Resolution { width = 1280, height = 720, refreshRate = 60 } }; }
+			get
+			{
+				var list = new Resolution[_sizes.GetLength(0)];
+				for (var i = 0; i < list.Length; i++)
+					list[i] = new Resolution { width = _sizes[i, 0], height = _sizes[i, 1], refreshRate = 60 };
+				return list;
+			}
 		}
 
 		public static Resolution currentResolution
 		{
-			get { return new Resolution { width = _width, height = _height, refreshRate = 60 }; }
+			get { return resolutions[_sizes.GetLength(0) - 1]; }
 		}
 
 		public static void SetResolution(int width, int height, bool fullscreen)

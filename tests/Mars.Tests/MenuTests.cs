@@ -164,6 +164,8 @@ namespace Mars.Tests
 			settingsView.NextFullScreenButton.onClick.Invoke();
 			Assert.Equal(3, QualitySettings.GetQualityLevel());
 			settingsView.ApplyButton.onClick.Invoke();
+			// The first apply switches the display: the smallest size, then the chosen one.
+			Frames.RunSeconds(0.2f);
 
 			Assert.Equal(2, QualitySettings.GetQualityLevel());
 			Assert.True(Screen.fullScreen);
@@ -180,10 +182,10 @@ namespace Mars.Tests
 		}
 
 		[Fact]
-		public void SettingsStopAtTheEndsAndRefuseAWindowAsLargeAsTheScreen()
+		public void SettingsStopAtTheEndsAndApplyAWindowAtEachListedSizeButTheDesktops()
 		{
-			// A window size that the screen does not list is offered after the listed 1280 x 720.
-			Screen.SetResolution(1024, 768, false);
+			var listed = Screen.resolutions;
+			Screen.SetResolution(listed[0].width, listed[0].height, false);
 			var scene = MenuScene.Build();
 			var settingsView = scene.SettingsView;
 			scene.MenuView.SettingsButton.onClick.Invoke();
@@ -191,14 +193,22 @@ namespace Mars.Tests
 			settingsView.NextQualityButton.onClick.Invoke();
 			settingsView.NextQualityButton.onClick.Invoke();
 			settingsView.NextQualityButton.onClick.Invoke();
-			settingsView.NextResolutionButton.onClick.Invoke();
+			settingsView.PrevResolutionButton.onClick.Invoke();
 			Assert.Equal("Fantastic", settingsView.QualityText.text);
-			Assert.Equal("1024 x 768", settingsView.ResolutionText.text);
 
-			// Windowed at the current size is not applied: the size before it in the list is.
-			settingsView.ApplyButton.onClick.Invoke();
-			Assert.Equal("1280 x 720", settingsView.ResolutionText.text);
-			Assert.Equal(1280, Screen.width);
+			// Windowed at the desktop's own size, the last and largest, is not applied: the next
+			// size down is.
+			for (var i = 0; i < listed.Length; i++)
+			{
+				Assert.Equal(listed[i].width + " x " + listed[i].height, settingsView.ResolutionText.text);
+				settingsView.ApplyButton.onClick.Invoke();
+				Frames.RunSeconds(0.2f);
+				var applied = listed[Math.Min(i, listed.Length - 2)];
+				Assert.Equal(applied.width + " x " + applied.height, settingsView.ResolutionText.text);
+				Assert.Equal(applied.width, Screen.width);
+				Assert.Equal(applied.height, Screen.height);
+				settingsView.NextResolutionButton.onClick.Invoke();
+			}
 			Assert.False(Screen.fullScreen);
 			Assert.Equal(5, QualitySettings.GetQualityLevel());
 		}

@@ -19,7 +19,8 @@ namespace Mars.Tests
 
 			Assert.Equal(0, QualitySettings.GetQualityLevel());
 			Assert.True(Screen.fullScreen);
-			Assert.Equal(1280, Screen.width);
+			// The largest resolution the screen lists.
+			Assert.Equal(1920, Screen.width);
 			Assert.Equal("MainMenuPC", Application.loadedLevelName);
 		}
 
