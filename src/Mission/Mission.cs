@@ -27,6 +27,7 @@ namespace Mars.Mission
 		private IList<Units> FAvailableToProduce = new List<Units>();
 
 		private BaseMissionPresenter Presenter;
+		private MissionSound MissionSound;
 		private LoadingScreen LoadingScreen;
 		private UpdateTimer MiningTimer;
 		private readonly Deferred TimeEnd = new Deferred();
@@ -139,6 +140,15 @@ namespace Mars.Mission
 		protected virtual void Start()
 		{
 			LoadingScreen.Hide();
+			// The level's ambient music, when the scene holds it, plays, pauses and resumes with the
+			// mission and takes the music volume of the pause menu's settings.
+			MissionSound = FindObjectOfType<MissionSound>();
+			if (MissionSound != null) {
+				Ran += MissionSound.Play;
+				Paused += MissionSound.Pause;
+				Resumed += MissionSound.Resume;
+				Presenter.GameSettings.MusicVolumeChanged += () => MissionSound.SetMusicVolume(AudioManager.MusicVolume);
+			}
 			Run();
 		}
 
@@ -215,6 +225,7 @@ namespace Mars.Mission
 			Analytics.DefeatMission(MissionType);
 			if (result == DefeatResult.Restart) {
 				ResumeIfPaused();
+				StopMusic();
 				Game.SkipBriefing = true;
 				LoadingScreen.LoadMission(MissionType);
 				return;
@@ -282,9 +293,17 @@ namespace Mars.Mission
 			}
 		}
 
+		private void StopMusic()
+		{
+			if (MissionSound != null) {
+				MissionSound.Stop();
+			}
+		}
+
 		private void ReturnToCampaign()
 		{
 			ResumeIfPaused();
+			StopMusic();
 			Game.SkipBriefing = false;
 			LoadingScreen.LoadLevel(Scenes.Campaign);
 		}

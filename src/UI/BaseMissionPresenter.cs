@@ -22,6 +22,7 @@ namespace Mars.UI
 
         private IViewFactory ViewFactory;
         public IPauseMenuView PauseMenuView { get; private set; }
+        public IGameSettings GameSettings { get; private set; }
 
         private IContextMenuMediator ContextMenuMediator;
         private IGameCamera GameCamera;
@@ -50,6 +51,7 @@ namespace Mars.UI
             // The pause menu's settings tab holds its own settings panel; the sounds playing take
             // the new volumes at once.
             var gameSettings = new GameSettings(CompositionRoot.GetTimers());
+            this.GameSettings = gameSettings;
             gameSettings.AttachView(this.ViewFactory.CreatePauseGameSettingsView(this.PauseMenuView.GameSettingsPanel));
             gameSettings.Initialize();
             gameSettings.MusicVolumeChanged += () => CompositionRoot.GetAudioManager().MusicVolume = gameSettings.MusicVolume;

@@ -133,6 +133,34 @@ namespace Mars.Tests
 		}
 
 		[Fact]
+		public void TheLevelsMusicPlaysPausesWithTheMenuFollowsTheMusicSliderAndStopsAtTheEnd()
+		{
+			// The level's scene holds its ambient music beside the mission.
+			new GameObject("MissionSound").AddComponent<MissionSound>();
+			var mission = new GameObject("Mission").AddComponent<TimedTestMission>();
+			var presenter = mission.GetComponent<BaseMissionPresenter>();
+			var pauseMenu = (PauseMenuViewPC)presenter.PauseMenuView;
+			Frames.Run(1);
+			var music = Object.FindObjectOfType<MusicAudioSource>().GetComponent<AudioSource>();
+			Assert.True(music.isPlaying);
+
+			((HUDView)presenter.HUDView).PauseButton.onClick.Invoke();
+			Assert.False(music.isPlaying);
+			pauseMenu.SettingsButton.onClick.Invoke();
+			pauseMenu.GetComponentInChildren<GameSettingsView>().MusicVolumeSlider.value = 0.25f;
+			Frames.Run(1);
+			Assert.Equal(0.25f, music.volume);
+			Frames.RunSeconds(1);
+			pauseMenu.ResumeButton.onClick.Invoke();
+			Assert.True(music.isPlaying);
+
+			// The time runs out: the defeat restarts the mission.
+			Frames.RunSeconds(10);
+			Assert.False(music.isPlaying);
+			Assert.Equal("Tutorial", Application.loadedLevelName);
+		}
+
+		[Fact]
 		public void WinningAMissionBehindTheHeadMissionUnlocksNothing()
 		{
 			var game = CompositionRoot.GetGame();
