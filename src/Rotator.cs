@@ -7,8 +7,8 @@ namespace Mars
 {
     /// <summary>
     /// Turns a transform toward a point using angles relative to its parent, with per-axis freezes
-    /// and min/max clamps. The parent is captured at construction, so the transform must already
-    /// have one.
+    /// and min/max clamps. The parent is captured at construction; a transform without one (a
+    /// unit taken from the pool) turns in world space.
     /// </summary>
     public class Rotator
     {
@@ -102,7 +102,7 @@ namespace Mars
         {
             // Converts to parent space, so the limits are relative to the parent rather than the
             // world.
-            var localRot = Quaternion.Inverse(ParentTransfrom.rotation) * rot;
+            var localRot = ParentTransfrom == null ? rot : Quaternion.Inverse(ParentTransfrom.rotation) * rot;
             return GetLocalEulerAngles(localRot.eulerAngles);
         }
 
