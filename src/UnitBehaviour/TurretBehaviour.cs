@@ -65,7 +65,6 @@ namespace Mars.UnitBehaviour
                   .Done(() =>
                   {
                       Animator.Idle();
-                      State = States.Idle;
                   });
         }
 
