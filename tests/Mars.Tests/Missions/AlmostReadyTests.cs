@@ -20,13 +20,12 @@ namespace Mars.Tests
 		public AlmostReadyTests()
 		{
 			Frames.Reset();
-			MissionScene.Prefab(Units.Kazarma, MissionScene.Kazarma());
 			Marine = MissionScene.Marine(0, 0);
-			EnemyBase = MissionScene.Unit<AlienAntenna, AlienAntennaBehaviour>(90, 90);
-			TurretPlace = MissionScene.Unit<Placeholder, PlaceholderBehaviour>(10, 0);
-			BuildingPlace = MissionScene.Unit<Placeholder, PlaceholderBehaviour>(-10, 0);
-			BuildingPlace.Type = Units.BuildingPlaceholder;
-			Container = MissionScene.Container<BlueBonusContainer>(20, 20, 1000);
+			EnemyBase = MissionScene.Unit<AlienAntenna>(60, 55);
+			TurretPlace = MissionScene.Unit<Placeholder>(Units.TurretPlaceholder, 10, 0);
+			BuildingPlace = MissionScene.Unit<Placeholder>(Units.BuildingPlaceholder, -10, 0);
+			// The scene's container holds what the turret and the barracks cost.
+			Container = MissionScene.Unit<BlueBonusContainer>(Units.BlueBonusContainer, 20, 20, c => c.Karmium = 1000);
 			Attacker = MissionScene.Hunter(50, 50);
 			Mission = MissionScene.Mission<AlmostReady>(m => {
 				m.EnemyBase = EnemyBase;
@@ -36,7 +35,7 @@ namespace Mars.Tests
 				m.MeetingPoint = MissionScene.Marker<DestinationMarker>(30, 30);
 				m.TurretPlaceholderMarker = MissionScene.Marker<DestinationMarker>(10, 0);
 				m.BuilderPlaceholderMarker = MissionScene.Marker<DestinationMarker>(-10, 0);
-				m.PlayerBaseGroup = MissionScene.Group(MissionScene.Unit<CommandCenter, CommandCenterBehaviour>(0, -10));
+				m.PlayerBaseGroup = MissionScene.Group(MissionScene.Unit<CommandCenter>(0, -10));
 				m.EnemyBaseGroup = MissionScene.Group(EnemyBase);
 				m.BaseAttackGroup = MissionScene.Group(Attacker);
 				m.BonusContainerGroup = MissionScene.Group(Container);
@@ -92,7 +91,7 @@ namespace Mars.Tests
 			var karmium = Mission.Karmium;
 			Marine.transform.position = Container.transform.position;
 			Frames.Run(1);
-			Assert.Equal(karmium + 1000, Mission.Karmium);
+			Assert.Equal(karmium + Container.Karmium, Mission.Karmium);
 		}
 
 		[Fact]

@@ -23,11 +23,11 @@ namespace Mars.Tests
 			NorthDoors = Doors();
 			NorthScanner = MissionScene.Marker<CaptureRadar>(-50, 50);
 			SouthScanner = MissionScene.Marker<CaptureRadar>(50, -50);
-			var commandCenter = MissionScene.Unit<CommandCenter, CommandCenterBehaviour>(0, -10);
+			var commandCenter = MissionScene.Unit<CommandCenter>(0, -10);
 			Mission = MissionScene.Mission<BreakingCages>(m => {
 				m.CommandCenter = commandCenter;
 				m.MMarineHeroGroup = MissionScene.Group(MarineHero);
-				m.MBazookaHeroGroup = MissionScene.Group(MissionScene.Unit<BazookaHero, BazookaHeroBehaviour>(2, 0));
+				m.MBazookaHeroGroup = MissionScene.Group(MissionScene.Unit<BazookaHero>(2, 0));
 				m.MPlayerBaseGroup = MissionScene.Group(commandCenter);
 				m.NorthWestScanner = NorthScanner;
 				m.SouthEastScanner = SouthScanner;

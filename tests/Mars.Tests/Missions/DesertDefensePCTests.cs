@@ -19,7 +19,7 @@ namespace Mars.Tests
 		{
 			Frames.Reset();
 			MarineHero = MissionScene.Marine(-50, -50);
-			PlayerBase = MissionScene.Unit<CommandCenter, CommandCenterBehaviour>(0, 0);
+			PlayerBase = MissionScene.Unit<CommandCenter>(0, 0);
 			FirstAttacker = MissionScene.Hunter(50, 50);
 			SecondAttacker = MissionScene.Hunter(50, 60);
 			var topLeftSpawner = new GameObject("TopLeftSpawner").AddComponent<EndlessSpawner>();
@@ -28,7 +28,7 @@ namespace Mars.Tests
 				m.PlayerBase = PlayerBase;
 				m.PlayerBaseGroup = MissionScene.OldGroup(PlayerBase);
 				m.MarineHeroGroup = MissionScene.OldGroup(MarineHero);
-				m.HelicopterHeroGroup = MissionScene.OldGroup(MissionScene.Unit<HelicopterHero, HelicopterHeroBehaviour>(-52, -50));
+				m.HelicopterHeroGroup = MissionScene.OldGroup(MissionScene.Unit<HelicopterHero>(-52, -50));
 				m.Reinforcement = Reinforcement = MissionScene.OldGroup(MissionScene.Marine(-80, 0));
 				m.BlueBonusContainer = MissionScene.Container<BlueBonusContainer>(20, 20);
 				m.GreenBonusContainer = MissionScene.Container<GreenBonusContainer>(-20, 20);

@@ -18,23 +18,23 @@ namespace Mars.Tests
 		{
 			Frames.Reset();
 			MarineHero = MissionScene.Marine(0, 0);
-			Ghost2 = MissionScene.Unit<Ghost, AlienUnitBehaviour>(60, 0);
-			Dyno = MissionScene.Animated<Dyno, AlienUnitBehaviour, Animations.DynoAnimator, Animations.Dyno>(90, 90);
+			Ghost2 = MissionScene.Unit<Ghost>(60, 0);
+			Dyno = MissionScene.Unit<Dyno>(90, 90);
 			OrangeContainer = MissionScene.Container<OrangeBonusContainer>(80, 80);
 			MissionScene.Container<BlueBonusContainer>(20, 20);
 			MissionScene.Container<GreenBonusContainer>(-20, 20);
 			var trap = MissionScene.Marker<AlienTrapRadar>(80, 80);
 			Mission = MissionScene.Mission<DesertGhostPC>(m => {
 				m.MMarineHeroGroup = MissionScene.Group(MarineHero);
-				m.MHelicopterHeroGroup = MissionScene.Group(MissionScene.Unit<HelicopterHero, HelicopterHeroBehaviour>(2, 0));
-				m.MPlayerBaseGroup = MissionScene.Group(MissionScene.Unit<CommandCenter, CommandCenterBehaviour>(0, -10));
+				m.MHelicopterHeroGroup = MissionScene.Group(MissionScene.Unit<HelicopterHero>(2, 0));
+				m.MPlayerBaseGroup = MissionScene.Group(MissionScene.Unit<CommandCenter>(0, -10));
 				m.PlayerBaseMarker = MissionScene.Marker<DestinationMarker>(0, -10);
-				m.MAlienTransport = MissionScene.Group(MissionScene.Unit<AlienTransport, AlienTransportBehaviour>(50, 50));
+				m.MAlienTransport = MissionScene.Group(MissionScene.Unit<AlienTransport>(50, 50));
 				m.AlienTransportShowPoint = MissionScene.Marker<DestinationMarker>(40, 40);
 				m.AlienTransportHidePoint = MissionScene.Marker<DestinationMarker>(100, 100);
-				m.MAlienGhost1 = MissionScene.Group(MissionScene.Unit<Ghost, AlienUnitBehaviour>(30, 0));
+				m.MAlienGhost1 = MissionScene.Group(MissionScene.Unit<Ghost>(30, 0));
 				m.MAlienGhost2 = MissionScene.Group(Ghost2);
-				m.MAlienGhost3 = MissionScene.Group(MissionScene.Unit<Ghost, AlienUnitBehaviour>(90, 0));
+				m.MAlienGhost3 = MissionScene.Group(MissionScene.Unit<Ghost>(90, 0));
 				m.GreenContainerMarker = MissionScene.Marker<DestinationMarker>(-20, 20);
 				m.BlueContainerMarker = MissionScene.Marker<DestinationMarker>(20, 20);
 				m.OrangeContainerMarker = MissionScene.Marker<DestinationMarker>(80, 80);
@@ -44,9 +44,9 @@ namespace Mars.Tests
 				m.MechPoint3 = MissionScene.Marker<DestinationMarker>(90, 0);
 				m.DynoTrigger = MissionScene.Marker<BonusRadar>(80, 80);
 				m.MDynoGroup01 = MissionScene.Group(Dyno);
-				m.MDynoGroup02 = MissionScene.Group(MissionScene.Animated<Dyno, AlienUnitBehaviour, Animations.DynoAnimator, Animations.Dyno>(95, 90));
-				m.MDynoGroup03 = MissionScene.Group(MissionScene.Animated<Dyno, AlienUnitBehaviour, Animations.DynoAnimator, Animations.Dyno>(90, 95));
-				m.MAlienWallGroup = MissionScene.Group(MissionScene.Unit<AlienWall, AlienWallBehaviour>(70, 70));
+				m.MDynoGroup02 = MissionScene.Group(MissionScene.Unit<Dyno>(95, 90));
+				m.MDynoGroup03 = MissionScene.Group(MissionScene.Unit<Dyno>(90, 95));
+				m.MAlienWallGroup = MissionScene.Group(MissionScene.Unit<AlienWall>(70, 70));
 				m.TrapRadar = trap;
 			});
 		}

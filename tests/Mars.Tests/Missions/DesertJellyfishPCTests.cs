@@ -21,9 +21,9 @@ namespace Mars.Tests
 		{
 			Frames.Reset();
 			MarineHero = MissionScene.Marine(0, 0);
-			Ghost = MissionScene.Unit<Ghost, AlienUnitBehaviour>(90, 90);
-			MechHero = MissionScene.Unit<MechHero, MechBehaviour>(10, 0);
-			MechHeroClone = MissionScene.Unit<MechHero, MechBehaviour>(10, 0);
+			Ghost = MissionScene.Unit<Ghost>(90, 90);
+			MechHero = MissionScene.Unit<MechHero>(10, 0);
+			MechHeroClone = MissionScene.Unit<MechHero>(10, 0);
 			GreenContainer = MissionScene.Container<GreenBonusContainer>(-40, 40);
 			BlueContainer = MissionScene.Container<BlueBonusContainer>(40, 40);
 			OrangeContainer = MissionScene.Container<OrangeBonusContainer>(40, -40);
@@ -32,9 +32,9 @@ namespace Mars.Tests
 				m.MechHero = MechHero;
 				m.MechHeroClone = MechHeroClone;
 				m.GhostGroup = MissionScene.Group(Ghost);
-				m.BarrierGroup = MissionScene.Group(MissionScene.Unit<AlienWall, AlienWallBehaviour>(70, 70));
+				m.BarrierGroup = MissionScene.Group(MissionScene.Unit<AlienWall>(70, 70));
 				m.MechHeroGroup = MissionScene.Group(MechHero);
-				m.PlayerBaseGroup = MissionScene.Group(MissionScene.Unit<CommandCenter, CommandCenterBehaviour>(0, -10));
+				m.PlayerBaseGroup = MissionScene.Group(MissionScene.Unit<CommandCenter>(0, -10));
 				m.MarineHeroGroup = MissionScene.Group(MarineHero);
 				m.BlueContainerGuard = MissionScene.Group();
 				m.GreenContainerGuard = MissionScene.Group();
@@ -58,19 +58,15 @@ namespace Mars.Tests
 			MarineHero.transform.position = OrangeContainer.transform.position;
 			Frames.RunSeconds(35);
 
-			// The mech goes past the barrier; its clone fights the ghost.
+			// The mech goes past the barrier; its clone fights the ghost, which holds past half its
+			// health until the clone is below a quarter of its own, then falls to the clone.
 			MechHero.transform.position = new Vector3(60, 0, 60);
 			Frames.RunSeconds(20);
 			Assert.True(MechHeroClone.gameObject.activeSelf);
 			Assert.Equal(Fractions.Enemy, Ghost.Fraction);
-
-			Ghost.TakeHit(60);
-			Frames.Run(2);
-			Ghost.TakeHit(100);
-			Assert.Equal(40, Ghost.Health);
-			MechHeroClone.TakeHit(80);
-			Frames.Run(2);
-			Ghost.TakeHit(100);
+			Assert.True(Ghost.Immortal);
+			Assert.True(Ghost.Health < 0.5f * Ghost.MaxHealth.Value);
+			MechHeroClone.TakeHit(0.8f * MechHeroClone.MaxHealth.Value);
 			Frames.RunSeconds(15);
 			MissionScene.ClickVictory();
 			Frames.RunSeconds(2);

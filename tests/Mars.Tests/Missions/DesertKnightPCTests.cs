@@ -19,14 +19,14 @@ namespace Mars.Tests
 		{
 			Frames.Reset();
 			MarineHero = MissionScene.Marine(0, 0);
-			Laboratory = MissionScene.Unit<HumanLaboratory, HumanLaboratoryBehaviour>(40, 0);
-			AlienBase = MissionScene.Unit<AlienFactory, AlienFactoryBehaviour>(80, 80);
-			TurretPlace = MissionScene.Unit<Placeholder, PlaceholderBehaviour>(70, 70);
+			Laboratory = MissionScene.Unit<HumanLaboratory>(40, 0);
+			AlienBase = MissionScene.Unit<AlienFactory>(80, 80);
+			TurretPlace = MissionScene.Unit<Placeholder>(Units.TurretPlaceholder, 70, 70);
 			MissionScene.Container<BlueBonusContainer>(20, 20);
 			MissionScene.Container<GreenBonusContainer>(-20, 20);
 			MissionScene.Container<OrangeBonusContainer>(20, -20);
 			new GameObject("DesertKnightAI").AddComponent<DesertKnightAI>();
-			var commandCenter = MissionScene.Unit<CommandCenter, CommandCenterBehaviour>(0, -10);
+			var commandCenter = MissionScene.Unit<CommandCenter>(0, -10);
 			Mission = MissionScene.Mission<DesertKnightPC>(m => {
 				m.MarineHeroGroup = MissionScene.Group(MarineHero);
 				m.AlienBaseGroup = MissionScene.Group(AlienBase);

@@ -20,15 +20,13 @@ namespace Mars.Tests
 		public DesertLakeViktoryPCTests()
 		{
 			Frames.Reset();
-			MissionScene.Prefab(Units.Kazarma, MissionScene.Kazarma());
 			Marine = MissionScene.Marine(0, 0);
-			TurretPlace = MissionScene.Unit<Placeholder, PlaceholderBehaviour>(10, 0);
-			BuildingPlace = MissionScene.Unit<Placeholder, PlaceholderBehaviour>(-10, 0);
-			BuildingPlace.Type = Units.BuildingPlaceholder;
+			TurretPlace = MissionScene.Unit<Placeholder>(Units.TurretPlaceholder, 10, 0);
+			BuildingPlace = MissionScene.Unit<Placeholder>(Units.BuildingPlaceholder, -10, 0);
 			Container = MissionScene.Container<BlueBonusContainer>(60, 0);
 			BaseAttacker = MissionScene.Hunter(40, 40);
 			BonusAttacker = MissionScene.Hunter(70, 0);
-			EnemyBase = MissionScene.Unit<AlienAntenna, AlienAntennaBehaviour>(90, 90);
+			EnemyBase = MissionScene.Unit<AlienAntenna>(90, 90);
 			Mission = MissionScene.Mission<DesertLakeViktoryPC>(m => {
 				m.TurretPlaceholder = TurretPlace;
 				m.BuildingPlaceholder = BuildingPlace;

@@ -18,19 +18,19 @@ namespace Mars.Tests
 		public FarewellOurBrotherTests()
 		{
 			Frames.Reset();
-			Riley = MissionScene.Unit<BazookaHero, BazookaHeroBehaviour>(0, 0);
-			RileyComa = MissionScene.Unit<BazookaHero, BazookaHeroComaBehaviour>(60, 60);
-			AlienBase = MissionScene.Unit<AlienFactory, AlienFactoryBehaviour>(90, 90);
+			Riley = MissionScene.Unit<BazookaHero>(0, 0);
+			RileyComa = MissionScene.Unit<BazookaHero>(60, 60);
+			AlienBase = MissionScene.Unit<AlienFactory>(90, 90);
 			BlueContainer = MissionScene.Container<BlueBonusContainer>(70, 70);
 			Emergency = MissionScene.Marine(-90, 0);
 			Mission = MissionScene.Mission<FarewellOurBrother>(m => {
 				m.MRileyHeroGroup = MissionScene.Group(Riley);
 				m.MRileyComaHeroGroup = MissionScene.Group(RileyComa);
 				m.MMarineHeroGroup = MissionScene.Group(MissionScene.Marine(2, 0));
-				m.MTankHeroGroup = MissionScene.Group(MissionScene.Unit<TankHero, TankBehaviour>(4, 0));
+				m.MTankHeroGroup = MissionScene.Group(MissionScene.Unit<TankHero>(4, 0));
 				m.MAlienBaseGroup = MissionScene.Group(AlienBase);
-				m.MAlienFactoryGroup = MissionScene.Group(MissionScene.Unit<AlienFactory, AlienFactoryBehaviour>(95, 90));
-				m.MPlayerBaseGroup = MissionScene.Group(MissionScene.Unit<CommandCenter, CommandCenterBehaviour>(0, -10));
+				m.MAlienFactoryGroup = MissionScene.Group(MissionScene.Unit<AlienFactory>(95, 90));
+				m.MPlayerBaseGroup = MissionScene.Group(MissionScene.Unit<CommandCenter>(0, -10));
 				m.MAlienTurretGroup = MissionScene.Group();
 				m.MRileyAssistGroup = MissionScene.Group(MissionScene.Marine(62, 60));
 				m.MEmergencyGroup = MissionScene.Group(Emergency);
@@ -41,15 +41,15 @@ namespace Mars.Tests
 				m.RileyCinemaMarker = MissionScene.Marker<DestinationMarker>(60, 60);
 				m.ContainerBaseMarker = MissionScene.Marker<DestinationMarker>(70, 60);
 				m.EmergencyBehindMapMarker = MissionScene.Marker<DestinationMarker>(-100, 0);
-				m.MAlienTransportGroup = MissionScene.Group(MissionScene.Unit<AlienTransport, AlienTransportBehaviour>(100, 0));
+				m.MAlienTransportGroup = MissionScene.Group(MissionScene.Unit<AlienTransport>(100, 0));
 				m.AlienTransportSpawner = new GameObject("TransportSpawner").AddComponent<EndlessSpawner>();
 				m.AlienTransportTarget = MissionScene.Marker<DestinationMarker>(30, 0);
-				m.MBlueBonusBuilding = MissionScene.Group(MissionScene.Unit<AlienWall, AlienWallBehaviour>(72, 72));
+				m.MBlueBonusBuilding = MissionScene.Group(MissionScene.Unit<AlienWall>(72, 72));
 				m.BlueBonusContainer = BlueContainer;
 				m.GreenBonusContainer = MissionScene.Container<GreenBonusContainer>(-20, 20);
 				m.OrangeBonusContainer = MissionScene.Container<OrangeBonusContainer>(20, -20);
 				m.Barrier = MissionScene.Marker<Barrier>(65, 65);
-				m.IceBlock = MissionScene.Unit<IceBlock, IceBlockBehaviour>(61, 61);
+				m.IceBlock = MissionScene.Unit<IceBlock>(61, 61);
 			});
 		}
 

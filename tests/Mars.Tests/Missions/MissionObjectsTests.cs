@@ -23,7 +23,7 @@ namespace Mars.Tests
 			// A captive, a building of the player's and a fallen marine capture nothing; nor does a
 			// marine outside the radius.
 			MissionScene.Marine(1, 0).Fraction = Fractions.Neutral;
-			MissionScene.Unit<HumanLaboratory, HumanLaboratoryBehaviour>(0, 1);
+			MissionScene.Unit<HumanLaboratory>(0, 1);
 			MissionScene.Marine(-1, 0).TakeHit(1000);
 			var marine = MissionScene.Marine(radar.Radius + 1, 0);
 			Frames.Run(3);

@@ -5,6 +5,7 @@ using Mars.UI;
 using Mars.UnitBehaviour;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 namespace Mars.Tests
 {
@@ -15,108 +16,67 @@ namespace Mars.Tests
 	static class MissionScene
 	{
 		/// <summary>
-		/// A unit as its prefab holds it: the unit, its behaviour, its health of 100, its body and
-		/// the other parts it needs (a turret's watcher...), placed at x, z.
+		/// A unit as the scene holds it: an instance of the project's prefab of its type, placed at
+		/// x, z, with the scene's own settings made before it wakes.
 		/// </summary>
-		public static TUnit Unit<TUnit, TBehaviour>(float x, float z, params Type[] parts)
-			where TUnit : Component, IUnit where TBehaviour : Component
+		public static TUnit Unit<TUnit>(Units type, float x, float z, Action<TUnit> setup = null) where TUnit : Component
 		{
-			var go = new GameObject(typeof(TUnit).Name);
-			go.SetActive(false);
+			GiveClipsLengths(typeof(TUnit).Name);
+			var prefab = Resources.Load<GameObject>("Units/" + type);
+			prefab.SetActive(false);
+			var go = (GameObject)Object.Instantiate(prefab);
+			prefab.SetActive(true);
 			go.transform.position = new Vector3(x, 0, z);
-			var unit = go.AddComponent<TUnit>();
-			go.AddComponent<TBehaviour>();
-			// Units without health (placeholders) have none on their prefab either.
-			var health = unit.Properties.Get<GameProperties.MaxHealth>();
-			if (health != null)
+			var unit = go.GetComponent<TUnit>();
+			if (setup != null)
 			{
-				health.Value = 100;
-				go.AddComponent<Health>();
+				setup(unit);
 			}
-			go.AddComponent<Rigidbody>();
-			foreach (var part in parts)
-			{
-				go.AddComponent(part);
-			}
-			AddPivots(go.GetComponent<TBehaviour>());
 			go.SetActive(true);
 			return unit;
 		}
 
 		/// <summary>
-		/// The pivots a prefab gives its behaviour (the turrets' Left, Right, Center...): a child
-		/// object for each of its Transform fields.
+		/// The unit's animation clips (art, blank here) last a second each, as the game's clips
+		/// are about, so a dying unit is seen dying for a while.
 		/// </summary>
-		static void AddPivots(Component behaviour)
+		static void GiveClipsLengths(string unitClass)
 		{
-			foreach (var field in behaviour.GetType().GetFields())
+			var clips = typeof(Animations.IAnimator).Assembly.GetType("Mars.Animations." + unitClass);
+			if (clips == null || !clips.IsEnum)
 			{
-				if (field.FieldType == typeof(Transform) && field.GetValue(behaviour) == null)
-				{
-					var pivot = new GameObject(field.Name);
-					pivot.transform.SetParent(behaviour.transform, false);
-					field.SetValue(behaviour, pivot.transform);
-				}
+				return;
+			}
+			foreach (var clip in Enum.GetValues(clips))
+			{
+				Resources.Load<AnimationClip>(clips.Name + "/" + clip).length = 1;
 			}
 		}
 
 		/// <summary>
-		/// A bonus container lying at x, z with its Karmium.
+		/// A unit of the type its class is named after.
 		/// </summary>
-		public static T Container<T>(float x, float z, int karmium = 100) where T : AbstractBonusContainer
+		public static TUnit Unit<TUnit>(float x, float z) where TUnit : Component
 		{
-			var go = new GameObject(typeof(T).Name);
-			go.SetActive(false);
-			go.transform.position = new Vector3(x, 0, z);
-			var container = go.AddComponent<T>();
-			container.Karmium = karmium;
-			go.AddComponent<BuildingBehaviour>();
-			go.SetActive(true);
-			return container;
-		}
-
-		/// <summary>
-		/// A unit with its animations, each clip a second long as the game's clips are about.
-		/// </summary>
-		public static TUnit Animated<TUnit, TBehaviour, TAnimator, TClips>(float x, float z)
-			where TUnit : Component, IUnit where TBehaviour : Component where TAnimator : Component
-		{
-			foreach (var clip in Enum.GetValues(typeof(TClips)))
-			{
-				Resources.Load<AnimationClip>(typeof(TClips).Name + "/" + clip).length = 1;
-			}
-			return Unit<TUnit, TBehaviour>(x, z, typeof(Animation), typeof(TAnimator));
-		}
-
-		/// <summary>
-		/// Barracks with the point beside them where their units come out.
-		/// </summary>
-		public static Kazarma Kazarma()
-		{
-			var kazarma = Unit<Kazarma, KazarmaBehaviour>(0, 0, typeof(SpawnPlace));
-			var point = new GameObject("SpawnPoint").transform;
-			point.SetParent(kazarma.transform, false);
-			point.localPosition = new Vector3(0, 0, -5);
-			kazarma.GetComponent<SpawnPlace>().SpawnPointList.Add(point);
-			return kazarma;
+			return Unit<TUnit>((Units)Enum.Parse(typeof(Units), typeof(TUnit).Name), x, z);
 		}
 
 		public static Marine Marine(float x, float z)
 		{
-			return Animated<Marine, HumanUnitBehaviour, Animations.MarineAnimator, Animations.Marine>(x, z);
+			return Unit<Marine>(x, z);
 		}
 
 		public static Hunter Hunter(float x, float z)
 		{
-			return Animated<Hunter, AlienUnitBehaviour, Animations.HunterAnimator, Animations.Hunter>(x, z);
+			return Unit<Hunter>(x, z);
 		}
 
 		/// <summary>
-		/// Puts a unit built here in the Resources folder as the prefab its type spawns from.
+		/// A bonus container lying at x, z.
 		/// </summary>
-		public static void Prefab(Units type, Component unit)
+		public static T Container<T>(float x, float z) where T : AbstractBonusContainer
 		{
-			Resources.Add("Units/" + type, unit.gameObject);
+			return Unit<T>(x, z);
 		}
 
 		/// <summary>

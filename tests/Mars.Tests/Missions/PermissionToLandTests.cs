@@ -19,10 +19,10 @@ namespace Mars.Tests
 		{
 			Frames.Reset();
 			MarineHero = MissionScene.Marine(0, 0);
-			AirTurret = MissionScene.Unit<AlienAirTurret, AlienAirTurretBehaviour>(30, 30);
-			Generator = MissionScene.Unit<AlienGenerator, AlienGeneratorBehaviour>(60, 30);
-			PlatoTurret = MissionScene.Unit<AlienTurret, AlienTurretBehaviour>(80, 60, typeof(DefaultWatcher));
-			MainTarget = MissionScene.Unit<AlienAntenna, AlienAntennaBehaviour>(90, 90);
+			AirTurret = MissionScene.Unit<AlienAirTurret>(30, 30);
+			Generator = MissionScene.Unit<AlienGenerator>(60, 30);
+			PlatoTurret = MissionScene.Unit<AlienTurret>(80, 60);
+			MainTarget = MissionScene.Unit<AlienAntenna>(90, 90);
 			Mission = MissionScene.Mission<PermissionToLand>(m => {
 				m.MainTargetMarker = MissionScene.Marker<AttackMarker>(90, 90);
 				m.GeneratorMarker = MissionScene.Marker<AttackMarker>(60, 30);
@@ -30,15 +30,15 @@ namespace Mars.Tests
 				m.HelicopterMarker = MissionScene.Marker<DestinationMarker>(20, 0);
 				m.GreenBonusContainer = MissionScene.Container<GreenBonusContainer>(10, 10);
 				m._MarineHeroGroup = MissionScene.Group(MarineHero);
-				m._PlayerBaseGroup = MissionScene.Group(MissionScene.Unit<CommandCenter, CommandCenterBehaviour>(0, -10));
+				m._PlayerBaseGroup = MissionScene.Group(MissionScene.Unit<CommandCenter>(0, -10));
 				m._MarinesGroup = MissionScene.Group(MissionScene.Marine(2, 0));
-				m._HelicopterGroup = MissionScene.Group(MissionScene.Unit<Helicopter, HelicopterBehaviour>(-20, 0));
+				m._HelicopterGroup = MissionScene.Group(MissionScene.Unit<Helicopter>(-20, 0));
 				m._AirTurretsGroup = MissionScene.Group(AirTurret);
 				m._GeneratorGroup = MissionScene.Group(Generator);
 				m._PlatoTurretsGroup = MissionScene.Group(PlatoTurret);
 				m._MainTargetGroup = MissionScene.Group(MainTarget);
-				m._SpawnerGeneratorGroup = MissionScene.Group(MissionScene.Unit<AlienGenerator, AlienGeneratorBehaviour>(-60, 60));
-				m._SpawnerTurretsGroup = MissionScene.Group(MissionScene.Unit<AlienTurret, AlienTurretBehaviour>(-60, 70, typeof(DefaultWatcher)));
+				m._SpawnerGeneratorGroup = MissionScene.Group(MissionScene.Unit<AlienGenerator>(-60, 60));
+				m._SpawnerTurretsGroup = MissionScene.Group(MissionScene.Unit<AlienTurret>(-60, 70));
 			});
 		}
 

@@ -14,7 +14,6 @@ namespace Mars.Tests
 		[Fact]
 		public void TheSandboxPaysForUnitsFromItsLargeStock()
 		{
-			MissionScene.Prefab(Units.Kazarma, MissionScene.Kazarma());
 			var kazarma = CompositionRoot.GetResourceManager().GetFromPool(Units.Kazarma).GetComponent<Kazarma>();
 			var mission = MissionScene.Mission<TestMission>(m => { });
 			Frames.Run(1);

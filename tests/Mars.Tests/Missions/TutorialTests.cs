@@ -16,9 +16,7 @@ namespace Mars.Tests
 		[Fact]
 		public void TheLessonsLeadToVictory()
 		{
-			// The mission canvas scales by its height, as the rectangle hint needs.
-			CompositionRoot.GetMissionUIRoot().gameObject.AddComponent<CanvasScaler>().matchWidthOrHeight = 1;
-			var commandCenter = MissionScene.Unit<CommandCenter, Mars.UnitBehaviour.CommandCenterBehaviour>(0, -10);
+			var commandCenter = MissionScene.Unit<CommandCenter>(0, -10);
 			var marine = MissionScene.Marine(0, 0);
 			var reinforcement = new[] { MissionScene.Marine(20, 0), MissionScene.Marine(22, 0) };
 			var enemy = MissionScene.Hunter(40, 0);
@@ -40,7 +38,7 @@ namespace Mars.Tests
 
 			// The command center starts half broken and cannot be lost.
 			Frames.Run(1);
-			Assert.Equal(50, commandCenter.Health);
+			Assert.Equal(commandCenter.MaxHealth.Value / 2, commandCenter.Health);
 			Assert.True(commandCenter.Immortal);
 
 			// Selecting the marine, then pausing and resuming the game.
@@ -66,8 +64,15 @@ namespace Mars.Tests
 			}
 			Frames.RunSeconds(1.5f);
 			Assert.Equal(Fractions.Player, reinforcement[0].Fraction);
-			// The hint's fingers are sliding, drawing the selection rectangle between them.
-			Assert.True(Object.FindObjectOfType<TutorialFingerRectSelect>().SelectionRect.gameObject.activeSelf);
+			// The hint's fingers slide over and over, drawing the selection rectangle between them.
+			var hint = Object.FindObjectOfType<TutorialFingerRectSelect>();
+			var rectShown = false;
+			for (var time = 0f; time < 2f && !rectShown; time += 0.25f)
+			{
+				Frames.RunSeconds(0.25f);
+				rectShown = hint.SelectionRect.gameObject.activeSelf;
+			}
+			Assert.True(rectShown);
 			army.AddToSelection(marine);
 			army.AddToSelection(reinforcement[0]);
 			army.AddToSelection(reinforcement[1]);

@@ -16,10 +16,10 @@ namespace Mars.Tests
 		public WarBeginsTests()
 		{
 			Frames.Reset();
-			AlienCommandCenter = MissionScene.Unit<AlienAntenna, AlienAntennaBehaviour>(50, 50);
-			PlayerCommandCenter = MissionScene.Unit<CommandCenter, CommandCenterBehaviour>(0, 0);
-			var westFactory = MissionScene.Unit<AlienFactory, AlienFactoryBehaviour>(30, 50);
-			var eastFactory = MissionScene.Unit<AlienFactory, AlienFactoryBehaviour>(70, 50);
+			AlienCommandCenter = MissionScene.Unit<AlienAntenna>(50, 50);
+			PlayerCommandCenter = MissionScene.Unit<CommandCenter>(0, 0);
+			var westFactory = MissionScene.Unit<AlienFactory>(30, 50);
+			var eastFactory = MissionScene.Unit<AlienFactory>(70, 50);
 			Mission = MissionScene.Mission<WarBegins>(m => {
 				m.CameraStartPoint = new GameObject("CameraStartPoint").transform;
 				m.AlienCommandCenterGroup = MissionScene.Group(AlienCommandCenter);

@@ -19,23 +19,22 @@ namespace Mars.Tests
 		public WildWestBigFishPCTests()
 		{
 			Frames.Reset();
-			MissionScene.Prefab(Units.Hunter, MissionScene.Hunter(0, 0));
 			Hero = MissionScene.Marine(0, 0);
-			DefenseTurret = MissionScene.Unit<AlienTurret, AlienTurretBehaviour>(50, 50, typeof(DefaultWatcher));
-			Transport1 = MissionScene.Unit<AlienTransport, AlienTransportBehaviour>(100, 0);
-			Transport2 = MissionScene.Unit<AlienTransport, AlienTransportBehaviour>(0, 100);
+			DefenseTurret = MissionScene.Unit<AlienTurret>(50, 50);
+			Transport1 = MissionScene.Unit<AlienTransport>(100, 0);
+			Transport2 = MissionScene.Unit<AlienTransport>(0, 100);
 			GreenContainer = MissionScene.Container<GreenBonusContainer>(-20, 20);
 			MissionScene.Container<BlueBonusContainer>(20, 20);
 			MissionScene.Container<OrangeBonusContainer>(20, -20);
 			Mission = MissionScene.Mission<WildWestBigFishPC>(m => {
-				m.PlayerBaseGroup = MissionScene.Group(MissionScene.Unit<CommandCenter, CommandCenterBehaviour>(0, -10));
+				m.PlayerBaseGroup = MissionScene.Group(MissionScene.Unit<CommandCenter>(0, -10));
 				m.FirstForceGroup = MissionScene.Group(MissionScene.Marine(-10, -10));
 				m.SecondForceGroup = MissionScene.Group(MissionScene.Marine(-12, -10));
 				m.ThirdForceGroup = MissionScene.Group(MissionScene.Marine(-14, -10));
 				m.AlienDefenseGroup = MissionScene.Group(DefenseTurret);
 				m.AlienTransport1 = MissionScene.Group(Transport1);
 				m.AlienTransport2 = MissionScene.Group(Transport2);
-				m.FactoryGroup = MissionScene.Group(MissionScene.Unit<AlienFactory, AlienFactoryBehaviour>(-50, 0));
+				m.FactoryGroup = MissionScene.Group(MissionScene.Unit<AlienFactory>(-50, 0));
 				m.HeroGroup = MissionScene.Group(Hero);
 				m.MeetPoint = MissionScene.Marker<DestinationMarker>(10, 10);
 				m.FactoryPoint = MissionScene.Marker<DestinationMarker>(-50, 0);

@@ -18,16 +18,16 @@ namespace Mars.Tests
 		{
 			Frames.Reset();
 			MarineHero = MissionScene.Marine(0, 0);
-			Leader = MissionScene.Unit<Leader, LeaderBehaviour>(80, 80, typeof(Animation), typeof(Animations.LeaderAnimator));
+			Leader = MissionScene.Unit<Leader>(80, 80);
 			GreenContainer = MissionScene.Container<GreenBonusContainer>(-20, 20);
 			BlueContainer = MissionScene.Container<BlueBonusContainer>(20, 20);
 			Mission = MissionScene.Mission<WildWestRingleader>(m => {
 				m.gameObject.AddComponent<PingPongRouterApex>().ApexRoute = MissionScene.Route(80, 80, 40, 40);
-				m.PlayerBaseGroup = MissionScene.OldGroup(MissionScene.Unit<CommandCenter, CommandCenterBehaviour>(0, -10));
+				m.PlayerBaseGroup = MissionScene.OldGroup(MissionScene.Unit<CommandCenter>(0, -10));
 				m.MarineHeroGroup = MissionScene.OldGroup(MarineHero);
-				m.HelicopterHeroGroup = MissionScene.OldGroup(MissionScene.Unit<HelicopterHero, HelicopterHeroBehaviour>(8, 0));
+				m.HelicopterHeroGroup = MissionScene.OldGroup(MissionScene.Unit<HelicopterHero>(8, 0));
 				m.LeaderGroup = MissionScene.OldGroup(Leader);
-				m.AlienFactoryGroup = MissionScene.OldGroup(MissionScene.Unit<AlienFactory, AlienFactoryBehaviour>(90, 90));
+				m.AlienFactoryGroup = MissionScene.OldGroup(MissionScene.Unit<AlienFactory>(90, 90));
 				m.DynoTarget = MissionScene.Marker<DestinationMarker>(0, 0);
 				m.GreenBonusContainer = GreenContainer;
 				m.BlueBonusContainer = BlueContainer;

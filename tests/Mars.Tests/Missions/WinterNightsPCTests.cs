@@ -16,13 +16,13 @@ namespace Mars.Tests
 		{
 			Frames.Reset();
 			MarineHero = MissionScene.Marine(0, 0);
-			AlienBase = MissionScene.Unit<AlienFactory, AlienFactoryBehaviour>(80, 80);
+			AlienBase = MissionScene.Unit<AlienFactory>(80, 80);
 			Mission = MissionScene.Mission<WinterNightsPC>(m => {
-				m.PlayerBaseGroup = MissionScene.OldGroup(MissionScene.Unit<CommandCenter, CommandCenterBehaviour>(0, -10));
+				m.PlayerBaseGroup = MissionScene.OldGroup(MissionScene.Unit<CommandCenter>(0, -10));
 				m.MarineHeroGroup = MissionScene.OldGroup(MarineHero);
-				m.TankHeroGroup = MissionScene.OldGroup(MissionScene.Unit<TankHero, TankBehaviour>(4, 0));
-				m.MechHeroGroup = MissionScene.OldGroup(MissionScene.Unit<MechHero, MechBehaviour>(6, 0));
-				m.HelicopterHeroGroup = MissionScene.OldGroup(MissionScene.Unit<HelicopterHero, HelicopterHeroBehaviour>(8, 0));
+				m.TankHeroGroup = MissionScene.OldGroup(MissionScene.Unit<TankHero>(4, 0));
+				m.MechHeroGroup = MissionScene.OldGroup(MissionScene.Unit<MechHero>(6, 0));
+				m.HelicopterHeroGroup = MissionScene.OldGroup(MissionScene.Unit<HelicopterHero>(8, 0));
 				m.AlienBaseGroup = MissionScene.OldGroup(AlienBase);
 				m.AlienBaseMarker1 = MissionScene.Marker<DestinationMarker>(80, 80);
 				m.AlienBaseMarker2 = MissionScene.Marker<DestinationMarker>(-80, 80);
