@@ -1,5 +1,4 @@
 using Mars;
-using Mars.UnitBehaviour;
 using UnityEngine;
 using Xunit;
 
@@ -76,14 +75,7 @@ namespace Mars.Tests
 
 		private static Tank MakeTank()
 		{
-			// What the tank's prefab holds for this: the unit, its behaviour and its sound.
-			var go = new GameObject("Tank");
-			go.SetActive(false);
-			var tank = go.AddComponent<Tank>();
-			go.AddComponent<TankBehaviour>();
-			go.AddComponent<TankSound>();
-			go.SetActive(true);
-			return tank;
+			return UnitPrefabs.Spawn<Tank>(Units.Tank, Vector3.zero);
 		}
 
 		private static bool ExplosionPlays()

@@ -154,25 +154,12 @@ namespace Mars.Tests
 			Assert.True(shared == null);
 		}
 
-		private static T MakeBuilding<T, TBehaviour>(Vector3 position) where T : BaseUnit where TBehaviour : Component
-		{
-			var go = new GameObject(typeof(T).Name);
-			go.SetActive(false);
-			go.transform.position = position;
-			var unit = go.AddComponent<T>();
-			unit.Properties.Get<GameProperties.MaxHealth>().Value = 100;
-			go.AddComponent<TBehaviour>();
-			go.AddComponent<Health>();
-			go.SetActive(true);
-			return unit;
-		}
-
 		[Fact]
 		public void AKilledWallPlaysItsDestroyEffectFromThePoolWhichTakesItBackWhenDone()
 		{
-			var wall = MakeBuilding<AlienWall, AlienWallBehaviour>(new Vector3(5, 0, 3));
+			var wall = UnitPrefabs.Spawn<AlienWall>(Units.AlienWall, new Vector3(5, 0, 3));
 
-			wall.TakeHit(150);
+			wall.TakeHit(wall.MaxHealth.Value);
 
 			var effect = Object.FindObjectOfType<BlastEffectParticles>();
 			Assert.NotNull(effect);
@@ -184,8 +171,8 @@ namespace Mars.Tests
 			Frames.RunSeconds(3.5f);
 			Assert.False(effect.gameObject.activeSelf);
 
-			var second = MakeBuilding<AlienWall, AlienWallBehaviour>(new Vector3(-2, 0, 0));
-			second.TakeHit(150);
+			var second = UnitPrefabs.Spawn<AlienWall>(Units.AlienWall, new Vector3(-2, 0, 0));
+			second.TakeHit(second.MaxHealth.Value);
 			Assert.True(effect.gameObject.activeSelf);
 			Assert.Equal(new Vector3(-2, 0, 0), effect.transform.position);
 			Assert.Single(Object.FindObjectsOfType<BlastEffectParticles>());
@@ -194,17 +181,9 @@ namespace Mars.Tests
 		[Fact]
 		public void ADestroyedFactoryBurnsOutAndFadesBeforeItDies()
 		{
-			// The shipped prefab holds its burn material asset.
-			var prefab = new GameObject("AlienFactoryExplosion");
-			prefab.SetActive(false);
-			prefab.AddComponent<BuildingBurnEffect>().BurnMaterial = new Material();
-			prefab.AddComponent<MeshRenderer>();
-			prefab.AddComponent<BurnMaterialController>();
-			Resources.Add("DestroyEffects/AlienFactoryExplosion", prefab);
-			prefab.SetActive(true);
-			var factory = MakeBuilding<AlienFactory, AlienFactoryBehaviour>(new Vector3(1, 0, 1));
+			var factory = UnitPrefabs.Spawn<AlienFactory>(Units.AlienFactory, new Vector3(1, 0, 1));
 
-			factory.TakeHit(100);
+			factory.TakeHit(factory.MaxHealth.Value);
 
 			var burn = Object.FindObjectOfType<BuildingBurnEffect>();
 			Assert.NotNull(burn);
@@ -217,12 +196,15 @@ namespace Mars.Tests
 			Assert.InRange(cutOff, 0.01f, 0.99f);
 			Assert.True(burn.gameObject.activeSelf);
 
+			// Burnt out, the building's mesh is hidden; then the factory dies and the effect ends.
+			var mesh = burn.GetComponentsInChildren<BurnMaterialController>(true)[0].gameObject;
 			Frames.RunSeconds(1f);
 			Assert.Equal(0f, burn.BurnMaterial.GetFloat("_CutOff"), 3);
-			Assert.False(burn.gameObject.activeSelf);
+			Assert.False(mesh.activeSelf);
 
 			Frames.RunSeconds(1f);
 			Assert.False(factory.gameObject.activeSelf);
+			Assert.False(burn.gameObject.activeSelf);
 		}
 
 		[Fact]
@@ -233,23 +215,16 @@ namespace Mars.Tests
 			{
 				Resources.Add("Marine/" + death, new AnimationClip { name = death, length = 1.5f });
 			}
-			var go = new GameObject("Marine");
-			go.SetActive(false);
-			var marine = go.AddComponent<Mars.Marine>();
-			marine.MaxHealth.Value = 50;
-			go.AddComponent<HumanUnitBehaviour>();
-			go.AddComponent<Health>();
-			go.AddComponent<Rigidbody>();
-			var animation = go.AddComponent<Animation>();
-			go.AddComponent<MarineAnimator>();
-			go.SetActive(true);
+			var marine = UnitPrefabs.Spawn<Mars.Marine>(Units.Marine, Vector3.zero);
+			var go = marine.gameObject;
+			var animation = go.GetComponent<Animation>();
 
 			Assert.Equal("Idle", animation.CurrentClipName);
 
 			marine.Move(new Vector3(10, 0, 0));
 			Assert.Contains(animation.CurrentClipName, new[] { "Run01", "Run02", "Run03" });
 
-			marine.TakeHit(60);
+			marine.TakeHit(marine.MaxHealth.Value);
 			Assert.Contains(animation.CurrentClipName, deaths);
 			Frames.RunSeconds(1f);
 			Assert.True(go.activeSelf);

@@ -19,10 +19,9 @@ namespace Mars.Tests
 		[Fact]
 		public void AnIdleHunterDetectsAMarineInItsAggroRangeChasesAndShootsItDeadThenIdlesAgain()
 		{
-			// A marine that does no harm, so the fight is the alien's alone.
-			GiveMarineStats(30, 0);
-			GiveHunterStats(10);
+			// The marine's fire does the hunter no harm, so the fight is the alien's alone.
 			var hunter = Spawn<Hunter>(Units.Hunter, Vector3.zero);
+			hunter.Immortal = true;
 			var ai = hunter.GetComponent<AlienUnitBehaviour>();
 			Frames.RunSeconds(1f);
 			Assert.Same(ai.StateIdle, ai.State);
@@ -36,14 +35,16 @@ namespace Mars.Tests
 			Assert.Same(ai.StateAttacking, ai.State);
 			Assert.True(Vector3.Distance(hunter.GroundPosition, marine.GroundPosition) <= 7.01f);
 			Assert.True(Vector3.Dot(hunter.transform.forward, (marine.GroundPosition - hunter.GroundPosition).normalized) > 0.9f);
-			Assert.Equal(30f, marine.Health);
+			var health = marine.MaxHealth.Value;
+			Assert.Equal(health, marine.Health);
 
-			// One plasma shot a second after the attack starts and every second on, 10 damage each.
+			// One plasma shot a second after the attack starts and every second on.
+			var damage = hunter.Damage.Value;
 			Frames.RunSeconds(1f);
-			Assert.Equal(20f, marine.Health);
+			Assert.Equal(health - damage, marine.Health);
 			Frames.RunSeconds(1f);
-			Assert.Equal(10f, marine.Health);
-			Frames.RunSeconds(1.5f);
+			Assert.Equal(health - 2 * damage, marine.Health);
+			Frames.RunSeconds(health / damage - 1.5f);
 			Assert.True(marine.IsDead());
 			Assert.Same(ai.StateIdle, ai.State);
 		}
@@ -51,9 +52,8 @@ namespace Mars.Tests
 		[Fact]
 		public void AnIdleHunterLeavesAloneUnitsOutOfItsAggroRangeOrNotOfThePlayersSide()
 		{
-			GiveMarineStats(30, 0);
-			GiveHunterStats(10);
 			var hunter = Spawn<Hunter>(Units.Hunter, Vector3.zero);
+			hunter.Immortal = true;
 			var ai = hunter.GetComponent<AlienUnitBehaviour>();
 			var far = Spawn<Marine>(Units.Marine, new Vector3(0, 0, 13));
 			var captive = Spawn<Marine>(Units.Marine, new Vector3(5, 0, 0));
@@ -64,25 +64,25 @@ namespace Mars.Tests
 			Frames.RunSeconds(3f);
 			Assert.Same(ai.StateIdle, ai.State);
 			Assert.Equal(0f, hunter.GroundPosition.z, 1);
-			Assert.Equal(30f, captive.Health);
-			Assert.Equal(30f, ally.Health);
+			var health = captive.MaxHealth.Value;
+			Assert.Equal(health, captive.Health);
+			Assert.Equal(health, ally.Health);
 
 			// The far marine steps into range and is taken on.
 			far.Move(new Vector3(0, 0, 10));
 			Frames.RunSeconds(2f);
 			Assert.Same(far, ai.Target);
 			Frames.RunSeconds(3f);
-			Assert.True(far.Health < 30f);
-			Assert.Equal(30f, captive.Health);
-			Assert.Equal(30f, ally.Health);
+			Assert.True(far.Health < health);
+			Assert.Equal(health, captive.Health);
+			Assert.Equal(health, ally.Health);
 		}
 
 		[Fact]
 		public void AHunterOnAnAggressiveMoveFightsAMarineOnItsWayThenGoesOnToItsPointAndIdles()
 		{
-			GiveMarineStats(30, 0);
-			GiveHunterStats(10);
 			var hunter = Spawn<Hunter>(Units.Hunter, Vector3.zero);
+			hunter.Immortal = true;
 			var ai = hunter.GetComponent<AlienUnitBehaviour>();
 			var marine = Spawn<Marine>(Units.Marine, new Vector3(20, 0, 6));
 			Frames.Run(2);
@@ -96,32 +96,19 @@ namespace Mars.Tests
 			Assert.Same(marine, ai.Target);
 			Assert.True(hunter.GroundPosition.x < 20f);
 
-			Frames.RunSeconds(4f);
+			Frames.RunSeconds(marine.MaxHealth.Value / hunter.Damage.Value);
 			Assert.True(marine.IsDead());
 			Frames.RunSeconds(6f);
 			Assert.Same(ai.StateIdle, ai.State);
 			Assert.True(Vector3.Distance(hunter.GroundPosition, new Vector3(30, 0, 0)) < 0.5f);
 		}
 
-		private static Placeholder TurretPlaceholder(Vector3 position)
-		{
-			var spot = new GameObject("TurretPlaceholder");
-			spot.SetActive(false);
-			var placeholder = spot.AddComponent<Placeholder>();
-			placeholder.Type = Units.TurretPlaceholder;
-			spot.AddComponent<PlaceholderBehaviour>();
-			spot.transform.position = position;
-			spot.SetActive(true);
-			return placeholder;
-		}
-
 		[Fact]
 		public void TheDesertKnightBuildsAnAlienTurretEveryTwentySecondsOnAFreePlaceholderOnly()
 		{
-			Prefab<Kazarma>(Units.Kazarma).MaxHealth.Value = 500;
 			var mission = new GameObject("Mission").AddComponent<TestMission>();
-			var free = TurretPlaceholder(new Vector3(0, 0, 0));
-			var busy = TurretPlaceholder(new Vector3(20, 0, 0));
+			var free = Spawn<Placeholder>(Units.TurretPlaceholder, new Vector3(0, 0, 0));
+			var busy = Spawn<Placeholder>(Units.TurretPlaceholder, new Vector3(20, 0, 0));
 			new GameObject("DesertKnight").AddComponent<DesertKnightAI>();
 			Frames.RunSeconds(19.5f);
 			Assert.Null(free.LastBuilded);
@@ -146,29 +133,15 @@ namespace Mars.Tests
 		[Fact]
 		public void ALeaderSeeingAMarineCallsAWaveAtOnceAndTheNextOnlyAfterItsCooldown()
 		{
-			GiveMarineStats(30, 0);
-			GiveHunterStats(10);
-			Prefab<Marine>(Units.Marine).MaxHealth.Value = 10000;
 			var marine = Spawn<Marine>(Units.Marine, new Vector3(8, 0, 0));
 			var spawner = new GameObject("Spawner").AddComponent<EndlessSpawner>();
 			spawner.transform.position = new Vector3(-10, 0, 0);
 			spawner.SpawnPointList.Add(spawner.transform);
 			spawner.SpawnInterval = 0.1f;
 			spawner.Waves.Add(new Wave { Packs = new System.Collections.Generic.List<Pack> { new Pack { Unit = Units.Hunter, Count = 1 } } });
-			// The scene's leader, with its stats and spawner in place before it wakes.
-			var leaderObject = new GameObject("Leader");
-			leaderObject.SetActive(false);
-			var leader = leaderObject.AddComponent<Leader>();
-			leader.MaxHealth.Value = 100;
-			leader.AggroRadius.Value = 12;
-			leader.AttackRadius.Value = 8;
-			leaderObject.AddComponent<Health>();
-			leaderObject.AddComponent<Scanner>();
-			leaderObject.AddComponent<Animation>();
-			leaderObject.AddComponent<Animations.LeaderAnimator>();
-			var behaviour = leaderObject.AddComponent<LeaderBehaviour>();
-			behaviour.Spawner = spawner;
-			leaderObject.SetActive(true);
+			// The scene's leader, with its spawner in place before it wakes.
+			var leader = MissionScene.Unit<Leader>(Units.Leader, 0, 0, l => l.GetComponent<LeaderBehaviour>().Spawner = spawner);
+			var behaviour = leader.GetComponent<LeaderBehaviour>();
 			var patrol = new PingPongRoute();
 			patrol.AddPoint(new Vector3(0, 0, 0));
 			patrol.AddPoint(new Vector3(0, 0, 3));

@@ -27,9 +27,9 @@ namespace Mars.Tests
 		public void ADragSelectsTheUnitsInItsRectangleAndARightClickSendsThemThere()
 		{
 			BuildScene();
-			var first = Spawn(Units.Marine, new Vector3(-3f, 0f, 0f), Layers.BodyPlayer);
-			var second = Spawn(Units.Marine, new Vector3(3f, 0f, 2f), Layers.BodyPlayer);
-			var outside = Spawn(Units.Marine, new Vector3(15f, 0f, 0f), Layers.BodyPlayer);
+			var first = Spawn(Units.Marine, new Vector3(-3f, 0f, 0f));
+			var second = Spawn(Units.Marine, new Vector3(3f, 0f, 2f));
+			var outside = Spawn(Units.Marine, new Vector3(15f, 0f, 0f));
 			var target = new Vector3(-10f, 0f, 12f);
 			var moveOrdered = WaitMove(target);
 
@@ -56,7 +56,7 @@ namespace Mars.Tests
 		{
 			BuildScene();
 			var mission = new GameObject("Mission").AddComponent<TestBuildMenu>();
-			var kazarma = Spawn(Units.Kazarma, Vector3.zero, Layers.Clickable);
+			var kazarma = Spawn(Units.Kazarma, Vector3.zero);
 			Frames.Run();
 			Assert.Equal(200, mission.Karmium);
 
@@ -88,8 +88,8 @@ namespace Mars.Tests
 		public void InputDisabledByTheMissionChangesNothingUntilEnabled()
 		{
 			var input = BuildScene();
-			var marine = Spawn(Units.Marine, new Vector3(-3f, 0f, 0f), Layers.BodyPlayer);
-			var other = Spawn(Units.Marine, new Vector3(3f, 0f, 0f), Layers.BodyPlayer);
+			var marine = Spawn(Units.Marine, new Vector3(-3f, 0f, 0f));
+			var other = Spawn(Units.Marine, new Vector3(3f, 0f, 0f));
 			var cameraPosition = Camera.transform.position;
 			var touches = 0;
 			input.SceneTouched += () => touches++;
@@ -122,8 +122,8 @@ namespace Mars.Tests
 		public void LeftClicksSelectOneUnitAddWithShiftAndDeselectOnTheGround()
 		{
 			BuildScene();
-			var first = Spawn(Units.Marine, new Vector3(-3f, 0f, 0f), Layers.BodyPlayer);
-			var second = Spawn(Units.Marine, new Vector3(3f, 0f, 0f), Layers.BodyPlayer);
+			var first = Spawn(Units.Marine, new Vector3(-3f, 0f, 0f));
+			var second = Spawn(Units.Marine, new Vector3(3f, 0f, 0f));
 
 			Click(0, first.GroundPosition);
 			Click(0, second.GroundPosition);
@@ -149,8 +149,8 @@ namespace Mars.Tests
 		{
 			BuildScene();
 			var commands = CompositionRoot.GetPlayerCommands();
-			var marine = Spawn(Units.Marine, new Vector3(-3f, 0f, 0f), Layers.BodyPlayer);
-			var alien = Spawn(Units.Hunter, new Vector3(8f, 0f, 10f), Layers.BodyEnemy);
+			var marine = Spawn(Units.Marine, new Vector3(-3f, 0f, 0f));
+			var alien = Spawn(Units.Hunter, new Vector3(8f, 0f, 10f));
 			var target = new Vector3(-10f, 0f, 12f);
 			var focused = false;
 			commands.WaitFocusFire(alien).Done(() => focused = true);
@@ -203,9 +203,7 @@ namespace Mars.Tests
 		}
 
 		/// <summary>
-		/// What the mission scene holds for the input: the camera rig and the ground. What the
-		/// prefabs hold: the selection rectangle's canvas, whose scaler matches the screen height,
-		/// the units' stats, the Kazarma's spawn point and its menu's hover areas. Then the
+		/// What the mission scene holds for the input: the camera rig and the ground. Then the
 		/// level's input, and frames until the camera has settled.
 		/// </summary>
 		private IUserInput BuildScene()
@@ -221,43 +219,18 @@ namespace Mars.Tests
 			ground.transform.position = new Vector3(0f, -10000f, 0f);
 			ground.AddComponent<SphereCollider>().radius = 10000f;
 
-			var canvas = new GameObject("SelectionRect");
-			canvas.AddComponent<CanvasScaler>().matchWidthOrHeight = 1f;
-			var rect = new GameObject("Rect");
-			rect.AddComponent<RectTransform>();
-			rect.transform.SetParent(canvas.transform, false);
-			rect.AddComponent<SelectionRect>();
-			Resources.Add("SystemTools/SelectionRect", canvas);
-
-			var marine = Resources.Load<GameObject>("Units/Marine").GetComponent<Marine>();
-			marine.MaxHealth.Value = 100;
-			marine.MaxSpeed.Value = 3;
-			var hunter = Resources.Load<GameObject>("Units/Hunter").GetComponent<Hunter>();
-			hunter.MaxHealth.Value = 30;
-			hunter.MaxSpeed.Value = 3;
-			var kazarma = Resources.Load<GameObject>("Units/Kazarma");
-			kazarma.GetComponent<Kazarma>().MaxHealth.Value = 500;
-			var spawnPoint = new GameObject("SpawnPoint").transform;
-			spawnPoint.SetParent(kazarma.transform, false);
-			spawnPoint.localPosition = new Vector3(0f, 0f, 4f);
-			kazarma.GetComponent<SpawnPlace>().SpawnPointList.Add(spawnPoint);
-
 			var input = CompositionRoot.GetUserInput();
 			Frames.Run(100);
 			return input;
 		}
 
 		/// <summary>
-		/// A unit from its prefab, with the collider the input finds it by on the given layer.
+		/// A unit from its prefab, whose body the input finds it by.
 		/// </summary>
-		private static IUnit Spawn(Units unitType, Vector3 position, Layers layer)
+		private static IUnit Spawn(Units unitType, Vector3 position)
 		{
 			var unit = CompositionRoot.GetResourceManager().GetFromPool(unitType);
 			unit.transform.position = position;
-			var body = new GameObject("InputCollider") { layer = (int)layer };
-			body.transform.SetParent(unit.transform, false);
-			body.AddComponent<SphereCollider>();
-			body.AddComponent<InputCollider>();
 			return unit.GetComponentAs<IUnit>();
 		}
 

@@ -17,8 +17,6 @@ namespace Mars.Tests
 		[Fact]
 		public void AMarineOrderedToAttackAHunterShootsItDeadAndItLeavesTheRepositoryAndItsArmy()
 		{
-			GiveMarineStats(100, 10);
-			GiveHunterStats(1);
 			var repository = CompositionRoot.GetUnitRepository();
 			var alienArmy = CompositionRoot.GetAlienArmy();
 			var marine = Spawn<Marine>(Units.Marine, Vector3.zero);
@@ -44,23 +42,9 @@ namespace Mars.Tests
 			Assert.Contains(marine, repository.AllHumans);
 		}
 
-		// A Kazarma's prefab has a spawn point in front of it, and its menu's prefab the hover
-		// areas of its items.
-		private static void GiveKazarmaItsParts()
-		{
-			var kazarma = Prefab<SpawnPlace>(Units.Kazarma);
-			Prefab<Kazarma>(Units.Kazarma).MaxHealth.Value = 500;
-			var spawnPoint = new GameObject("SpawnPoint").transform;
-			spawnPoint.SetParent(kazarma.transform, false);
-			spawnPoint.localPosition = new Vector3(0, 0, 4);
-			kazarma.SpawnPointList.Add(spawnPoint);
-		}
-
 		[Fact]
 		public void AKazarmaChargesEachMarineWhenOrderedBuildsThemInTurnAndRefusesOneTheMissionCannotPay()
 		{
-			GiveMarineStats(100, 10);
-			GiveKazarmaItsParts();
 			var mission = new GameObject("Mission").AddComponent<TestMission>();
 			var kazarma = Spawn<Kazarma>(Units.Kazarma, new Vector3(20, 0, 0));
 			var repository = CompositionRoot.GetUnitRepository();
@@ -90,7 +74,6 @@ namespace Mars.Tests
 		[Fact]
 		public void ASpawnerSpawnsItsWaveOneUnitAtATimeAtItsPointsAndSendsThemForward()
 		{
-			GiveHunterStats(1);
 			var spawner = new GameObject("Spawner").AddComponent<SimpleSpawner>();
 			spawner.transform.position = new Vector3(0, 0, 50);
 			for (int i = 0; i < 2; i++)
@@ -124,16 +107,9 @@ namespace Mars.Tests
 		[Fact]
 		public void ABonusContainerIsPickedUpByTheFirstPlayerUnitThatReachesIt()
 		{
-			GiveMarineStats(100, 10);
 			var mission = new GameObject("Mission").AddComponent<TestMission>();
-			// The scene's container, with its parts in place before it wakes.
-			var container = new GameObject("Container");
-			container.SetActive(false);
-			container.AddComponent<BlueBonusContainer>().Karmium = 300;
-			container.AddComponent<UnitBehaviour.BuildingBehaviour>();
-			container.transform.position = new Vector3(20, 0, 0);
-			container.SetActive(true);
-			var bonus = container.GetComponent<BlueBonusContainer>();
+			var bonus = Spawn<BlueBonusContainer>(Units.BlueBonusContainer, new Vector3(20, 0, 0));
+			var container = bonus.gameObject;
 			var marine = Spawn<Marine>(Units.Marine, Vector3.zero);
 			var repository = CompositionRoot.GetUnitRepository();
 			var detected = 0;
@@ -156,8 +132,6 @@ namespace Mars.Tests
 		[Fact]
 		public void WhileCommandsAreOffThePlayersArmyObeysOnlyTheMoveAMissionWaitsFor()
 		{
-			GiveMarineStats(100, 10);
-			GiveHunterStats(1);
 			var army = CompositionRoot.GetHumanArmy();
 			var commands = CompositionRoot.GetPlayerCommands();
 			var marine = Spawn<Marine>(Units.Marine, Vector3.zero);
@@ -197,7 +171,6 @@ namespace Mars.Tests
 		[Fact]
 		public void TheRepositorySortsUnitsByTheirSideNowAndReportsEachRemovalOnce()
 		{
-			GiveMarineStats(100, 10);
 			var repository = CompositionRoot.GetUnitRepository();
 			var marine = Spawn<Marine>(Units.Marine, Vector3.zero);
 			var removed = new List<IUnit>();
@@ -223,7 +196,6 @@ namespace Mars.Tests
 		[Fact]
 		public void AnEndlessSpawnerStartsItsSequenceOverAtEveryWaveInterval()
 		{
-			GiveHunterStats(1);
 			var spawner = new GameObject("Spawner").AddComponent<EndlessSpawner>();
 			spawner.SpawnPointList.Add(spawner.transform);
 			spawner.SpawnInterval = 0.1f;
@@ -252,7 +224,6 @@ namespace Mars.Tests
 		[Fact]
 		public void AnAlienReachingARouterIsSentAlongItsRouteAndBackAgain()
 		{
-			GiveHunterStats(1);
 			var routerObject = new GameObject("Router");
 			routerObject.SetActive(false);
 			var patrol = routerObject.AddComponent<Apex.Steering.Props.PatrolRoute>();
@@ -296,15 +267,9 @@ namespace Mars.Tests
 		[Fact]
 		public void ABuildingPlaceholderBuildsAPaidKazarmaOnItsSpotAndThenLeaves()
 		{
-			GiveKazarmaItsParts();
 			var mission = new GameObject("Mission").AddComponent<TestMission>();
-			var spot = new GameObject("BuildingPlaceholder");
-			spot.SetActive(false);
-			var placeholder = spot.AddComponent<ContextMenu.Placeholder>();
-			placeholder.Type = Units.BuildingPlaceholder;
-			spot.AddComponent<UnitBehaviour.PlaceholderBehaviour>();
-			spot.transform.position = new Vector3(5, 0, 5);
-			spot.SetActive(true);
+			var placeholder = Spawn<ContextMenu.Placeholder>(Units.BuildingPlaceholder, new Vector3(5, 0, 5));
+			var spot = placeholder.gameObject;
 			var repository = CompositionRoot.GetUnitRepository();
 			Frames.Run(2);
 			Assert.Same(placeholder, repository.FirstOrDefault(Units.BuildingPlaceholder));
@@ -337,15 +302,9 @@ namespace Mars.Tests
 		[Fact]
 		public void AMortarPackedUpAfterFiringIsCarriedAgain()
 		{
-			var prefab = Prefab<Mortar>(Units.Mortar);
-			prefab.MaxHealth.Value = 100;
 			var mortar = Spawn<Mortar>(Units.Mortar, Vector3.zero);
-			var standing = new GameObject("MortarObject");
-			standing.transform.SetParent(mortar.transform, false);
-			standing.AddComponent<MortarObject>();
-			var carried = new GameObject("MortarCarried");
-			carried.transform.SetParent(mortar.transform, false);
-			carried.AddComponent<MortarPlaceholderCollected>();
+			var standing = mortar.GetComponentsInChildren<MortarObject>(true)[0].gameObject;
+			var carried = mortar.GetComponentsInChildren<MortarPlaceholderCollected>(true)[0].gameObject;
 			var animator = mortar.GetComponent<Animations.MortarAnimator>();
 
 			animator.SwitchMode(UnitModes.Stationary);
