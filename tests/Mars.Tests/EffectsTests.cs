@@ -179,6 +179,22 @@ namespace Mars.Tests
 		}
 
 		[Fact]
+		public void AnAlienTurretFromThePoolDiesWithItsExplosion()
+		{
+			var turret = UnitPrefabs.Spawn<AlienTurret>(Units.AlienTurret, new Vector3(4, 0, 6));
+			Frames.Run(2);
+
+			turret.TakeHit(turret.MaxHealth.Value);
+
+			var explosion = Object.FindObjectOfType<AlienTurretExplosion>();
+			Assert.NotNull(explosion);
+			Assert.Equal(new Vector3(4, 0, 6), explosion.transform.position);
+			Frames.RunSeconds(10f);
+			Assert.False(turret.gameObject.activeSelf);
+			Assert.True(turret.IsDead());
+		}
+
+		[Fact]
 		public void ADestroyedFactoryBurnsOutAndFadesBeforeItDies()
 		{
 			var factory = UnitPrefabs.Spawn<AlienFactory>(Units.AlienFactory, new Vector3(1, 0, 1));

@@ -85,6 +85,44 @@ namespace Mars.Tests
 		}
 
 		[Fact]
+		public void AKazarmaBuiltOnAPlaceholderTrainsAMarineThatWalksToARightClickedPointAndKillsAHunter()
+		{
+			BuildScene();
+			new GameObject("Mission").AddComponent<TestMission>();
+			var repository = CompositionRoot.GetUnitRepository();
+			var placeholder = Spawn(Units.BuildingPlaceholder, Vector3.zero);
+			Frames.Run();
+
+			// A click on the placeholder opens its menu, whose Kazarma item builds one on the spot.
+			Click(0, placeholder.GroundPosition);
+			Object.FindObjectOfType<BuildingMenuViewPC>().KazarmaButton.onClick.Invoke();
+			Frames.RunSeconds(2f);
+			var kazarma = repository.FirstOrDefault(Units.Kazarma);
+			Assert.Equal(Vector3.zero, kazarma.GroundPosition);
+			Click(0, kazarma.GroundPosition);
+			Object.FindObjectOfType<KazarmaMenuViewPC>().MarineButton.onClick.Invoke();
+			Frames.RunSeconds(3f);
+			var marine = repository.FirstOrDefault(Units.Marine);
+
+			// A left click selects the marine, a right click sends it.
+			Click(0, marine.GroundPosition);
+			Assert.True(marine.IsMarkedAsSelected);
+			var point = new Vector3(-10f, 0f, 10f);
+			Click(1, point);
+			Frames.RunSeconds(6f);
+			Assert.True(Vector3.Distance(marine.GroundPosition, point) < 1.5f);
+
+			// A right click on a hunter out of the marine's sight, and the marine shoots it dead.
+			var hunter = Spawn(Units.Hunter, new Vector3(-10f, 0f, 25f));
+			Frames.RunSeconds(1f);
+			Assert.True(Vector3.Distance(marine.GroundPosition, point) < 1.5f);
+			Click(1, hunter.GroundPosition);
+			Frames.RunSeconds(5f);
+			Assert.True(hunter.IsDead());
+			Assert.False(marine.IsDead());
+		}
+
+		[Fact]
 		public void InputDisabledByTheMissionChangesNothingUntilEnabled()
 		{
 			var input = BuildScene();

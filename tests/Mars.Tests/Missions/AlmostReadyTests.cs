@@ -20,6 +20,7 @@ namespace Mars.Tests
 		public AlmostReadyTests()
 		{
 			Frames.Reset();
+			MissionScene.Ground();
 			Marine = MissionScene.Marine(0, 0);
 			EnemyBase = MissionScene.Unit<AlienAntenna>(60, 55);
 			TurretPlace = MissionScene.Unit<Placeholder>(Units.TurretPlaceholder, 10, 0);
@@ -51,13 +52,17 @@ namespace Mars.Tests
 			Marine.transform.position = Container.transform.position;
 			Frames.RunSeconds(5);
 			Assert.Contains(Units.HumanTurret, Mission.AvailableToProduce);
-			TurretPlace.OnClick();
-			Frames.RunSeconds(1);
-			TurretPlace.OnMenuItemClick(Units.HumanTurret);
+			// Clicks open the placeholders' menus, whose items build on the spots.
+			MissionScene.Click(0, TurretPlace.GroundPosition);
+			var turretMenu = Object.FindObjectOfType<TurretMenuViewPC>();
+			Assert.NotEqual(5000f, turretMenu.transform.position.y);
+			turretMenu.HumanTurretButton.onClick.Invoke();
 			Frames.RunSeconds(5);
-			BuildingPlace.OnClick();
-			Frames.RunSeconds(1);
-			BuildingPlace.OnMenuItemClick(Units.Kazarma);
+			Assert.NotNull(TurretPlace.LastBuilded.GetComponent<HumanTurret>());
+			MissionScene.Click(0, BuildingPlace.GroundPosition);
+			var buildingMenu = Object.FindObjectOfType<BuildingMenuViewPC>();
+			Assert.NotEqual(5000f, buildingMenu.transform.position.y);
+			buildingMenu.KazarmaButton.onClick.Invoke();
 			Frames.RunSeconds(5);
 
 			// Six marines from the new barracks.

@@ -191,6 +191,29 @@ namespace Mars.Tests
 		}
 
 		/// <summary>
+		/// The level's ground, which the input finds the clicked point on.
+		/// </summary>
+		public static void Ground()
+		{
+			var ground = new GameObject("Ground") { layer = (int)Layers.ApexTerrain };
+			ground.transform.position = new Vector3(0f, -10000f, 0f);
+			ground.AddComponent<SphereCollider>().radius = 10000f;
+		}
+
+		/// <summary>
+		/// A mouse click with the button on the point, as the game camera shows it.
+		/// </summary>
+		public static void Click(int button, Vector3 point)
+		{
+			Input.mousePosition = CompositionRoot.GetGameCamera().MainCamera.WorldToScreenPoint(point);
+			Frames.Run();
+			Input.SetMouseButton(button, true);
+			Frames.Run();
+			Input.SetMouseButton(button, false);
+			Frames.Run(30);
+		}
+
+		/// <summary>
 		/// The player reads the character dialogs for a while, clicking on through each one.
 		/// </summary>
 		public static void ReadDialogs(float seconds)

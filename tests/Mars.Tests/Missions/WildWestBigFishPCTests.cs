@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Mars.ContextMenu;
 using Mars.Mission;
 using Mars.UI;
 using Mars.UnitBehaviour;
@@ -19,6 +20,7 @@ namespace Mars.Tests
 		public WildWestBigFishPCTests()
 		{
 			Frames.Reset();
+			MissionScene.Ground();
 			Hero = MissionScene.Marine(0, 0);
 			DefenseTurret = MissionScene.Unit<AlienTurret>(50, 50);
 			Transport1 = MissionScene.Unit<AlienTransport>(100, 0);
@@ -34,7 +36,7 @@ namespace Mars.Tests
 				m.AlienDefenseGroup = MissionScene.Group(DefenseTurret);
 				m.AlienTransport1 = MissionScene.Group(Transport1);
 				m.AlienTransport2 = MissionScene.Group(Transport2);
-				m.FactoryGroup = MissionScene.Group(MissionScene.Unit<AlienFactory>(-50, 0));
+				m.FactoryGroup = MissionScene.Group(MissionScene.Unit<Factory>(-50, 0));
 				m.HeroGroup = MissionScene.Group(Hero);
 				m.MeetPoint = MissionScene.Marker<DestinationMarker>(10, 10);
 				m.FactoryPoint = MissionScene.Marker<DestinationMarker>(-50, 0);
@@ -75,6 +77,14 @@ namespace Mars.Tests
 			Hero.transform.position = GreenContainer.transform.position;
 			Frames.RunSeconds(30);
 			Assert.Equal(Fractions.Player, Mission.FactoryGroup.GetFirst().Fraction);
+
+			// A click opens the captured factory's menu, whose Mech item builds one.
+			MissionScene.Click(0, Mission.FactoryGroup.GetFirst().GroundPosition);
+			var menu = Object.FindObjectOfType<FactoryMenuViewPC>();
+			Assert.NotEqual(5000f, menu.transform.position.y);
+			menu.MechButton.onClick.Invoke();
+			Frames.RunSeconds(3);
+			Assert.Equal(1, CompositionRoot.GetUnitRepository().CountOf(Units.Mech));
 
 			// The transports land their hunters, which the player beats.
 			Transport1.transform.position = Mission.SpawnPoint1.Position;
