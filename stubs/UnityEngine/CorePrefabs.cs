@@ -269,8 +269,7 @@ namespace UnityEngine
 			}
 			foreach (var childLine in line.Children)
 			{
-				var child = new GameObject(childLine.Name, true) { _blank = true, _blankDepth = go._blankDepth + 1 };
-				child._transform.SetParent(go._transform, false);
+				var child = NewChild(go, childLine.Name, false);
 				child._transform._localPosition = childLine.Position;
 				Build(child, childLine, components);
 			}
@@ -316,11 +315,7 @@ namespace UnityEngine
 				value = field != null ? field.GetValue(target) : property.GetValue(target);
 				// An asset the prefab refers to (a sound's clip) is a blank one until its values are set.
 				if (value == null && IsBlankAssetType(type))
-				{
-					var asset = (Object)Activator.CreateInstance(type, true);
-					asset.name = path[index];
-					value = asset;
-				}
+					value = BlankAsset(type, path[index]);
 				value = SetPath(value, path, index + 1, text, root);
 			}
 			if (field != null)
@@ -347,7 +342,7 @@ namespace UnityEngine
 			if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Color))
 			{
 				var parts = text.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-				var numbers = Array.ConvertAll(parts, p => (object)float.Parse(p, System.Globalization.CultureInfo.InvariantCulture));
+				var numbers = Array.ConvertAll(parts, p => (object)PrefabLine.Number(p));
 				return Activator.CreateInstance(type, numbers);
 			}
 			var element = type.IsArray ? type.GetElementType()
@@ -429,23 +424,42 @@ namespace UnityEngine
 				if (ft.IsArray)
 					f.SetValue(component, Array.CreateInstance(ft.GetElementType(), 0));
 				else if (IsBlankAssetType(ft))
-				{
-					var asset = (Object)Activator.CreateInstance(ft, true);
-					asset.name = f.Name;
-					f.SetValue(component, asset);
-				}
+					f.SetValue(component, BlankAsset(ft, f.Name));
 				else
 					f.SetValue(component, MakePlaceholder(owner, f.Name, ft));
 			}
 		}
 
-		static object MakePlaceholder(GameObject owner, string name, Type type)
+		/// <summary>A child object of a prefab (or of a placeholder of one), blank as its owner is.</summary>
+		static GameObject NewChild(GameObject owner, string name, bool rect)
 		{
-			var rect = type == typeof(RectTransform) || type.Namespace == "UnityEngine.UI";
 			var child = new GameObject(name, true) { _blank = true, _blankDepth = owner._blankDepth + 1 };
 			if (rect)
 				child.ReplaceTransform(new RectTransform());
 			child._transform.SetParent(owner._transform, false);
+			return child;
+		}
+
+		/// <summary>A blank asset of the engine's (a material, a clip ...) with the name.</summary>
+		internal static Object BlankAsset(Type type, string name)
+		{
+			Object asset;
+			try
+			{
+				asset = (Object)Activator.CreateInstance(type, true);
+			}
+			catch (MissingMethodException)
+			{
+				asset = (Object)RuntimeHelpers.GetUninitializedObject(type);
+				asset._instanceId = ++Object._nextId;
+			}
+			asset.name = name;
+			return asset;
+		}
+
+		static object MakePlaceholder(GameObject owner, string name, Type type)
+		{
+			var child = NewChild(owner, name, type == typeof(RectTransform) || type.Namespace == "UnityEngine.UI");
 			if (type == typeof(GameObject))
 				return child;
 			if (typeof(Transform).IsAssignableFrom(type))
@@ -516,7 +530,7 @@ namespace UnityEngine
 			return prefabs;
 		}
 
-		static float Number(string text)
+		internal static float Number(string text)
 		{
 			return float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
 		}
@@ -605,18 +619,7 @@ namespace UnityEngine
 			else if (typeof(Component).IsAssignableFrom(type))
 				asset = Prefabs.NewPrefab(name, Manifest(path)).GetComponent(type);
 			else
-			{
-				try
-				{
-					asset = (Object)Activator.CreateInstance(type, true);
-				}
-				catch (MissingMethodException)
-				{
-					asset = (Object)RuntimeHelpers.GetUninitializedObject(type);
-					asset._instanceId = ++Object._nextId;
-				}
-				asset.name = name;
-			}
+				asset = Prefabs.BlankAsset(type, name);
 			Blanks[key] = asset;
 			return asset;
 		}
