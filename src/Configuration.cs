@@ -14,7 +14,10 @@ namespace Mars
 			{ Units.HumanTurret, 250 },
 			{ Units.AntiAircraftGun, 250 },
 			{ Units.Kazarma, 300 },
-			{ Units.Tank, 400 }
+			{ Units.Factory, 400 },
+			{ Units.Tank, 400 },
+			{ Units.Mech, 450 },
+			{ Units.Helicopter, 500 }
 		};
 
 		public bool AllMissionsUnlocked { get; set; }

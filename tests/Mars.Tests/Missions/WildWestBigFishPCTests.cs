@@ -78,11 +78,14 @@ namespace Mars.Tests
 			Frames.RunSeconds(30);
 			Assert.Equal(Fractions.Player, Mission.FactoryGroup.GetFirst().Fraction);
 
-			// A click opens the captured factory's menu, whose Mech item builds one.
+			// A click opens the captured factory's menu, whose Mech item builds one for its shown price.
 			MissionScene.Click(0, Mission.FactoryGroup.GetFirst().GroundPosition);
 			var menu = Object.FindObjectOfType<FactoryMenuViewPC>();
 			Assert.NotEqual(5000f, menu.transform.position.y);
+			Assert.All(new[] { menu.TankPriceText, menu.MechPriceText, menu.HelicopterPriceText }, text => Assert.True(int.Parse(text.text) > 0));
+			var karmium = Mission.Karmium;
 			menu.MechButton.onClick.Invoke();
+			Assert.Equal(karmium - int.Parse(menu.MechPriceText.text), Mission.Karmium);
 			Frames.RunSeconds(3);
 			Assert.Equal(1, CompositionRoot.GetUnitRepository().CountOf(Units.Mech));
 
