@@ -153,7 +153,7 @@ namespace Mars
                     RaycastHit hit;
                     if (c.Raycast(ray, out hit, this.SplashRadius + 20))
                     {
-                        var dist = Vector3.Distance(point, hit.point);
+                        var dist = (point - hit.point).sqrMagnitude;
                         var dam = (qsplash - dist) / qsplash;
                         HitInfo hitInfo = new HitInfo(DamageValue * dam, OwnerType, point, normal);
                         unit.TakeHit(hitInfo);
