@@ -14,8 +14,15 @@ namespace Evtebex.UI {
 	public class TweenScalable : MonoBehaviour, ITweenComponent {
 		public float TweenTime;
 
+		private Tween<Vector3> hideTween;
+
 		public virtual IPromise Show() {
 			var deferred = new Deferred();
+
+			if (hideTween != null) {
+				hideTween.Stop();
+				hideTween = null;
+			}
 
 			gameObject.SetActive(true);
 			// The scale is forced to start at zero, so Show always grows from nothing even if Hide
@@ -30,9 +37,10 @@ namespace Evtebex.UI {
 		public virtual IPromise Hide() {
 			var deferred = new Deferred();
 
-			transform.TweenScale().SetStartValue(Vector3.one).SetEndValue(Vector3.zero).SetDuration(TweenTime).OnCompleted(t => {
+			hideTween = transform.TweenScale().SetStartValue(Vector3.one).SetEndValue(Vector3.zero).SetDuration(TweenTime).OnCompleted(t => {
 				DeactivateAndResolve(deferred);
-			}).Play();
+			});
+			hideTween.Play();
 
 			return deferred.Promise();
 		}
