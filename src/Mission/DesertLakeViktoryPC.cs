@@ -254,6 +254,7 @@ namespace Mars.Mission
                 .Done(EnemyBaseMarker.Show)
                 .Then(EnemyBaseAttacking)
                 .Done(EnemyBaseMarker.Hide)
+                .Done(UserInput.Enable)
                 .Done(AlienSpawner.StartSequence)
                 .Then(() => EnemyBaseGroup.WaitForDeath())
                 .Then(() => Timers.Wait(2f))
