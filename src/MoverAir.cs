@@ -167,6 +167,12 @@ namespace Mars
 
                 for (var i = 0; i < PushingObjects.Count; i++)
                 {
+                    if (PushingObjects[i] == null || !PushingObjects[i].gameObject.activeInHierarchy) {
+                        PushingObjects.Remove(PushingObjects[i]);
+                        i--;
+                        continue;
+                    }
+
                     // Re-normalised after each pusher, so the direction stays unit length and
                     // later pushers weigh more.
                     PushDirection += (transform.position - PushingObjects[i].position).normalized;
