@@ -46,6 +46,7 @@ namespace Mars
 		public override void Reset()
 		{
 			CurrentIndex = -1;
+			Reversed = false;
 		}
 
 		private bool Reversed;
