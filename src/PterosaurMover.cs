@@ -133,10 +133,12 @@ namespace Mars
                 Vector3 move = Vector3.MoveTowards(RootRigidbody.position, MoveToPosition, (float)MaxSpeed * Time.deltaTime);
                 RootRigidbody.MovePosition(move);
                 LookAt(MoveToPosition);
+                FIsMoving = true;
             }
             else
             {
                 IsDestinationReached = true;
+                FIsMoving = false;
             }
         }
 
