@@ -49,11 +49,11 @@ namespace Mars
 			CheckForDeadTimer = new UpdateTimer(gameObject);
 			UnitRepository.UnitRemoved += RemovedFromRepository;
 
-			// Sums every entry in Waves once. All-dead therefore resolves only when the removed
+			// Sums the wave of every SpawnSequence entry. All-dead therefore resolves only when the removed
 			// count equals that total.
-			for (int i = 0; i < Waves.Count; i++)
+			for (int i = 0; i < SpawnSequence.Count; i++)
 			{
-				ToBeSpawnedCount += Waves[i].GetUnitCount();
+				ToBeSpawnedCount += Waves[SpawnSequence[i]].GetUnitCount();
 			}
 
 			spawnerMediator.SpawnerStop += Stop;
@@ -110,6 +110,11 @@ namespace Mars
 			// here.
 			AllDeadDeferred = new Deferred();
 			var ret = AllDeadDeferred.Promise();
+			if (SpawnedAndDeadCount == ToBeSpawnedCount)
+			{
+				AllDeadDeferred.Resolve();
+				AllDeadDeferred = null;
+			}
 			return ret;
 		}
 		
