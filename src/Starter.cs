@@ -21,7 +21,7 @@ namespace Mars
 
 		void SetMaximumQualityLevel()
 		{
-			QualitySettings.SetQualityLevel(0);
+			QualitySettings.SetQualityLevel(QualitySettings.names.Length - 1);
 			// Relies on the last entry being the largest, and sets it fullscreen. An empty array
 			// makes the index throw.
 			var resolutions = Screen.resolutions;

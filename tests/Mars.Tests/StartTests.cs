@@ -17,7 +17,7 @@ namespace Mars.Tests
 			QualitySettings.SetQualityLevel(3);
 			new GameObject("Start").AddComponent<Starter>();
 
-			Assert.Equal(0, QualitySettings.GetQualityLevel());
+			Assert.Equal(QualitySettings.names.Length - 1, QualitySettings.GetQualityLevel());
 			Assert.True(Screen.fullScreen);
 			// The largest resolution the screen lists.
 			Assert.Equal(1920, Screen.width);
