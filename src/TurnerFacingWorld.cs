@@ -18,7 +18,7 @@ namespace Mars
             Debug.DrawLine(transform.position, transform.position + transform.parent.up * 10, Color.red);
             Debug.DrawLine(transform.position, transform.position + Vector3.forward * 10, Color.red);
             Debug.DrawLine(transform.position, transform.position + transform.parent.forward * 10, Color.red);
-            Vector3 p1 = Vector3.ProjectOnPlane(p0, transform.parent.up);
+            Vector3 p1 = Vector3.ProjectOnPlane(p0, Vector3.up);
             Debug.DrawLine(transform.position, transform.position + transform.parent.TransformVector(p1) * 10, Color.white);
             p1 = transform.parent.TransformVector(p1);
             transform.rotation = Quaternion.LookRotation(p1, transform.parent.up);
