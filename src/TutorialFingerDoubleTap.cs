@@ -52,7 +52,8 @@ namespace Mars
 		
 		void OnCompleteOnce(string animationName, System.Action callback)
 		{
-			Animator.CrossFade(animationName, 0f);
+			Animator.Play(animationName, 0, 0f);
+			Animator.Update(0f);
 			float duration = Animator.GetCurrentAnimatorStateInfo(0).length;
 			OnCompleteTimer.SetOnce(duration, callback);
 		}

@@ -457,6 +457,11 @@ namespace UnityEngine
 			current = stateName;
 		}
 
+		// Stand-in: Play and CrossFade switch at once, so there is nothing to evaluate.
+		public void Update(float deltaTime)
+		{
+		}
+
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
 			float length = 0f;
