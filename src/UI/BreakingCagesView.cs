@@ -10,7 +10,7 @@ namespace Mars.UI
 {
     /// <summary>
     /// View for the cage rescue mission. The dialogs show at the letterbox, and their timed waits
-    /// come from one shared TweenWait.
+    /// come from their own TweenWait each.
     /// </summary>
     public class BreakingCagesView : MonoBehaviour, IBreakingCagesView
     {
@@ -29,7 +29,7 @@ namespace Mars.UI
         private ICharacterDialogBox CharacterDialog;
 
         /// <summary>
-        /// A single timer shared by all dialog sequences. Starting a new Wait restarts it.
+        /// The timer of the most recent Wait. Each Wait creates its own timer.
         /// </summary>
         private TweenWait DialogTimer;
 
@@ -244,14 +244,14 @@ namespace Mars.UI
         }
 
         /// <summary>
-        /// Reuses the one DialogTimer. Stopping it first makes each call start its new duration
-        /// from zero.
+        /// Creates a new DialogTimer for each call, so each call starts its duration from zero
+        /// and earlier waits still complete.
         /// </summary>
         private IPromise Wait(float seconds)
         {
             var deferred = new Deferred();
 
-            DialogTimer.Stop();
+            DialogTimer = new TweenWait(seconds);
             DialogTimer.Duration = seconds;
             // Runs in unscaled time, so a changed Time.timeScale neither stretches nor freezes the
             // dialog timing.
