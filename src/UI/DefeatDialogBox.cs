@@ -126,6 +126,7 @@ namespace Mars.UI {
         private void Init() {
             IconTransform.localScale = Vector3.one;
             IconTransform.localPosition = Vector2.zero;
+            Icon.color = new Color(Icon.color.r, Icon.color.g, Icon.color.b, 1);
             // Parking the dialog 5000 units up keeps it out of view until ShowIcon moves it back
             // to the origin.
             SelfTransform.anchoredPosition = new Vector2(0, 5000);
