@@ -23,7 +23,8 @@ namespace Mars.UI {
         private SpriteManager Sprites;
         private IObjectivesWidget ObjectivesWidget;
         /// <summary>
-        /// All dialog sequences share this one timer. Each Wait stops it before starting it again.
+        /// Created in Awake. Each Wait replaces it with its own timer, so overlapping dialog
+        /// sequences keep their own waits.
         /// </summary>
         private TweenWait DialogTimer;
 
@@ -279,12 +280,12 @@ namespace Mars.UI {
         }
 
         /// <summary>
-        /// Stopping first replaces any wait still running on the shared timer. Time-scale
+        /// A fresh timer per call lets waits from different sequences run side by side. Time-scale
         /// independence lets dialogs advance while the game is paused.
         /// </summary>
         private IPromise Wait(float seconds) {
             var deferred = new Deferred();
-            DialogTimer.Stop();
+            DialogTimer = new TweenWait(seconds);
             DialogTimer.Duration = seconds;
             DialogTimer.SetIsTimeScaleIndependent(true);
             DialogTimer.OnCompleted(tween => {
