@@ -17,7 +17,7 @@ namespace Mars.UI
 		const float DialogLifeTime = 3;
 
 		/// <summary>
-		/// One timer serves every dialog, so only one wait can run at a time.
+		/// Timer of the most recent dialog wait; each wait gets its own, so waits may overlap.
 		/// </summary>
 		TweenWait DialogTimer;
 		IViewFactory ViewFactory;
@@ -225,9 +225,8 @@ namespace Mars.UI
 		IPromise Wait(float seconds) {
 			Deferred deferred = new Deferred();
 
-			// Stopping first lets the shared timer be rearmed while an earlier wait is still
-			// running.
-			DialogTimer.Stop();
+			// A fresh timer lets an earlier wait keep running and resolve on its own.
+			DialogTimer = new TweenWait(seconds);
 			DialogTimer.Duration = seconds;
 			DialogTimer.SetIsTimeScaleIndependent(true);
 			DialogTimer.OnCompleted(delegate(TweenBase tween){ deferred.Resolve(); });
