@@ -24,7 +24,7 @@ namespace Mars.UI
 		IObjectivesWidget ObjectivesWidget;
 		SpriteManager Sprites;
 		/// <summary>
-		/// Shared by all dialogs; each Wait stops and rearms it, so waits never overlap.
+		/// Most recent dialog wait; each Wait starts a fresh timer, so earlier waits still complete.
 		/// </summary>
 		TweenWait DialogTimer;
 
@@ -178,7 +178,7 @@ namespace Mars.UI
 		private IPromise Wait(float seconds) {
 			Deferred deferred = new Deferred();
 
-			DialogTimer.Stop();
+			DialogTimer = new TweenWait(seconds);
 			DialogTimer.Duration = seconds;
 			DialogTimer.SetIsTimeScaleIndependent(true);
 			DialogTimer.OnCompleted(delegate(TweenBase tween){ deferred.Resolve(); });
