@@ -17,7 +17,7 @@ namespace Mars.UI
 		const float DialogLifeTime = 5;
 
 		/// <summary>
-		/// One timer for all dialogs; Wait stops and rearms it on every call.
+		/// Timer of the latest dialog; Wait creates a fresh one on every call.
 		/// </summary>
 		TweenWait DialogTimer;
 		IViewFactory ViewFactory;
@@ -170,7 +170,7 @@ namespace Mars.UI
 		IPromise Wait(float seconds) {
 			Deferred deferred = new Deferred();
 
-			DialogTimer.Stop();
+			DialogTimer = new TweenWait(seconds);
 			DialogTimer.Duration = seconds;
 			DialogTimer.SetIsTimeScaleIndependent(true);
 			DialogTimer.OnCompleted(delegate(TweenBase tween){ deferred.Resolve(); });
