@@ -22,6 +22,7 @@ namespace Mars.UI
 		private Tween<float> PositionTween = new Tween<float>();
 
 		TweenWait LocalTimer;
+		private readonly List<Deferred> PendingDeferreds = new List<Deferred>();
 
 		private ILocalization Localization;
 		private IResourceManager ResourceManager;
@@ -55,10 +56,8 @@ namespace Mars.UI
 			Items.Add(id, item);
 			RefreshPositions();
 			// All adds share one timer, so each call restarts it. The promise completes AppearTime
-			// after the call, not when the fade ends.
-			LocalTimer.Stop();
-			LocalTimer.OnCompleted(tween => deferred.Resolve());
-			LocalTimer.Play();
+			// after the latest call, not when the fade ends.
+			RestartTimer(deferred);
 			return deferred;
 		}
 
@@ -78,9 +77,7 @@ namespace Mars.UI
 			Items.Add(id, item);
 			RefreshPositions();
 
-			LocalTimer.Stop();
-			LocalTimer.OnCompleted(tween => deferred.Resolve());
-			LocalTimer.Play();
+			RestartTimer(deferred);
 
 			return deferred;
 		}
@@ -122,11 +119,25 @@ namespace Mars.UI
 			}
 
 			Items.Clear();
-			LocalTimer.Stop();
-			LocalTimer.OnCompleted(tween => deferred.Resolve());
-			LocalTimer.Play();
+			RestartTimer(deferred);
 
 			return deferred.Promise();
+		}
+
+		private void RestartTimer(Deferred deferred)
+		{
+			PendingDeferreds.Add(deferred);
+			LocalTimer.Stop();
+			LocalTimer.OnCompleted(tween => ResolvePending());
+			LocalTimer.Play();
+		}
+
+		private void ResolvePending()
+		{
+			var pending = new List<Deferred>(PendingDeferreds);
+			PendingDeferreds.Clear();
+			foreach (var pendingDeferred in pending)
+				pendingDeferred.Resolve();
 		}
 
 		private void RefreshPositions()
