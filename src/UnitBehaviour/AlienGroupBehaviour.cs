@@ -89,6 +89,7 @@ namespace Mars.UnitBehaviour
                 CurrentState = State.AllDead;
                 return;
             }
+            CurrentState = State.AggroMoving;
         }
 
         private void MoveUpdate()
