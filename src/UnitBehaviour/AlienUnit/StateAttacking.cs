@@ -56,6 +56,7 @@ namespace Mars.UnitBehaviour.AlienUnit
 
             AI.Attacker.StopAttack();
             AI.Sound.StopAttack();
+            AI.Animator.StopAttack();
             AI.Animator.Run();
             
             AI.Mover.Follow(AI.Target);
