@@ -40,6 +40,7 @@ namespace Mars.UnitBehaviour.AlienUnit
 
         public override void MoveAggressive()
         {
+            Stop();
             AI.Animator.Run();
             
             AI.Mover.Move(AI.AggroPoint);
