@@ -104,6 +104,8 @@ namespace Mars.UnitBehaviour.AlienUnit
             {
                 AI.Route = route;
                 AI.RoutePoint = routePoint;
+                AI.Mover.Move(AI.RoutePoint);
+                AI.Watcher.Stop();
                 AI.State = AI.StateRouteMoving;
             }
         }
