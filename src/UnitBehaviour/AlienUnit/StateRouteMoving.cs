@@ -51,7 +51,7 @@ namespace Mars.UnitBehaviour.AlienUnit
 
         public override void OnUpdate()
         {
-            // Route progress below is checked in the same call, whether or not a target was found
+            // Route progress below is checked in the same call only when no target was found
             // here.
             AI.Target = AI.Scanner.GetRandomTargetInAggroRange();
             if (AI.Target != null)
@@ -60,6 +60,7 @@ namespace Mars.UnitBehaviour.AlienUnit
                 AI.Watcher.Stop();
                 AI.Attacker.Target = AI.Target;
                 AI.State = AI.StateRouteChasing;
+                return;
             }
 
             if (AI.Scanner.IsReachable(AI.RoutePoint, MoveAccuracy))
