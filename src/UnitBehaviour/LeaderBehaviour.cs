@@ -224,6 +224,8 @@ namespace Mars.UnitBehaviour
             Unit.HideMarkers();
             rigidbody.isKinematic = true;
             rigidbody.detectCollisions = false;
+            MoveTimer.SetNOOP();
+            CurrentState = State.Attack;
             Animator.Die();
             // Health.Die waits for the death animation. The rigidbody is disabled first so the
             // dying body neither falls nor blocks others.
