@@ -449,12 +449,22 @@ namespace Mars.UnitBehaviour.Mortar
         
         public override void Attack()
         {
-            AI.Attacker.StopAttack();
-            AI.Animator.Run();
-            AI.Mover.Follow(AI.Target);
-            AI.Watcher.Stop();
-            ElapsedTime = 0;
-            AI.State = AI.StateChasing;
+            if (AI.Scanner.IsTargetInAttackRange(AI.Target))
+            {
+                AI.Watcher.Watch(AI.Target);
+                AI.Attacker.Target = AI.Target;
+                AI.Attacker.StartAttack();
+                ElapsedTime = 0;
+                AI.State = AI.StateAttacking;
+            }
+            else
+            {
+                AI.Animator.StopAttack();
+                AI.StateSwitchToMobile.OnComplete = AI.StateSwitchToMobile.AttackCommand;
+                AI.Animator.OnCompleteOnce(AI.StateSwitchToMobile.Complete);
+                ElapsedTime = 0;
+                AI.State = AI.StateSwitchToMobile;
+            }
         }
 
         public override void OnUpdate()
