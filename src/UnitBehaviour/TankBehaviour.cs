@@ -57,6 +57,7 @@ namespace Mars.UnitBehaviour
 
         protected override void OnEnable()
         {
+            base.OnEnable();
             // Idle sound plays only if the mission has started. Otherwise OnMissionRun plays it
             // when the mission runs.
             State = StateIdle;
