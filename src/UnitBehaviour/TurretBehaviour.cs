@@ -64,6 +64,8 @@ namespace Mars.UnitBehaviour
             Timers.Wait(delay)
                   .Done(() =>
                   {
+                      if (State == States.Dying)
+                          return;
                       Animator.Idle();
                   });
         }
@@ -130,6 +132,9 @@ namespace Mars.UnitBehaviour
             if (!Unit.WeaponArea.HasFlag(target.MovementArea))
                 return;
 
+            Target = target;
+            if (State != States.Dying)
+                State = States.Attacking;
             Attacker.Target = target;
             Attacker.StartAttack();
 
