@@ -111,8 +111,11 @@ namespace Mars
 
         private void Update()
         {
-            if (Input.GetKeyDown(KeyCode.Space))
+            if (Input.GetKeyDown(KeyCode.Space) && ProduceTween.State == TweenState.Playing) {
                 ProduceTween.Stop();
+                DeferredSpawnPoint.Reject();
+                CurrentState = State.Idle;
+            }
 
             // ProduceInProgress blocks new builds until the spawn promise resolves, so only one
             // unit is built at a time.
@@ -148,6 +151,7 @@ namespace Mars
             if (ProduceTween.State == TweenState.Playing) {
                 ProduceTween.Stop();
                 DeferredSpawnPoint.Reject();
+                CurrentState = State.Idle;
             }
         }
 
