@@ -234,12 +234,12 @@ namespace Mars.UI
 		}
 
 		/// <summary>
-		/// DialogTimer is shared, so a new Wait stops any wait already running on it.
+		/// Each Wait starts a fresh DialogTimer, so an earlier wait still completes.
 		/// </summary>
 		IPromise Wait(float seconds)
 		{
 			var deferred = new Deferred();
-			DialogTimer.Stop();
+			DialogTimer = new TweenWait(seconds);
 			DialogTimer.Duration = seconds;
 			// Ignores time scale, so dialogs keep advancing while the game is paused.
 			DialogTimer.SetIsTimeScaleIndependent(true);

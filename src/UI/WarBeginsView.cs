@@ -60,8 +60,7 @@ namespace Mars.UI
 
             Sprites = CompositionRoot.GetSpriteManager();
 
-            // All Wait calls in this view share this one timer, so only one timed wait runs at a
-            // time.
+            // Each Wait call replaces this timer with its own, so timed waits may overlap.
             DialogTimer = new TweenWait(DialogLifeTime);
         }
 
@@ -202,8 +201,8 @@ namespace Mars.UI
         {
             var deferred = new Deferred();
 
-            // Stopping first restarts the shared timer from zero with the new duration.
-            DialogTimer.Stop();
+            // A fresh timer starts from zero with the new duration, and an earlier wait still completes.
+            DialogTimer = new TweenWait(seconds);
             DialogTimer.Duration = seconds;
             // Unscaled time keeps the countdown advancing even when Time.timeScale is 0.
             DialogTimer.SetIsTimeScaleIndependent(true);

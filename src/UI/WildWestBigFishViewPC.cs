@@ -6,8 +6,7 @@ using UnityEngine;
 namespace Mars.UI
 {
     /// <summary>
-    /// In this view every dialog line is held by the shared 3 s timer rather than waiting for a
-    /// click.
+    /// In this view every dialog line is held by a timer rather than waiting for a click.
     /// </summary>
     public class WildWestBigFishViewPC : MonoBehaviour, IWildWestBigFishViewPC {
         /// <summary>
@@ -180,8 +179,8 @@ namespace Mars.UI
         {
             var deferred = new Deferred();
 
-            // Stopping first restarts the shared timer from zero with the new duration.
-            DialogTimer.Stop();
+            // A fresh timer starts from zero with the new duration, and an earlier wait still completes.
+            DialogTimer = new TweenWait(seconds);
             DialogTimer.Duration = seconds;
             // Unscaled time keeps the countdown running when Time.timeScale is 0.
             DialogTimer.SetIsTimeScaleIndependent(true);
