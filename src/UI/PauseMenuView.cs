@@ -60,6 +60,12 @@ namespace Mars.UI
 		{
 			AudioManager.PlayOneShot(Sounds.BackButton);
 			ResumeClicked();
+			if (DeferredResume != null)
+			{
+				var deferred = DeferredResume;
+				DeferredResume = null;
+				deferred.Resolve();
+			}
 		}
 
 		void Exit()
