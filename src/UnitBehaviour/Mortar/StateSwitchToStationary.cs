@@ -73,7 +73,7 @@ namespace Mars.UnitBehaviour.Mortar
             OnStartMoveAggressive = () =>
             {
                 AI.Animator.Run();
-                AI.Mover.Follow(AI.Target);
+                AI.Mover.Move(AI.AggroPoint);
                 AI.Watcher.Stop();
                 AI.State = AI.StateAggroMoving;
             };
