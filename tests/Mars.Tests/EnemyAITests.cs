@@ -104,6 +104,25 @@ namespace Mars.Tests
 		}
 
 		[Fact]
+		public void AHunterOnARouteChasesAMarineThatComesInRangeAsItReachesAPoint()
+		{
+			var hunter = Spawn<Hunter>(Units.Hunter, Vector3.zero);
+			hunter.Immortal = true;
+			var ai = hunter.GetComponent<AlienUnitBehaviour>();
+			Frames.RunSeconds(1f);
+			var route = new PingPongRoute();
+			route.AddPoint(new Vector3(0, 0, 0.5f));
+			route.AddPoint(new Vector3(0, 0, -0.5f));
+			// In aggro range (12) but out of attack range (8), while the first point is in reach.
+			var marine = Spawn<Marine>(Units.Marine, new Vector3(11, 0, 0));
+
+			hunter.AggressiveMove(route);
+			Frames.RunSeconds(6f);
+			Assert.Same(ai.StateRouteAttacking, ai.State);
+			Assert.True(marine.Health < marine.MaxHealth.Value);
+		}
+
+		[Fact]
 		public void TheDesertKnightBuildsAnAlienTurretEveryTwentySecondsOnAFreePlaceholderOnly()
 		{
 			var mission = new GameObject("Mission").AddComponent<TestMission>();
@@ -160,6 +179,13 @@ namespace Mars.Tests
 			Frames.RunSeconds(1.5f);
 			Assert.Equal(2, repository.CountOf(Units.Hunter));
 			Assert.False(marine.IsDead());
+
+			// Killed in sight of the marine before its next call, the leader dies and calls no wave.
+			Frames.RunSeconds(5f);
+			leader.TakeHit(leader.MaxHealth.Value);
+			Frames.RunSeconds(4f);
+			Assert.True(leader.IsDead());
+			Assert.Equal(2, repository.CountOf(Units.Hunter));
 		}
 	}
 }

@@ -72,6 +72,26 @@ namespace Mars.Tests
 		}
 
 		[Fact]
+		public void AKazarmaDisabledMidBuildBuildsThePaidMarineOnceEnabledAgain()
+		{
+			var mission = new GameObject("Mission").AddComponent<TestMission>();
+			var kazarma = Spawn<Kazarma>(Units.Kazarma, new Vector3(20, 0, 0));
+			var produced = new List<IUnit>();
+			kazarma.UnitProduced += produced.Add;
+			Frames.Run(2);
+			mission.Karmium = 1000;
+			kazarma.OnMenuItemClick(Units.Marine);
+			Frames.RunSeconds(0.5f);
+
+			kazarma.enabled = false;
+			Frames.Run(2);
+			Assert.Empty(produced);
+			kazarma.enabled = true;
+			Frames.RunSeconds(2f);
+			Assert.Single(produced);
+		}
+
+		[Fact]
 		public void ASpawnerSpawnsItsWaveOneUnitAtATimeAtItsPointsAndSendsThemForward()
 		{
 			var spawner = new GameObject("Spawner").AddComponent<SimpleSpawner>();
@@ -191,6 +211,36 @@ namespace Mars.Tests
 			Assert.Equal(new IUnit[] { marine }, removed);
 			Assert.Null(repository.FirstOrDefault(Units.Marine));
 			Assert.Equal(0, repository.CountOf(Units.Marine));
+		}
+
+		[Fact]
+		public void ASpawnersUnitsAllDeadBeforeTheWaitForThemStillEndIt()
+		{
+			var go = new GameObject("Spawner");
+			go.SetActive(false);
+			var spawner = go.AddComponent<Spawner>();
+			spawner.SpawnInterval = 0.1f;
+			spawner.Waves.Add(new Wave { Packs = new List<Pack> { new Pack { Unit = Units.Hunter, Count = 1 } } });
+			spawner.Waves.Add(new Wave { Packs = new List<Pack> { new Pack { Unit = Units.Hunter, Count = 2 } } });
+			// Only the second wave is in the sequence.
+			spawner.SpawnSequence.Add(1);
+			spawner.SpawnPointList.Add(go.transform);
+			spawner.WayPointList.Add(new GameObject("Way1").transform);
+			spawner.WayPointList.Add(new GameObject("Way2").transform);
+			go.SetActive(true);
+			var repository = CompositionRoot.GetUnitRepository();
+			var allDead = false;
+
+			spawner.StartSequence();
+			Frames.RunSeconds(1f);
+			Assert.Equal(2, repository.CountOf(Units.Hunter));
+			foreach (var hunter in repository.FindAll(Units.Hunter))
+				hunter.TakeHit(1000);
+			Frames.RunSeconds(3f);
+
+			spawner.WaitForAllDead().Done(() => allDead = true);
+			Frames.Run(1);
+			Assert.True(allDead);
 		}
 
 		[Fact]

@@ -71,6 +71,20 @@ namespace Mars.Tests
 		}
 
 		[Fact]
+		public void CapturingTheSecondScannerWhileTheFirstRescueIsTalkedAboutStillWins()
+		{
+			Frames.RunSeconds(15);
+			MarineHero.transform.position = NorthScanner.transform.position;
+			Frames.RunSeconds(1.5f);
+			MarineHero.transform.position = SouthScanner.transform.position;
+			Frames.RunSeconds(15);
+			MissionScene.ClickVictory();
+			Frames.RunSeconds(2);
+
+			MissionScene.AssertWon(Missions.BreakingCages);
+		}
+
+		[Fact]
 		public void TheMarineHerosDeathIsADefeat()
 		{
 			Frames.RunSeconds(15);

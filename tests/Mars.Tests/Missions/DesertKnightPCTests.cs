@@ -60,6 +60,20 @@ namespace Mars.Tests
 		}
 
 		[Fact]
+		public void TheHerosDeathWhileTheLaboratoryIsTalkedAboutIsADefeat()
+		{
+			Frames.RunSeconds(10);
+			MarineHero.transform.position = Laboratory.transform.position;
+			Frames.RunSeconds(1);
+			MarineHero.TakeHit(1000);
+			Frames.RunSeconds(30);
+			MissionScene.ClickDefeat(DefeatResult.Restart);
+			Frames.RunSeconds(2);
+
+			MissionScene.AssertRestarted(Missions.DesertKnight);
+		}
+
+		[Fact]
 		public void LosingTheLaboratoryIsADefeat()
 		{
 			Frames.RunSeconds(10);

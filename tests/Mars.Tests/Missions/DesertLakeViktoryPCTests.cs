@@ -1,6 +1,7 @@
 using Mars.ContextMenu;
 using Mars.Mission;
 using Mars.UnitBehaviour;
+using Mars.UserInput.Standalone;
 using UnityEngine;
 using Xunit;
 
@@ -81,6 +82,9 @@ namespace Mars.Tests
 			Frames.RunSeconds(5);
 
 			Assert.True(EnemyBase.gameObject.activeSelf);
+			// The player is given the input back to attack the enemy's base.
+			var dispatcher = Object.FindObjectOfType<UserInputDispatcher>();
+			Assert.NotSame(dispatcher.Ignoring, dispatcher.State);
 			Assert.Equal("", Application.loadedLevelName);
 			EnemyBase.TakeHit(1000);
 			Frames.RunSeconds(10);

@@ -76,6 +76,21 @@ namespace Mars.Tests
 		}
 
 		[Fact]
+		public void ClearingTheObjectivesEndsEvenWhenANewOneIsAddedAtOnce()
+		{
+			var widget = CompositionRoot.GetViewFactory().CreateObjectivesWidget(new GameObject("View").transform);
+			int id;
+			widget.Add("Objective1", out id);
+			Frames.RunSeconds(1f);
+			var cleared = false;
+
+			widget.RemoveAll().Done(() => cleared = true);
+			widget.Add("Objective2", out id);
+			Frames.RunSeconds(1f);
+			Assert.True(cleared);
+		}
+
+		[Fact]
 		public void TheSlidingFingerRestsThenSlidesAlongItsPointsAndStartsOver()
 		{
 			var finger = new GameObject("Finger").AddComponent<TutorialFingerSlide2D>();
