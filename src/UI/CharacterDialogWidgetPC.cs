@@ -23,6 +23,8 @@ namespace Mars.UI {
 		MessageKeeper MessageKeeper;
 		Tween<float> DialogAlphaTween;
 		Tween<float> MessageAlphaTween;
+		Deferred DialogAlphaPromise;
+		Deferred MessageAlphaPromise;
 
 		void Awake() {
 			CanvasGroup = GetComponent<CanvasGroup>();
@@ -31,7 +33,7 @@ namespace Mars.UI {
 			
 			// The two tweens are created once and reused. Each method stops one, replaces its
 			// callbacks and replays it, so a newer animation replaces an older one on the same
-			// tween.
+			// tween and resolves the older one's promise.
 			DialogAlphaTween = new Tween<float>();
 			DialogAlphaTween.SetIsTimeScaleIndependent(true);
 			DialogAlphaTween.SetDuration(AppearDuration);
@@ -71,6 +73,7 @@ namespace Mars.UI {
 				promise.Resolve();
 			});
 			DialogAlphaTween.Play();
+			TakeOver(ref DialogAlphaPromise, promise);
 
 			return promise;
 		}
@@ -101,6 +104,7 @@ namespace Mars.UI {
 				promise.Resolve();
 			});
 			DialogAlphaTween.Play();
+			TakeOver(ref DialogAlphaPromise, promise);
 			
 			return promise;
 		}
@@ -120,6 +124,7 @@ namespace Mars.UI {
 				promise.Resolve();
 			});
 			DialogAlphaTween.Play();
+			TakeOver(ref DialogAlphaPromise, promise);
 
 			return promise;
 		}
@@ -161,6 +166,14 @@ namespace Mars.UI {
 			return promise.Resolve();
 		}
 
+		static void TakeOver(ref Deferred current, Deferred next) {
+			var replaced = current;
+			current = next;
+			if (replaced != null) {
+				replaced.Resolve();
+			}
+		}
+
 		void SetVerticalPosition(float positionY) {
 			Vector2 pos = WindowTransform.anchoredPosition;
 			pos.y = positionY;
@@ -184,6 +197,7 @@ namespace Mars.UI {
 				promise.Resolve();
 			});
 			MessageAlphaTween.Play();
+			TakeOver(ref MessageAlphaPromise, promise);
 
 			return promise;
 		}
@@ -206,6 +220,7 @@ namespace Mars.UI {
 				promise.Resolve();
 			});
 			MessageAlphaTween.Play();
+			TakeOver(ref MessageAlphaPromise, promise);
 
 			return promise;
 		}
@@ -234,6 +249,7 @@ namespace Mars.UI {
 				deferred.Resolve();
 			});
 			MessageAlphaTween.Play();
+			TakeOver(ref MessageAlphaPromise, deferred);
 
 			return deferred.Promise();
 		}
@@ -266,6 +282,7 @@ namespace Mars.UI {
 				deferred.Resolve();
 			});
 			MessageAlphaTween.Play();
+			TakeOver(ref MessageAlphaPromise, deferred);
 
 			return deferred.Promise();
 		}
