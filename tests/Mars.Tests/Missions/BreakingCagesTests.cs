@@ -70,12 +70,15 @@ namespace Mars.Tests
 			MissionScene.AssertWon(Missions.BreakingCages);
 		}
 
-		[Fact]
-		public void CapturingTheSecondScannerWhileTheFirstRescueIsTalkedAboutStillWins()
+		// The first rescue's dialog is waiting, then fading, as the second rescue's starts.
+		[Theory]
+		[InlineData(1.5f)]
+		[InlineData(4.8f)]
+		public void CapturingTheSecondScannerWhileTheFirstRescueIsTalkedAboutStillWins(float gap)
 		{
 			Frames.RunSeconds(15);
 			MarineHero.transform.position = NorthScanner.transform.position;
-			Frames.RunSeconds(1.5f);
+			Frames.RunSeconds(gap);
 			MarineHero.transform.position = SouthScanner.transform.position;
 			Frames.RunSeconds(15);
 			MissionScene.ClickVictory();
