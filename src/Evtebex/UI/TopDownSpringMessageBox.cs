@@ -23,6 +23,12 @@ namespace Evtebex.UI {
 			var start = new Vector3(0f, TopPosition, 0f);
 			Reset();
 
+			if (hideTween != null) {
+				hideTween.Stop();
+				hideTween = null;
+				transform.position = StartPosition;
+			}
+
 			gameObject.SetActive(true);
 			// Saved so Hide can put the box back after moving it away, letting the next Show start
 			// from the same place.
@@ -39,9 +45,10 @@ namespace Evtebex.UI {
 		public IPromise Hide() {
 			var deferred = new Deferred();
 			var end = new Vector3(0f, TopPosition, 0f);
-			transform.TweenMoveTo(end, true).SetDuration(TweenTime).OnCompleted(t => {
+			hideTween = transform.TweenMoveTo(end, true).SetDuration(TweenTime).OnCompleted(t => {
 				DeactivateAndResolve(deferred);
-			}).Play();
+			});
+			hideTween.Play();
 
 			return deferred.Promise();
 		}
@@ -72,6 +79,8 @@ namespace Evtebex.UI {
 		}
 
 		private Vector3 StartPosition;
+
+		private Tween<Vector3> hideTween;
 
 		private void DeactivateAndResolve(Deferred deferred) {
 			gameObject.SetActive(false);
