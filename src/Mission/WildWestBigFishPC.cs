@@ -145,13 +145,14 @@ namespace Mars.Mission
             });
 
             // Steps run strictly in order, and each Then waits for the previous dialog, camera
-            // move or wait. The mission timer starts only after the turret dialog. Reinforcements
-            // and the after-bonus production list arrive only after the turrets fall and the green
-            // container is taken. Both transports are made immortal before moving out. Transport
-            // spawners start only after both transports arrive, and the return trip begins only
-            // after both spawners report all dead.
+            // move or wait. Mining and the mission timer start only after the turret dialog.
+            // Reinforcements and the after-bonus production list arrive only after the turrets
+            // fall and the green container is taken. Both transports are made immortal before
+            // moving out. Transport spawners start only after both transports arrive, and the
+            // return trip begins only after both spawners report all dead.
             Timers.Wait(1f).Then(() => GameCamera.AnimatedMoveTo(AlienDefenseGroup.GroupPivot, 1f))
                            .Then(() => View.ShowDestroyTurretsDialog())
+                           .Done(() => StartKarmiumMining())
                            .Done(() => StartTimer())
                            .Then(() => GameCamera.AnimatedMoveTo(MeetPoint.Position, 1f))
                            .Then(() => AlienDefenseGroup.WaitForGroupDied())

@@ -71,9 +71,12 @@ namespace Mars.Tests
 		[Fact]
 		public void BeatingTheTransportsLandingsWins()
 		{
+			// Mining starts only once the turret dialog is over.
 			Frames.RunSeconds(10);
+			Assert.Equal(1200, Mission.Karmium);
 			DefenseTurret.TakeHit(1000);
 			Frames.RunSeconds(20);
+			Assert.True(Mission.Karmium > 1200);
 			Hero.transform.position = GreenContainer.transform.position;
 			Frames.RunSeconds(30);
 			Assert.Equal(Fractions.Player, Mission.FactoryGroup.GetFirst().Fraction);
