@@ -80,8 +80,8 @@ namespace Mars.Weapons {
 			// BeamEffect stays null until the delayed ShowEffect has run once.
 			if (BeamEffect != null) {
 				BeamEffect.Stop();
-				StartDelayTimer.SetNOOP();
 			}
+			StartDelayTimer.SetNOOP();
 		}
 
 
