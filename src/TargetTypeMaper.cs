@@ -34,10 +34,13 @@ namespace Mars
 			case Units.CommandCenter:
 			case Units.HumanLaboratory:
 			case Units.AlienGunAntiunit:
+			case Units.BazookaHero:
+			case Units.TankHero:
+			case Units.MechHero:
 				return LocationArea.Ground;
-			// These two are the only air units.
 			case Units.Pterosaur:
 			case Units.Helicopter:
+			case Units.HelicopterHero:
 				return LocationArea.Air;
 			default:
 				throw new UnityException("No binding for this type!");
